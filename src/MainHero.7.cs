@@ -14,8 +14,6 @@ using System.Security.Cryptography;
 
 using System.Runtime.Serialization.Formatters.Binary;
 
-using static SaveLoad;
-
 using UnityStandardAssets.Vehicles.Car;
 
 using AppodealAds.Unity.Api;

@@ -1,16 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.AI;
-using DG.Tweening;
-using Game.Rating;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
-using VoxelBusters.NativePlugins;
-using UnityEngine.Purchasing;
 
 public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewardedVideoAdListener
 {

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 public partial class PlayManagment : MonoBehaviour
 {
-    public int GameCode = 1;
 
 
 

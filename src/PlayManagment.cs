@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Localization;
-using UnityEngine.Purchasing;
 
 public partial class PlayManagment : MonoBehaviour {
 
@@ -133,7 +131,7 @@ public GameObject trafficNotPeople;
 	/// <summary>
 	/// 2 is the value SaveGame checks before saving stash data.
 	/// </summary>
-	public int GameCode;		// to identify the game to swith off unnecessary scripts
+	public int GameCode = 1;		// to identify the game to swith off unnecessary scripts
 
 	/// <summary>
 	/// Resets the hero's stats, weapons and riding state to defaults and sets the waypoint back to

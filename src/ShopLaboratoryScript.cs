@@ -6,18 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Networking;
 
-public class LaboratoryDescription : MonoBehaviour
-{
-    public int isBought;
-    public int laboratoryID;
-    public int price;
-    public int produceQuantity;
-    public int houseID;
-	public string laboratoryName = "";
-	public string priceName = "";
-	public string needObjectName = "";
-}
-
 public class ShopLaboratoryScript : MonoBehaviour
 {
 	private List<Texture2D> spriteList = new List<Texture2D>();
