@@ -214,7 +214,7 @@ public static partial class Scene
 		GameObject[] doors = new GameObject[WayPoints];
 		for (int n = 1; n <= WayPoints; n++)
 		{
-			GameObject point = Obj("WayPtn" + n, city);
+			GameObject point = Obj("WayPtn" + n);  // not under the city: the map finds them with the city off
 			point.transform.position = new Vector3(10f * n, 0f, 30f);
 			doors[n - 1] = Add<MeshRenderer>("ArrowFinalDoor" + n, point).gameObject;
 			Add<MeshRenderer>("ArrowImage" + n, doors[n - 1]);

@@ -241,6 +241,10 @@ public class AutoMainShoufer : MonoBehaviour {
 
             if (!isTank)
             {
+                if (_CarFuelSlider != null)
+                {
+                    FuelIndicator();
+                }
                 if (speedoMeterNeedle_texture != null)
                 {
                     // Первод скорости в угол указателя на счетчике

@@ -192,7 +192,9 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         if (bikeCanvas) bikeCanvas.SetActive(false);
 		if (canvasAlarm){
 			canvasAlarm.SetActive(false);
-			alarmText = canvasAlarm.GetComponentInChildren<Text> ();
+			// SwitchCanvasControlCar has already switched the alarm off, so its text is an
+			// inactive child.
+			alarmText = canvasAlarm.GetComponentInChildren<Text> (true);
 		}
         bat.SetActive(false);
         iconShoot.SetActive(false);

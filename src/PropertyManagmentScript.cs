@@ -56,6 +56,7 @@ public class PropertyManagmentScript : MonoBehaviour
     {
         ShopHouseListClick.IsHaveOwnHouseForLaboratory = false;
         ShopHouseListClick.IsHaveOwnHouseWithGarageForLaboratory = false;
+        ShopHouseListClick.IsHaveOwnHouseBigForLaboratory = false;
         ShopHouseListClick.FillHouseList();
 
         if (ShopHouseListClick._HouseList.Count > 0)

@@ -130,6 +130,7 @@ public class ShopGunScript : MonoBehaviour {
         yield return new WaitForSeconds(0.25f);
         spriteList.Clear();
         currentSprite = 0;
+        gunIDClicked = currentSprite;
         string fileName = "gun_list";
         string pathName = Application.persistentDataPath + "/Raw" + ShopGunScript.pathGun;
         tempPath = pathName + fileName;

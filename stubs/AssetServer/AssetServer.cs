@@ -83,7 +83,8 @@ public static class AssetServer
 		Bundle(folder, "AssetsBundleLaboratoryAndroid/laboratory_list", 100000, "laboratory1", "laboratory2", "laboratory3");
 	}
 
-	static void Bundle(string folder, string path, int minBytes, params string[] names)
+	// A zip of a blank image for each name; the example's tutorial scene makes its local bundle with it too.
+	public static void Bundle(string folder, string path, int minBytes, params string[] names)
 	{
 		MemoryStream zip = new MemoryStream();
 		using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))

@@ -61,11 +61,13 @@ namespace UnityStandardAssets.Vehicles.Car
 			m_Car = GetComponent<CarController>();
 		}
 
-		// The car joystick (ETC axes "Horizontal"/"Vertical"), else the input axes of the same names.
+		// The car joystick (ETC axes "Horizontal"/"Vertical"), else the input axes of the same names;
+		// the game's gas pedal (CarController._IsFrontDrive) holds the throttle down.
 		void FixedUpdate()
 		{
 			float h = Axis("Horizontal");
 			float v = Axis("Vertical");
+			if (v == 0f && CarController._IsFrontDrive) v = 1f;
 			m_Car.Move(h, v, v, handbrake);
 		}
 

@@ -154,12 +154,15 @@ namespace UnityEngine
 		public T[] GetComponents<T>() => components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray();
 		public Component[] GetComponents(Type type) => components.Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
 
+		// The object itself, active or not, then its children depth first; a child switched off (and
+		// what is under it) only when asked.
 		internal IEnumerable<GameObject> Subtree(bool includeInactive)
 		{
-			if (m_Destroyed || (!includeInactive && !activeInHierarchy)) yield break;
+			if (m_Destroyed) yield break;
 			yield return this;
 			foreach (Transform child in transform.m_Children.ToArray())
-				foreach (GameObject g in child.gameObject.Subtree(includeInactive)) yield return g;
+				if (includeInactive || child.gameObject.m_Active)
+					foreach (GameObject g in child.gameObject.Subtree(includeInactive)) yield return g;
 		}
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -255,7 +258,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Awoken, m_Live, m_Started;
-		internal Action m_Update, m_FixedUpdate, m_LateUpdate;
+		internal Action m_Update, m_FixedUpdate, m_LateUpdate, m_AnimatorMove;
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 		public bool useGUILayout = true;
 

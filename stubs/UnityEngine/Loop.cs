@@ -65,9 +65,11 @@ namespace UnityEngine
 				Time.inFixed = false;
 				Resume(Coroutine.Wait.FixedUpdate);
 			}
+			RunStarts();  // scripts made live by the physics messages start before their first Update
 			foreach (MonoBehaviour mb in Live()) if (mb.m_Update != null && mb.m_Live) Safe(mb.m_Update);
 			RunInvokes();
 			Resume(Coroutine.Wait.Frame);
+			foreach (MonoBehaviour mb in Live()) if (mb.m_AnimatorMove != null && mb.m_Live && mb.GetComponent<Animator>() is Animator an && an.isActiveAndEnabled) Safe(mb.m_AnimatorMove);
 			AI.NavMeshAgent.StepAll(Time.deltaTime);
 			foreach (MonoBehaviour mb in Live()) if (mb.m_LateUpdate != null && mb.m_Live) Safe(mb.m_LateUpdate);
 			foreach (MonoBehaviour mb in Live()) if (mb is UI.Graphic g && g.OwnVertices) g.Rebuild();
@@ -129,6 +131,7 @@ namespace UnityEngine
 				mb.m_Update = Messages.Bind(mb, "Update");
 				mb.m_FixedUpdate = Messages.Bind(mb, "FixedUpdate");
 				mb.m_LateUpdate = Messages.Bind(mb, "LateUpdate");
+				mb.m_AnimatorMove = Messages.Bind(mb, "OnAnimatorMove");
 				behaviours.Add(mb);
 				Refresh(mb.m_GameObject, false, mb);
 			}

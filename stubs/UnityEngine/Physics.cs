@@ -140,8 +140,8 @@ namespace UnityEngine
 		internal void Integrate(float dt)
 		{
 			if (isKinematic || sleeping || !gameObject.activeInHierarchy) return;
-			velocity *= 1f / (1f + drag * dt);
-			angularVelocity *= 1f / (1f + angularDrag * dt);
+			velocity *= Math.Max(0f, 1f - drag * dt);  // drag takes away that share of the speed each second; at 1 / dt or more it stops the body
+			angularVelocity *= Math.Max(0f, 1f - angularDrag * dt);
 			Vector3 v = velocity;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
@@ -216,7 +216,7 @@ namespace UnityEngine
 			touching = now;
 			foreach (var (a, b) in now)
 			{
-				if (was.Contains((a, b))) continue;
+				if (was.Contains((a, b)) || !a.Live || !b.Live) continue;  // switched off by an earlier message of this step
 				if (a.isTrigger || b.isTrigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
 				else
 				{
@@ -253,7 +253,8 @@ namespace UnityEngine
 			bool triggers = q == QueryTriggerInteraction.Collide || (q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
 			foreach (Collider c in colliders.ToArray())
 			{
-				if (!c.Live || (c.isTrigger && !triggers) || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				// As in the engine, a ray does not hit a collider it starts inside.
+				if (!c.Live || (c.isTrigger && !triggers) || (layerMask & (1 << c.gameObject.layer)) == 0 || c.bounds.Contains(ray.origin)) continue;
 				if (c.Raycast(ray, out RaycastHit hit, maxDistance)) yield return hit;
 			}
 		}

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public bool hasChanged;
 
 		public Vector3 localPosition { get => m_LocalPosition; set { m_LocalPosition = value; hasChanged = true; } }
-		public Quaternion localRotation { get => m_LocalRotation; set { m_LocalRotation = value.Safe; hasChanged = true; } }
+		public Quaternion localRotation { get => m_LocalRotation; set { m_LocalRotation = Quaternion.Normalize(value); hasChanged = true; } }  // kept normalised, as the engine keeps it
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 		public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
@@ -26,7 +26,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
-			set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value.Safe;
+			set => localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * Quaternion.Normalize(value);
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }

@@ -12,7 +12,7 @@ public abstract class Play : IDisposable
 	// Each test has its own save and downloads.
 	protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-	protected void Start(int game = 2) => Host.Start(game, Data);
+	protected void Start(int game = 2, string scene = "game") => Host.Start(game, Data, scene);
 
 	protected static string Do(params string[] lines) => string.Concat(lines.Select(Host.Do));
 
