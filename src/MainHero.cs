@@ -192,9 +192,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         if (bikeCanvas) bikeCanvas.SetActive(false);
 		if (canvasAlarm){
 			canvasAlarm.SetActive(false);
-			// SwitchCanvasControlCar has already switched the alarm off, so its text is an
-			// inactive child.
-			alarmText = canvasAlarm.GetComponentInChildren<Text> (true);
+			alarmText = canvasAlarm.GetComponentInChildren<Text> ();
 		}
         bat.SetActive(false);
         iconShoot.SetActive(false);

@@ -649,10 +649,9 @@ public class MapScreen : MonoBehaviour
 
 			// This relies on child order. Image 0 is the bubble background, which stays on. For
 			// codes 1 and 2, image n and text n-1 belong to icon n. Later codes use fixed indexes
-			// because codes 3 and 6 to 8 have no entries. Inactive ones are included, as a second
-			// click has just hidden the bubble.
-			Image[] imageArray = messageBack.GetComponentsInChildren<Image> (true);
-			Text[] textArray = messageBack.GetComponentsInChildren<Text> (true);
+			// because codes 3 and 6 to 8 have no entries.
+			Image[] imageArray = messageBack.GetComponentsInChildren<Image> ();
+			Text[] textArray = messageBack.GetComponentsInChildren<Text> ();
 			foreach (Image objImage in imageArray) {
 				objImage.enabled = false;
 			}

@@ -45,11 +45,11 @@ public partial class PlayManagment : MonoBehaviour
 
 		// The message canvas is expected to hold at least two Text children; index 0 carries the
 		// spoken line and index 1 is only cleared.
-		canvasMessage.SetActive (true);
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text> () [0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text> () [1];
 		txtMess1.text = "";
 		txtMess.text = "";
+		canvasMessage.SetActive (true);
 
 		pS.StopAllAudio();
 		yield return new WaitForSeconds (0.25f);
@@ -274,11 +274,11 @@ public partial class PlayManagment : MonoBehaviour
 		_backTalk1.Play ();
 		yield return new WaitForSeconds (2.5f);
 
-		canvasMessage.SetActive (true);
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text> () [0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text> () [1];
 		txtMess1.text = "";
 		txtMess.text = "";
+		canvasMessage.SetActive (true);
 
 		pS.StopAllAudio();
 		yield return new WaitForSeconds (0.25f);
@@ -348,11 +348,11 @@ public partial class PlayManagment : MonoBehaviour
 		_backTalk1.Play ();
 		yield return new WaitForSeconds (1.5f);
 
-		canvasMessage.SetActive (true);
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text> () [0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text> () [1];
 		txtMess1.text = "";
 		txtMess.text = "";
+		canvasMessage.SetActive (true);
 
 		pS.StopAllAudio();
 		yield return new WaitForSeconds (0.25f);

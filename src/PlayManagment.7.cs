@@ -316,8 +316,8 @@ public partial class PlayManagment : MonoBehaviour {
 	/// hide the canvas.
 	/// </summary>
 	public IEnumerator StartFirstTime(){
-		canvasShadow.SetActive(true);
 		canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f,0,true);
+		canvasShadow.SetActive(true);
 		yield return new WaitForSeconds(0.5f);
 		canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f,0.5f,true);
 		yield return new WaitForSeconds(0.5f);
