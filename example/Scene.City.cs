@@ -17,7 +17,7 @@ public static partial class Scene
 		Lane("NorthIn", roads, "WayPoint", 0, new Vector3(-28f, 0f, -150f), new Vector3(-28f, 0f, -45f));
 		Lane("NorthOut", roads, "WayPoint", 0, new Vector3(-28f, 0f, -35f), new Vector3(-28f, 0f, 150f));
 		Lane("EastIn", roads, "WayPoint", 2, new Vector3(-200f, 0f, -38f), new Vector3(-35f, 0f, -38f));
-		Lane("EastOut", roads, "WayPoint", 2, new Vector3(-25f, 0f, -38f), new Vector3(100f, 0f, -38f));
+		StrightA eastOut = Lane("EastOut", roads, "WayPoint", 2, new Vector3(-25f, 0f, -38f), new Vector3(100f, 0f, -38f));
 		GameObject walks = Obj("Sidewalks", city);
 		Lane("WalkNorth", walks, "PeopleWayPoint", 0, new Vector3(-22f, 0f, -30f), new Vector3(-22f, 0f, 100f));
 		Lane("WalkSouth", walks, "PeopleWayPoint", 2, new Vector3(-20f, 0f, 100f), new Vector3(-20f, 0f, -30f));
@@ -52,6 +52,8 @@ public static partial class Scene
 		Hero.policeCarFirstAdditional = Officers(Car("PoliceCarFirst", police, true, new Vector3(60f, 0f, -80f)), police, 2).gameObject;
 		Hero.policeCarAdditional = new[] { Officers(Car("PoliceCarA", police, true, new Vector3(-100f, 0f, 60f)), police, 1).gameObject,
 			Officers(Car("PoliceCarB", police, true, new Vector3(60f, 0f, 100f)), police, 1).gameObject };
+		foreach (AutoMove car in police.GetComponentsInChildren<AutoMove>())
+			car.currentRoadLine = eastOut;  // the road the extra police cars come by
 		Hero.policeCarFirstAdditional.SetActive(false);  // until the wanted level calls them
 		foreach (GameObject car in Hero.policeCarAdditional)
 			car.SetActive(false);
@@ -162,6 +164,7 @@ public static partial class Scene
 	{
 		GameObject man = Obj(name, parent);
 		man.transform.position = at;
+		man.layer = LayerMask.NameToLayer("PeopleWalking");  // the layer a car runs over
 		man.AddComponent<Animator>();
 		man.AddComponent<NavMeshAgent>();
 		man.AddComponent<Rigidbody>();

@@ -178,7 +178,7 @@ public class VehiclesTests : Play
 	}
 
 	[Fact]
-	public void D6_running_over_a_pedestrian_knocks_him_down_dead_and_raises_the_wanted_level_to_2()
+	public void D6_running_over_a_pedestrian_knocks_him_down_dead_and_raises_the_wanted_level_to_2_and_knocks_an_officer_down()
 	{
 		Board();
 		PopulationMove man = Object.FindObjectsOfType<PopulationMove>().First();
@@ -187,6 +187,10 @@ public class VehiclesTests : Play
 		Assert.Equal(2, MainHero._DangerPolice);
 		Do("wait 2");
 		Assert.True(man.isDead);
+		CopMove cop = Named("PatrolCop").GetComponent<CopMove>();
+		Ahead(cop.name, 6f);
+		Do("press MainPlayer AutoMoveForward true", "wait 1", "press MainPlayer AutoMoveForward false");
+		Assert.False(cop.GetComponent<BoxCollider>().enabled);  // knocked down
 		NoErrors();
 	}
 
