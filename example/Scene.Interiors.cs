@@ -91,9 +91,27 @@ public static partial class Scene
 				Yard(door);
 		}
 		GameObject gym = House("Gym"), club = House("FightClub");
-		Door("GymDoor", new Vector3(0f, 0f, 60f), 0, gym).IsGymDoor = true;
-		Door("FightClubDoor", new Vector3(20f, 0f, 60f), 0, club).IsFightClubDoor = true;
+		DverGoInside gymDoor = Door("GymDoor", new Vector3(0f, 0f, 60f), 0, gym), clubDoor = Door("FightClubDoor", new Vector3(20f, 0f, 60f), 0, club);
+		gymDoor.IsGymDoor = clubDoor.IsFightClubDoor = true;
 		Door("PizzaDoor", new Vector3(40f, 0f, 60f), 0, House("Pizzeria")).IsPizzaDoor = true;
+
+		// A way out from inside (isIn off, to pointOut in front of the entrance); on foot a door 0
+		// answers only as a gym or fight club door. With its leaf it offers the door (CloseDoorHouse),
+		// without one walking in goes straight out.
+		void Exit(DverGoInside entrance, bool leaf)
+		{
+			DverGoInside exit = Door(entrance.name + "Exit", entrance.house.transform.position + new Vector3(-4f, 0f, 0f), 0, null);
+			exit.transform.SetParent(entrance.house.transform, true);
+			exit.isIn = false;
+			exit.IsGymDoor = entrance.IsGymDoor;
+			exit.IsFightClubDoor = entrance.IsFightClubDoor;
+			exit.house = entrance.house;
+			exit.pointOut = entrance.pointIn;
+			if (!leaf)
+				exit.doorOpen = null;
+		}
+		Exit(gymDoor, true);
+		Exit(clubDoor, false);
 
 		// The barrel mission (the hero's barralList), shown from the boss's talk at waypoint 31: the
 		// pick-up parked for it (its driving is the vehicles' part) and the barrel.

@@ -71,9 +71,9 @@ public static partial class Scene
 		for (int i = 0; i < 25; i++)
 			hero.AddComponent<AudioSource>();  // read by index
 		hero.AddComponent<SphereCollider>().isTrigger = true;  // the strike sphere
-		hero.AddComponent<BoxCollider>();
+		hero.AddComponent<BoxCollider>().size = new Vector3(0.3f, 1f, 0.3f);  // within the body capsule, which a car meets first
 		hero.AddComponent<CapsuleCollider>().isTrigger = true;
-		hero.AddComponent<Rigidbody>();
+		hero.AddComponent<Rigidbody>().drag = 5f;  // as the ground would: a push (a car's, a blow's) dies out
 		hero.AddComponent<NavMeshAgent>().enabled = false;
 		Hero.animControll = hero.AddComponent<Animator>();
 		AutoScanner carRadar = hero.AddComponent<AutoScanner>();

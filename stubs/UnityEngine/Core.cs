@@ -191,7 +191,7 @@ namespace UnityEngine
 		{
 			if (!activeInHierarchy) return;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb && !mb.m_Destroyed) Messages.Send(mb, methodName, value, true);
+				if (c is MonoBehaviour mb && !mb.m_Destroyed) Messages.Send(mb, methodName, value);
 		}
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{

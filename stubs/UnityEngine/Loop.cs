@@ -85,7 +85,7 @@ namespace UnityEngine
 
 		internal static void Quit()
 		{
-			foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.m_Destroyed) Messages.Send(mb, "OnApplicationQuit", null, false);
+			foreach (MonoBehaviour mb in behaviours.ToArray()) if (!mb.m_Destroyed) Messages.Send(mb, "OnApplicationQuit", null);
 			PlayerPrefs.Save();
 			Quitting = true;
 		}
@@ -95,7 +95,7 @@ namespace UnityEngine
 		static void RunStarts()
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (mb.m_Live && !mb.m_Started && !mb.m_Destroyed) { mb.m_Started = true; Messages.Send(mb, "Start", null, false); }
+				if (mb.m_Live && !mb.m_Started && !mb.m_Destroyed) { mb.m_Started = true; Messages.Send(mb, "Start", null); }
 		}
 
 		static void RunInvokes()
@@ -106,7 +106,7 @@ namespace UnityEngine
 				if (i.due > Time.time || !invokes.Contains(i)) continue;
 				if (i.target.m_Destroyed) { invokes.Remove(i); continue; }
 				if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
-				Messages.Send(i.target, i.method, null, false);
+				Messages.Send(i.target, i.method, null);
 			}
 		}
 
@@ -151,20 +151,17 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is MonoBehaviour mb) || mb.m_Destroyed || (only != null && mb != (object)only)) continue;
-					if (active && !mb.m_Awoken) { mb.m_Awoken = true; Messages.Send(mb, "Awake", null, false); }
+					if (active && !mb.m_Awoken) { mb.m_Awoken = true; Messages.Send(mb, "Awake", null); }
 					bool live = active && mb.m_Enabled && !mb.m_Destroyed;
-					if (live && !mb.m_Live) { mb.m_Live = true; Messages.Send(mb, "OnEnable", null, false); }
-					else if (!live && mb.m_Live) { mb.m_Live = false; Messages.Send(mb, "OnDisable", null, false); }
+					if (live && !mb.m_Live) { mb.m_Live = true; Messages.Send(mb, "OnEnable", null); }
+					else if (!live && mb.m_Live) { mb.m_Live = false; Messages.Send(mb, "OnDisable", null); }
 					if (!active) mb.StopAllCoroutines();
 				}
 			}
 		}
 
-		internal static void ScheduleDestroy(Object obj, float due)
-		{
-			if (due <= Time.time && obj is Component && !(obj is Transform)) { } // still removed at the end of the frame, as in the engine
-			destroys.Add((obj, due));
-		}
+		// Removed at the end of the frame it falls due in, as in the engine.
+		internal static void ScheduleDestroy(Object obj, float due) => destroys.Add((obj, due));
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -186,8 +183,8 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour mb)
 			{
-				if (mb.m_Live) { mb.m_Live = false; Messages.Send(mb, "OnDisable", null, false); }
-				if (mb.m_Awoken) Messages.Send(mb, "OnDestroy", null, false);
+				if (mb.m_Live) { mb.m_Live = false; Messages.Send(mb, "OnDisable", null); }
+				if (mb.m_Awoken) Messages.Send(mb, "OnDestroy", null);
 				mb.StopAllCoroutines();
 				invokes.RemoveAll(i => i.target == (object)mb);
 				behaviours.Remove(mb);
@@ -228,7 +225,7 @@ namespace UnityEngine
 		}
 
 		// Sends a message; a method that returns IEnumerator runs as a coroutine.
-		internal static void Send(MonoBehaviour mb, string name, object arg, bool viaSendMessage)
+		internal static void Send(MonoBehaviour mb, string name, object arg)
 		{
 			if (Find(mb.GetType(), name) == null) return;
 			Engine.Safe(() =>

@@ -144,7 +144,7 @@ namespace UnityEngine
 			if (forward.sqrMagnitude < 1e-12f) return identity;
 			Vector3 f = forward.normalized;
 			Vector3 r = Vector3.Cross(up, f);
-			if (r.sqrMagnitude < 1e-12f) r = Vector3.Cross(Vector3.forward, f).sqrMagnitude > 1e-12f ? Vector3.right : Vector3.right;
+			if (r.sqrMagnitude < 1e-12f) r = Vector3.right;  // looking straight up or down
 			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			// rotation matrix columns r, u, f

@@ -59,6 +59,31 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// From inside: the fight club's exit puts the hero out at once; the gym's offers the door, and
+	// CloseDoorHouse closes it behind him.
+	[Fact]
+	public void F1_an_exit_door_puts_the_hero_outside_and_one_numbered_0_offers_the_door_to_close()
+	{
+		Begin();
+		Go("FightClubDoor");
+		Do("press MainPlayer ClickHouse", "wait 5");
+		Go("FightClubDoorExit");
+		Assert.True(Named("CityLow").activeSelf);
+		Assert.False(Named("FightClub").activeSelf);
+		Assert.Equal(Named("FightClubDoorIn").transform.position, Scene.Hero.transform.position);
+
+		Go("GymDoor");
+		Do("press MainPlayer ClickHouse", "wait 5");
+		Go("GymDoorExit");
+		Assert.True(Scene.Hero.iconDoor.activeSelf);  // on the HUD, which the gym hides
+		Do("press MainPlayer CloseDoorHouse", "wait 3");
+		Assert.True(Named("CityLow").activeSelf);
+		Assert.False(Named("Gym").activeSelf);
+		Assert.Equal(Named("GymDoorIn").transform.position, Scene.Hero.transform.position);
+		Assert.True(Scene.Game.canvasGame.activeSelf);
+		NoErrors();
+	}
+
 	[Fact]
 	public void F2_the_boss_pays_and_hands_out_stashes_and_a_stash_drop_counts_one_down()
 	{

@@ -282,6 +282,25 @@ public class OnFootTests : Play
 		NoErrors();
 	}
 
+	// A police car (it cannot be stolen) drives into the hero standing on its lane: 10 off, he
+	// slips with the stick off, and gets up again.
+	[Fact]
+	public void B6_a_police_car_running_into_the_hero_costs_10_and_he_gets_up()
+	{
+		Play();
+		Hero.transform.position = new Vector3(-28f, 0f, -100f);
+		AutoMove car = Named("PoliceCar").GetComponent<AutoMove>();
+		car.SetCarOnRoadLine(Named("NorthIn").GetComponent<StrightA>(), null);
+		for (int i = 0; i < 100 && MainHero._LifePoints == 100; i++)
+			Do("wait 0.1");
+		Assert.Equal(90, MainHero._LifePoints);
+		Assert.Equal(0.9f, Hero.healthSlider.value);
+		Assert.True(Playing("Slip") && !Hero.joystickScript.enabled);
+		Do("wait 0.6");
+		Assert.True(Hero.joystickScript.enabled && !MainHero.isJabbing);
+		NoErrors();
+	}
+
 	[Fact]
 	public void B6_shot_dead_by_the_gunman_the_game_is_over_and_scene_0_starts_again()
 	{
