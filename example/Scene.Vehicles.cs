@@ -120,6 +120,30 @@ public static partial class Scene
 		fire.tankMuzzle = Obj("Muzzle", barrel);
 		root.SetActive(true);
 
+		// The shop's other vehicles (E5): the chopper, the pick-up and the roadster, parked like the moto and the car.
+		root = Root("MotoChop", new Vector3(105f, 0f, -10f), 0f);
+		AutoMove chop = Nav(root, new Vector3(0.6f, 1f, 2f), 2);
+		chop.isMoto = true;
+		Game.motoChopVisible = chop.gameObject;
+		shoufer = Motor(Game.motoChopDrive = Drive(root, "MotoChopDrive", new Vector3(0.6f, 1f, 2f), chop), chop);
+		shoufer.isMoto = true;
+		shoufer.TurnSteer = Obj("ChopSteer", Game.motoChopDrive);
+		shoufer.TurnBike = Obj("ChopFrame", Game.motoChopDrive);
+		root.SetActive(true);
+		foreach (string name in new[] { "PickUp", "Lotus" })
+		{
+			root = Root(name, new Vector3(name == "PickUp" ? 120f : 135f, 0f, -10f), 0f);
+			AutoMove parked = Nav(root, new Vector3(2f, 1.5f, 4f));
+			(parked.carFireNav = Obj(name + "Fire", parked.gameObject)).SetActive(false);
+			drive = Drive(root, name + "Drive", new Vector3(2f, 1.5f, 4f), parked);
+			Motor(drive, parked);
+			if (name == "PickUp")
+				(Game.pickUpVisible, Game.pickUpDrive) = (parked.gameObject, drive);
+			else
+				(Game.lotusVisible, Game.lotusDrive) = (parked.gameObject, drive);
+			root.SetActive(true);
+		}
+
 		// What the vehicles meet, in a row north of the car (a left turn and then straight on).
 		Zone("Water", new Vector3(180f, 0f, 120f), new Vector3(20f, 2f, 20f), false).layer = LayerMask.NameToLayer("Water");
 		Zone("Wall", new Vector3(140f, 0f, 110f), new Vector3(20f, 4f, 1f), false).layer = LayerMask.NameToLayer("Building");

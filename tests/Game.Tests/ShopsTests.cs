@@ -162,6 +162,14 @@ public class ShopsTests : Play
 		Assert.True(Vector3.Distance(Scene.Game.bikeVisible.transform.position, Scene.Hero.transform.position) < 5f);
 		Assert.EndsWith(";1;100", File.ReadAllLines(List("vehicle"))[0]);  // isActivated
 		Assert.False(Scene.Hero.iconSetPurchase.activeSelf);
+
+		// A car is looked for a place farther off: the roadster, the last of the list.
+		MainHero.currentMoney = 35000;
+		Do("press GameController ClickPurchaseCanvas", "press GameController ClickPurchaseVehicleCanvas", "wait 0.5",
+			"press CanvasShopVehicleDescription ChangeVehicle true", "press CanvasShopVehicleDescription ClickBuy", "press GameController ClickYesBuyCanvas",
+			"press GameController ClickPlayGame", "wait 0.5", "press MainPlayer ClickSetPurchase", "wait 1.5");
+		Assert.True(Vector3.Distance(Scene.Game.lotusVisible.transform.position, Scene.Hero.transform.position) < 8f);
+		Assert.EndsWith(";1;100", File.ReadAllLines(List("vehicle"))[5]);
 		NoErrors();
 	}
 
