@@ -68,17 +68,7 @@ public static partial class Scene
 		bike._CarForDrive.AddComponent<Cycle>().player = Hero;
 		root.SetActive(true);
 
-		// The moto: steered by the car joystick; the bars and the body lean on AutoMoveLeftRight.
-		root = Root("Moto", new Vector3(75f, 0f, -10f), 0f);
-		AutoMove moto = Nav(root, new Vector3(0.6f, 1f, 2f), 2);
-		moto.isMoto = true;
-		Game.motoVisible = moto.gameObject;
-		Game.motoDrive = drive = Drive(root, "MotoDrive", new Vector3(0.6f, 1f, 2f), moto);
-		shoufer = Motor(drive, moto);
-		shoufer.isMoto = true;
-		shoufer.TurnSteer = Obj("Steer", drive);
-		shoufer.TurnBike = Obj("Frame", drive);
-		root.SetActive(true);
+		(Game.motoVisible, Game.motoDrive) = Moto("Moto", 75f, "");
 
 		// The boat bike: its model's animator plays the turns and the tricks.
 		root = Root("BoatBike", new Vector3(90f, 0f, -10f), 0f);
@@ -121,15 +111,7 @@ public static partial class Scene
 		root.SetActive(true);
 
 		// The shop's other vehicles (E5): the chopper, the pick-up and the roadster, parked like the moto and the car.
-		root = Root("MotoChop", new Vector3(105f, 0f, -10f), 0f);
-		AutoMove chop = Nav(root, new Vector3(0.6f, 1f, 2f), 2);
-		chop.isMoto = true;
-		Game.motoChopVisible = chop.gameObject;
-		shoufer = Motor(Game.motoChopDrive = Drive(root, "MotoChopDrive", new Vector3(0.6f, 1f, 2f), chop), chop);
-		shoufer.isMoto = true;
-		shoufer.TurnSteer = Obj("ChopSteer", Game.motoChopDrive);
-		shoufer.TurnBike = Obj("ChopFrame", Game.motoChopDrive);
-		root.SetActive(true);
+		(Game.motoChopVisible, Game.motoChopDrive) = Moto("MotoChop", 105f, "Chop");
 		foreach (string name in new[] { "PickUp", "Lotus" })
 		{
 			root = Root(name, new Vector3(name == "PickUp" ? 120f : 135f, 0f, -10f), 0f);
@@ -227,6 +209,22 @@ public static partial class Scene
 	}
 
 	// The drive copy, tagged as the player's: what the hero sits in, parented, while driving.
+	// A moto: steered by the car joystick; the bars and the body lean on AutoMoveLeftRight.
+	// Gives its navigation copy and its drive copy.
+	static (GameObject, GameObject) Moto(string name, float x, string parts)
+	{
+		GameObject root = Root(name, new Vector3(x, 0f, -10f), 0f);
+		AutoMove moto = Nav(root, new Vector3(0.6f, 1f, 2f), 2);
+		moto.isMoto = true;
+		GameObject drive = Drive(root, name + "Drive", new Vector3(0.6f, 1f, 2f), moto);
+		AutoMainShoufer shoufer = Motor(drive, moto);
+		shoufer.isMoto = true;
+		shoufer.TurnSteer = Obj(parts + "Steer", drive);
+		shoufer.TurnBike = Obj(parts + "Frame", drive);
+		root.SetActive(true);
+		return (moto.gameObject, drive);
+	}
+
 	static GameObject Drive(GameObject parent, string name, Vector3 size, AutoMove nav)
 	{
 		GameObject drive = Obj(name, parent);
