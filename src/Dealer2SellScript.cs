@@ -42,6 +42,8 @@ public class Dealer2SellScript : MonoBehaviour
 
         gameControllerScript.city.SetActive(true);
         gameControllerScript.player.SetActive(true);
+        playerScript.UpdateTextMoney(0, false);
+        playerScript.SetDrugTextAndIcon();
 
         playerScript.ClickExitGym(true);
         MapScreen._MapClickFromStatus = 0;

@@ -59,6 +59,7 @@ public partial class PlayManagment : MonoBehaviour
 					if (_currentWayPoint > 0)
 					{
 						MainHero.currentMoney = item._moneyCount;
+						MainHero.currentBullets = item._bulletCount;
 						MainHero.currentBulletsRifle = item._bulletCountRifle;
 						MainHero.additionalTime = item._additionalTime;
 						MainHero._DangerPolice = item._currentStar;
@@ -181,6 +182,7 @@ public partial class PlayManagment : MonoBehaviour
 				else if (GameCode == 2)
 				{
 					MainHero.currentMoney = item._moneyCount;
+					MainHero.currentBullets = item._bulletCount;
 					MainHero.currentBulletsRifle = item._bulletCountRifle;
 					MainHero.additionalTime = item._additionalTime;
 					MainHero._DangerPolice = item._currentStar;

@@ -633,7 +633,7 @@ public class PopulationMove : MonoBehaviour {
                         } else {
                             // The first check corrects a stale state; the next two hide the low
                             // mesh entirely past the visible distance.
-                            if (!MainHero._IsSeatingInCar && (!isNowLowPoly || !highPolyMesh.activeSelf)) {
+                            if (!MainHero._IsSeatingInCar && (!isNowLowPoly || highPolyMesh.activeSelf)) {
                                 lowPolyMesh.SetActive(true);
                                 highPolyMesh.SetActive(false);
                                 isNowLowPoly = true;

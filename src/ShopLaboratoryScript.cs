@@ -225,7 +225,7 @@ public class ShopLaboratoryScript : MonoBehaviour
 		StartCoroutine(DownloadingBar());
 		yield return new WaitForSeconds(0.25f);
 		spriteList.Clear();
-		currentSprite = 0;
+		currentSprite = laboratoryIDClicked;
 		string nameBundle = "laboratory_list";
 		string dir = Application.persistentDataPath + "/Raw" + pathLaboratory;
 		tempPath = dir + nameBundle;
@@ -351,8 +351,6 @@ public class ShopLaboratoryScript : MonoBehaviour
 			if (DownloadCancelButton)
 				DownloadCancelButton.SetActive(false);
 			needInternetText.SetActive(false);
-			
-			currentSprite = 0;
 		}
 		else
 		{

@@ -51,6 +51,7 @@ public class CityTests : Play
 		Assert.Empty(walking);
 		Assert.False(man.gameObject.activeSelf);
 		Assert.True(man.isNowLowPoly);
+		Assert.False(man.lowPolyMesh.activeSelf);  // past the visible distance: no mesh shown
 		NoErrors();
 	}
 

@@ -11,6 +11,7 @@ public class MenuTests : Play
 		Do("press GameController ClickPlayGame", "press GameController SetNextWayPoint 7", "press GameController ClickRealyWantFood 1",
 			"press MainPlayer TakeDamageFromJabWhileJabbingOrDamage", "stick 1 0", "wait 1", "release", "wait 3");
 		Vector3 position = Scene.Hero.transform.position;
+		MainHero.currentBullets = 15;
 		Do("quit");
 
 		Start();
@@ -20,6 +21,7 @@ public class MenuTests : Play
 		Assert.Contains("HealthSlider: 0.95", hud);
 		Assert.Contains("TimeText: 00:05", hud);
 		Assert.Contains("waypoint 7", hud);
+		Assert.Equal(15, MainHero.currentBullets);
 		Assert.Equal(position, Scene.Hero.transform.position);
 		Assert.NotEqual(new Vector3(5f, 0f, 5f), position);
 		NoErrors();

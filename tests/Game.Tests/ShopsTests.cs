@@ -135,6 +135,8 @@ public class ShopsTests : Play
 		Assert.True(On(Scene.Game.canvasShopLaboratoryDescription, "buyButton").activeSelf);
 		Assert.Contains("Need to buy: a house with a garage", Do("press CanvasShopLaboratoryDescription ClickButton true", "show"));
 		Assert.False(On(Scene.Game.canvasShopLaboratoryDescription, "buyButton").activeSelf);
+		Assert.Contains("laboratorySelectedTitle: Garage Laboratory", Do("press CanvasShopLaboratoryDescription ClickExit",  // reopened on the pick
+			"press GameController ClickPurchaseCanvas", "press GameController ClickPurchaseLaboratoryCanvas", "wait 1", "show"));
 
 		Do("press CanvasShopLaboratoryDescription ClickButton false", "press CanvasShopLaboratoryDescription ClickBuy", "press GameController ClickYesBuyCanvas");
 		Assert.Equal(0, MainHero.currentMoney);
@@ -220,7 +222,7 @@ public class ShopsTests : Play
 		Assert.Equal(0, MainHero.currentStash);
 		Assert.Equal(510, MainHero.currentMoney);
 
-		Do("press CanvasDealer2 ClickExit", "wait 3");
+		Assert.Contains("MoneyText: $ 510", Do("press CanvasDealer2 ClickExit", "wait 3", "show"));
 		Assert.True(Scene.Game.canvasGame.activeSelf);
 		NoErrors();
 	}
