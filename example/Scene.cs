@@ -76,6 +76,7 @@ public static partial class Scene
 		hero.AddComponent<Rigidbody>().drag = 5f;  // as the ground would: a push (a car's, a blow's) dies out
 		hero.AddComponent<NavMeshAgent>().enabled = false;
 		Hero.animControll = hero.AddComponent<Animator>();
+		(Hero.bulletPosition = Obj("HeroMuzzle", hero)).transform.localPosition = new Vector3(0f, 1f, 0.5f);  // the gun in his hand, at arm's length
 		AutoScanner carRadar = hero.AddComponent<AutoScanner>();
 		Add<ParticleSystem>("Blood", hero);
 		Add<ScannerSearch>("ScannerSearch", hero);
