@@ -35,7 +35,6 @@ public static partial class Scene
 		car.carFireNav = Obj("CarFire", car.gameObject);
 		car.carFireNav.SetActive(false);
 		car.lowPolyMesh = Add<MeshRenderer>("LowPoly", car.gameObject).gameObject;
-		car.highPolyMesh = Add<MeshRenderer>("HighPoly", car.gameObject).gameObject;
 		car.carMeshNav = Obj("Mesh", car.highPolyMesh);
 		car.carMesh1Nav = Obj("Mesh1", car.highPolyMesh);
 		car.carMesh2Nav = Obj("Mesh2", car.highPolyMesh);
@@ -193,6 +192,7 @@ public static partial class Scene
 		move._IsReadyForGanged = true;
 		move.carRadarPoint = Obj(root.name + "Radar", nav);
 		move.carRadarPoint.tag = "CarRadarPoint";
+		move.highPolyMesh = Add<MeshRenderer>(root.name + "HighPoly", nav).gameObject;  // what the scripts level on getting out
 		float x = size.x / 2f + 1f, z = size.z / 2f + 1f;
 		Vector3[] seats = { new Vector3(x, 0f, z), new Vector3(0f, 0f, z), new Vector3(-x, 0f, z), new Vector3(-x, 0f, 0.3f), new Vector3(-x, 0f, -z) };
 		move.wayPointToThrowBarrelCarList = new Transform[5];  // the same ring, for the barrel
