@@ -26,8 +26,7 @@ public static partial class Scene
 		GameObject root = Root("Car", new Vector3(40f, 0f, 15f), 90f);
 		AutoMove car = Nav(root, new Vector3(2f, 1.5f, 4f));
 		GameObject drive = Drive(root, "CarDrive", new Vector3(2f, 1.5f, 4f), car);
-		AutoMainShoufer shoufer = Motor(drive, car);
-		shoufer.carSppedText = Hero.carSppedText.GetComponent<Text>();
+		Motor(drive, car);
 		Add<DverMove>("CarDoor", drive);
 		Game.carForBarrelVisible = car.gameObject;  // the pick-up for the barrel mission
 		Game.carForBarrelDrive = drive;
@@ -77,7 +76,7 @@ public static partial class Scene
 		Game.boatBikeDrive = boat._CarForDrive = drive = Drive(root, "BoatBikeDrive", new Vector3(1f, 1f, 3f), boat);
 		drive.AddComponent<AudioSource>();  // water loop
 		drive.AddComponent<AudioSource>();  // water stop
-		shoufer = Motor(drive, boat);
+		AutoMainShoufer shoufer = Motor(drive, boat);
 		shoufer.isBoatBike = true;
 		shoufer.startWaterFall = Add<ParticleSystem>("WaterTrail", drive);
 		Add<Animator>("BoatBikeModel", drive);
@@ -250,6 +249,8 @@ public static partial class Scene
 		shoufer.door = Obj("Door", drive);
 		shoufer.door.SetActive(false);
 		shoufer.accidentParticles = Add<ParticleSystem>("Smoke", drive);
+		if (!nav.isMoto && !nav.isTank)
+			shoufer.carSppedText = Hero.carSppedText.GetComponent<Text>();  // the HUD shows it for the cars and the boat bike
 		return shoufer;
 	}
 
