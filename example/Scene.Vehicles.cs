@@ -26,8 +26,7 @@ public static partial class Scene
 		GameObject root = Root("Car", new Vector3(40f, 0f, 15f), 90f);
 		AutoMove car = Nav(root, new Vector3(2f, 1.5f, 4f));
 		GameObject drive = Drive(root, "CarDrive", new Vector3(2f, 1.5f, 4f), car);
-		AutoMainShoufer shoufer = Motor(drive, car);
-		shoufer.carSppedText = Hero.carSppedText.GetComponent<Text>();
+		Motor(drive, car);
 		Add<DverMove>("CarDoor", drive);
 		Game.carForBarrelVisible = car.gameObject;  // the pick-up for the barrel mission
 		Game.carForBarrelDrive = drive;
@@ -35,7 +34,6 @@ public static partial class Scene
 		car.carFireNav = Obj("CarFire", car.gameObject);
 		car.carFireNav.SetActive(false);
 		car.lowPolyMesh = Add<MeshRenderer>("LowPoly", car.gameObject).gameObject;
-		car.highPolyMesh = Add<MeshRenderer>("HighPoly", car.gameObject).gameObject;
 		car.carMeshNav = Obj("Mesh", car.highPolyMesh);
 		car.carMesh1Nav = Obj("Mesh1", car.highPolyMesh);
 		car.carMesh2Nav = Obj("Mesh2", car.highPolyMesh);
@@ -78,7 +76,7 @@ public static partial class Scene
 		Game.boatBikeDrive = boat._CarForDrive = drive = Drive(root, "BoatBikeDrive", new Vector3(1f, 1f, 3f), boat);
 		drive.AddComponent<AudioSource>();  // water loop
 		drive.AddComponent<AudioSource>();  // water stop
-		shoufer = Motor(drive, boat);
+		AutoMainShoufer shoufer = Motor(drive, boat);
 		shoufer.isBoatBike = true;
 		shoufer.startWaterFall = Add<ParticleSystem>("WaterTrail", drive);
 		Add<Animator>("BoatBikeModel", drive);
@@ -193,6 +191,7 @@ public static partial class Scene
 		move._IsReadyForGanged = true;
 		move.carRadarPoint = Obj(root.name + "Radar", nav);
 		move.carRadarPoint.tag = "CarRadarPoint";
+		move.highPolyMesh = Add<MeshRenderer>(root.name + "HighPoly", nav).gameObject;  // what the scripts level on getting out
 		float x = size.x / 2f + 1f, z = size.z / 2f + 1f;
 		Vector3[] seats = { new Vector3(x, 0f, z), new Vector3(0f, 0f, z), new Vector3(-x, 0f, z), new Vector3(-x, 0f, 0.3f), new Vector3(-x, 0f, -z) };
 		move.wayPointToThrowBarrelCarList = new Transform[5];  // the same ring, for the barrel
@@ -250,6 +249,8 @@ public static partial class Scene
 		shoufer.door = Obj("Door", drive);
 		shoufer.door.SetActive(false);
 		shoufer.accidentParticles = Add<ParticleSystem>("Smoke", drive);
+		if (!nav.isMoto && !nav.isTank)
+			shoufer.carSppedText = Hero.carSppedText.GetComponent<Text>();  // the HUD shows it for the cars and the boat bike
 		return shoufer;
 	}
 
