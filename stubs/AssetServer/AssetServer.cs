@@ -31,14 +31,9 @@ public static class AssetServer
 					_ = Task.Run(() => Answer(client));
 				}
 			}
-			catch (Exception) { } // Stop ends the loop
+			catch (Exception) { } // a closed listener ends the loop
 		});
 		return ((IPEndPoint)listener.LocalEndpoint).Port;
-	}
-
-	public static void Stop()
-	{
-		listener.Stop();
 	}
 
 	static void Answer(TcpClient client)

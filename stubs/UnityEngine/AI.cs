@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.AI
 {
-	public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
-
 	public struct NavMeshHit
 	{
-		public Vector3 position, normal;
-		public float distance;
+		public Vector3 position;
 		public bool hit;
 	}
 
@@ -34,26 +31,18 @@ namespace UnityEngine.AI
 		internal static readonly List<NavMeshAgent> all = new List<NavMeshAgent>();
 		Vector3 m_Destination;
 		bool m_HasPath;
-		public float speed = 3.5f, acceleration = 8, angularSpeed = 120, stoppingDistance, baseOffset, radius = 0.5f, height = 2;
-		public bool isStopped, updateRotation = true, updatePosition = true, autoBraking = true, autoRepath = true;
-		public int areaMask = -1, avoidancePriority = 50;
-		public ObstacleAvoidanceType obstacleAvoidanceType;
+		public float speed = 3.5f, acceleration = 8, stoppingDistance, baseOffset;
+		public bool isStopped, updateRotation = true, updatePosition = true;
+		public int areaMask = -1;
 		public Vector3 velocity { get; set; }
 		public Vector3 destination { get => m_Destination; set { m_Destination = value; m_HasPath = true; } }
 		public bool SetDestination(Vector3 target) { destination = target; return true; }
-		public bool hasPath => m_HasPath;
 		public bool pathPending => false;
 		public bool isOnNavMesh => isActiveAndEnabled;
-		public bool isPathStale => false;
-		public Vector3 nextPosition => transform.position;
-		public Vector3 steeringTarget => m_Destination;
 		public float remainingDistance => m_HasPath ? Vector3.Distance(Flat(transform.position), Flat(m_Destination)) : 0;
 		public Vector3 desiredVelocity => m_HasPath && !isStopped && remainingDistance > stoppingDistance ? (Flat(m_Destination) - Flat(transform.position)).normalized * speed : Vector3.zero;
 		public void Stop() => isStopped = true;
 		public void Resume() => isStopped = false;
-		public void ResetPath() => m_HasPath = false;
-		public bool Warp(Vector3 p) { transform.position = p; return true; }
-		public void Move(Vector3 offset) => transform.position += offset;
 		public bool Raycast(Vector3 target, out NavMeshHit hit) => NavMesh.Raycast(transform.position, target, out hit, areaMask);
 		static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 
@@ -71,6 +60,4 @@ namespace UnityEngine.AI
 		}
 		internal static void StepAll(float dt) { foreach (NavMeshAgent a in all.ToArray()) a.Step(dt); }
 	}
-
-	public class NavMeshObstacle : Behaviour { public bool carving; }
 }

@@ -7,20 +7,16 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Object
 	{
 		static int nextId;
 		internal bool m_Destroyed;
-		internal bool m_DontDestroy;
 		readonly int m_Id = ++nextId;
 		string m_Name = "";
 		public virtual string name { get => m_Name; set => m_Name = value; }
-		public HideFlags hideFlags;
 		public int GetInstanceID() => m_Id;
 		public override string ToString() => $"{name} ({GetType().FullName})";
 		public override bool Equals(object o) => o is Object ob ? this == ob : o == null && m_Destroyed;
@@ -36,18 +32,15 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !IsNull(o);
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, (position, rotation));
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, (position, rotation));
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, position, rotation);
 
-		static Object Clone(Object original, Transform parent, bool worldStays, (Vector3, Quaternion)? at)
+		static Object Clone(Object original, Transform parent, Vector3 position, Quaternion rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
 			if (go == null) { Object copy = (Object)original.MemberwiseClone(); copy.m_Destroyed = false; copy.name = original.name + "(Clone)"; return copy; }
-			GameObject clone = Cloner.CloneHierarchy(go, parent, worldStays, at);
+			GameObject clone = Cloner.CloneHierarchy(go, parent, position, rotation);
 			if (original is GameObject) return clone;
 			return clone.components[go.components.IndexOf((Component)original)];
 		}
@@ -57,12 +50,6 @@ namespace UnityEngine
 		{
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, Time.time + t);
-		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -88,9 +75,7 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] types) : this(name, false) { foreach (Type t in types) AddComponent(t); }
 		internal GameObject(string name, bool isRect)
@@ -118,23 +103,12 @@ namespace UnityEngine
 		}
 		public bool activeSelf => m_Active;
 		public bool activeInHierarchy => !m_Destroyed && m_Active && (transform.m_Parent == null || transform.m_Parent.gameObject.activeInHierarchy);
-		public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
 		public void SetActive(bool value)
 		{
 			if (m_Active == value) return;
 			m_Active = value;
 			Engine.Refresh(this);
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
-			else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
-			else go.AddComponent<BoxCollider>();
-			return go;
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -152,7 +126,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.m_Destroyed && type.IsInstanceOfType(c));
 		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.m_Destroyed && c.GetType().Name == type);
 		public T[] GetComponents<T>() => components.Where(c => !c.m_Destroyed && c is T).Cast<T>().ToArray();
-		public Component[] GetComponents(Type type) => components.Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
 
 		// The object itself, active or not, then its children depth first; a child switched off (and
 		// what is under it) only when asked.
@@ -166,7 +139,6 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-		public Component GetComponentInChildren(Type type) => Subtree(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => Subtree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 		public T GetComponentInParent<T>()
@@ -175,27 +147,13 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponent<T>(); if (c != null && !(c is Object o && !o)) return c; }
 			return default;
 		}
-		public T[] GetComponentsInParent<T>()
-		{
-			var list = new List<T>();
-			for (Transform t = transform; t != null; t = t.m_Parent) list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
-
-		public bool CompareTag(string t) => tag == t;
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb && !mb.m_Destroyed) Messages.Send(mb, methodName, value);
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in Subtree(false).ToArray()) g.SendMessage(methodName, value, options);
 		}
 
 		public static GameObject Find(string name)
@@ -213,7 +171,6 @@ namespace UnityEngine
 			}
 			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 	}
@@ -226,22 +183,11 @@ namespace UnityEngine
 		public override string name { get => m_GameObject?.name ?? base.name; set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
 		public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public Component GetComponent(string type) => m_GameObject.GetComponent(type);
 		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-		public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
 		public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-		public T[] GetComponentsInParent<T>() => m_GameObject.GetComponentsInParent<T>();
 		public bool CompareTag(string t) => m_GameObject.tag == t;
 		public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions o) => m_GameObject.SendMessage(methodName, value, o);
-		public void SendMessage(string methodName, SendMessageOptions o) => m_GameObject.SendMessage(methodName, o);
-		public void BroadcastMessage(string methodName, object value = null) => m_GameObject.BroadcastMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -260,9 +206,6 @@ namespace UnityEngine
 		internal bool m_Awoken, m_Live, m_Started;
 		internal Action m_Update, m_FixedUpdate, m_LateUpdate, m_AnimatorMove;
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-		public bool useGUILayout = true;
-
-		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -278,57 +221,24 @@ namespace UnityEngine
 			c.Advance();
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value) => StartCoroutine(Messages.Call(this, methodName, value) as IEnumerator);
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_Coroutines.ToArray()) if (c.Routine == routine) c.Stop(); }
-		public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-		public void StopCoroutine(string methodName) { foreach (Coroutine c in m_Coroutines.ToArray()) if (c.MethodName == methodName) c.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop(); }
 
-		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, repeat = -1 });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == (object)this);
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == (object)this && i.method == methodName);
-		public bool IsInvoking() => Engine.invokes.Any(i => i.target == (object)this);
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-		public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-	}
+	public class ScriptableObject : Object { }
 
 	public static class Debug
 	{
 		public static bool Quiet;
 		public static void Log(object message) { if (!Quiet) Console.WriteLine(message); }
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogWarning(object message) => Log("Warning: " + message);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception e) { Engine.exceptions.Add(e); Console.Error.WriteLine(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 b) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void Break() { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type a, Type b) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
+	[AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
 }

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -28,8 +27,7 @@ namespace UnityEngine
 
 		public static void LoadScene(int index)
 		{
-			SceneManager.current = index;
-			foreach (GameObject go in objects.ToArray()) if (!go.m_DontDestroy && go.transform.m_Parent == null) DestroyNow(go);
+			foreach (GameObject go in objects.ToArray()) if (go.transform.m_Parent == null) DestroyNow(go);
 			Time.levelStart = Time.time;
 			BuildScene?.Invoke(index);
 		}
@@ -243,12 +241,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < until;
-	}
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -256,25 +248,10 @@ namespace UnityEngine
 		public bool MoveNext() => keepWaiting;
 		public void Reset() { }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => !predicate();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => predicate();
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1 : 0;
-		public bool allowSceneActivation = true;
-		public int priority;
 		public event Action<AsyncOperation> completed;
 		internal void Complete() { isDone = true; completed?.Invoke(this); }
 	}
@@ -284,8 +261,6 @@ namespace UnityEngine
 		internal enum Wait { Frame, FixedUpdate, EndOfFrame }
 		readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal IEnumerator Routine { get; }
-		internal string MethodName { get; }
 		internal bool Done { get; private set; }
 		object waitingOn;
 		float resumeAt;
@@ -293,8 +268,7 @@ namespace UnityEngine
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			this.owner = owner; Routine = routine; stack.Push(routine);
-			MethodName = routine.GetType().Name.TrimStart('<').Split('>')[0];
+			this.owner = owner; stack.Push(routine);
 		}
 
 		internal void Stop()
@@ -346,17 +320,14 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static double now, fixedNow, real;
+		static double now, fixedNow;
 		public static float time => (float)now;
 		public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
 		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float fixedTime => (float)fixedNow;
 		public static float timeScale { get; set; } = 1;
-		public static float realtimeSinceStartup => (float)real;
-		public static float unscaledTime => realtimeSinceStartup;
 		public static float timeSinceLevelLoad => time - levelStart;
-		public static float smoothDeltaTime => deltaTime;
 		public static int frameCount { get; private set; }
 		internal static float levelStart, frameDelta;
 		internal static bool inFixed;
@@ -365,12 +336,11 @@ namespace UnityEngine
 		{
 			frameCount++;
 			unscaledDeltaTime = dt;
-			real += dt;
 			frameDelta = dt * timeScale;
 			now += (double)dt * timeScale;
 			if (timeScale > 0) fixedNow += fixedDeltaTime;
 		}
-		internal static void Reset() { now = 0; fixedNow = 0; real = 0; frameCount = 0; levelStart = 0; timeScale = 1; frameDelta = 0; }
+		internal static void Reset() { now = 0; fixedNow = 0; frameCount = 0; levelStart = 0; timeScale = 1; frameDelta = 0; }
 	}
 
 	// Instantiate's copy: the hierarchy with its components; serialized field values copied, references into the hierarchy pointing at the copies.
@@ -378,7 +348,7 @@ namespace UnityEngine
 	{
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static GameObject CloneHierarchy(GameObject original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
+		internal static GameObject CloneHierarchy(GameObject original, Transform parent, Vector3 position, Quaternion rotation)
 		{
 			var map = new Dictionary<Object, Object>();
 			var pairs = new List<(Component from, Component to)>();
@@ -386,8 +356,7 @@ namespace UnityEngine
 			root.name = original.name + "(Clone)";
 			root.m_Active = false;
 			if (parent != null) root.transform.SetParent(parent, false);
-			if (at.HasValue) { root.transform.position = at.Value.pos; root.transform.rotation = at.Value.rot; }
-			else if (parent != null && worldStays) { root.transform.position = original.transform.position; root.transform.rotation = original.transform.rotation; }
+			root.transform.position = position; root.transform.rotation = rotation;
 			foreach (var (from, to) in pairs) CopyFields(from, to, map);
 			foreach (var (from, to) in pairs) Engine.Added(to);
 			root.m_Active = original.m_Active;

@@ -77,7 +77,6 @@ namespace UnityEngine.Networking
 		protected readonly MemoryStream received = new MemoryStream();
 		public bool isDone { get; internal set; }
 		public byte[] data => received.ToArray();
-		public string text => System.Text.Encoding.UTF8.GetString(data);
 		internal virtual bool Receive(byte[] d, int n) { received.Write(d, 0, n); return true; }
 		internal virtual void Complete() { isDone = true; }
 		public virtual void Dispose() { }
@@ -88,11 +87,9 @@ namespace UnityEngine.Networking
 	public class DownloadHandlerScript : DownloadHandler
 	{
 		internal readonly int bufferSize;
-		public DownloadHandlerScript() { bufferSize = 4096; }
 		public DownloadHandlerScript(byte[] preallocatedBuffer) { bufferSize = preallocatedBuffer.Length; }
 		protected virtual bool ReceiveData(byte[] data, int dataLength) => true;
 		protected virtual void CompleteContent() { }
-		protected virtual void ReceiveContentLength(int contentLength) { }
 		internal override bool Receive(byte[] d, int n) => ReceiveData(d, n);
 		internal override void Complete() { CompleteContent(); isDone = true; }
 	}
@@ -100,8 +97,6 @@ namespace UnityEngine.Networking
 	public class DownloadHandlerAssetBundle : DownloadHandler
 	{
 		public DownloadHandlerAssetBundle(string url, uint crc) { }
-		public AssetBundle assetBundle => AssetBundle.LoadFromMemory(data);
-		public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
 	}
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
@@ -111,18 +106,15 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequest : IDisposable
 	{
-		public string url, method = "GET";
+		public string url;
 		public DownloadHandler downloadHandler;
-		public int timeout;
 		public bool isDone { get; private set; }
 		public long responseCode { get; private set; }
 		public string error { get; private set; }
 		public bool isNetworkError => error != null && responseCode == 0;
 		public bool isHttpError => responseCode >= 400;
 		public ulong downloadedBytes { get; private set; }
-		public float downloadProgress => isDone ? 1 : 0;
 		public UnityWebRequest(string url) { this.url = url; }
-		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 		public static UnityWebRequest Get(string url) => new UnityWebRequest(url) { downloadHandler = new DownloadHandlerBuffer() };
 
 		public UnityWebRequestAsyncOperation Send() => SendWebRequest();
@@ -141,15 +133,12 @@ namespace UnityEngine.Networking
 			});
 			return op;
 		}
-		public void Abort() { }
 		public void Dispose() => downloadHandler?.Dispose();
 	}
 
 	public static class UnityWebRequestAssetBundle
 	{
 		public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest(uri) { downloadHandler = new DownloadHandlerAssetBundle(uri, 0) };
-		public static UnityWebRequest GetAssetBundle(string uri, uint crc) => GetAssetBundle(uri);
-		public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc) => GetAssetBundle(uri);
 	}
 }
 
@@ -160,15 +149,8 @@ namespace UnityEngine
 		readonly Networking.UnityWebRequest request;
 		public WWW(string url) { this.url = url; request = Networking.UnityWebRequest.Get(url); request.SendWebRequest(); }
 		public string url { get; }
-		public bool isDone => request.isDone;
 		public override bool keepWaiting => !request.isDone;
-		public float progress => request.downloadProgress;
-		public string error => request.error;
 		public byte[] bytes => request.downloadHandler.data;
-		public string text => request.downloadHandler.text;
-		public int bytesDownloaded => (int)request.downloadedBytes;
-		public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
-		public AssetBundle assetBundle => AssetBundle.LoadFromMemory(bytes);
 		public void Dispose() => request.Dispose();
 	}
 
@@ -218,11 +200,7 @@ namespace UnityEngine
 
 		public Object[] LoadAllAssets() => assets.ToArray();
 		public T[] LoadAllAssets<T>() where T : Object => assets.OfType<T>().ToArray();
-		public Object[] LoadAllAssets(Type type) => assets.Where(type.IsInstanceOfType).ToArray();
 		public T LoadAsset<T>(string name) where T : Object => assets.OfType<T>().FirstOrDefault(a => string.Equals(a.name, Path.GetFileNameWithoutExtension(name), StringComparison.OrdinalIgnoreCase));
-		public Object LoadAsset(string name) => LoadAsset<Object>(name);
-		public string[] GetAllAssetNames() => assets.Select(a => a.name).ToArray();
-		public bool Contains(string name) => LoadAsset(name) != null;
 		public void Unload(bool unloadAllLoadedObjects) { if (unloadAllLoadedObjects) foreach (Object a in assets) a.m_Destroyed = true; assets.Clear(); m_Destroyed = true; }
 	}
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 	[Flags]
 	public enum RigidbodyConstraints
 	{
@@ -17,15 +15,11 @@ namespace UnityEngine
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
 	}
 
-	public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
-
 	public class Collider : Component
 	{
 		internal bool m_Enabled = true;
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		public bool isTrigger;
-		public PhysicMaterial material, sharedMaterial;
-		public float contactOffset;
 		public Rigidbody attachedRigidbody
 		{
 			get { for (Transform t = transform; t != null; t = t.m_Parent) { Rigidbody rb = t.gameObject.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; }
@@ -48,7 +42,6 @@ namespace UnityEngine
 		}
 		internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 		public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
-		public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
 		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = default;
@@ -88,23 +81,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider
-	{
-		public bool convex;
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7;
-		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public bool isKinematic, useGravity = true, freezeRotation;
 		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
-		public Vector3 centerOfMass;
-		bool sleeping;
-		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode)
@@ -118,28 +100,13 @@ namespace UnityEngine
 				case ForceMode.Impulse: velocity += force / mass; break;
 				default: velocity += force; break;
 			}
-			sleeping = false;
-		}
-		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-		public void AddForce(float x, float y, float z, ForceMode mode) => AddForce(new Vector3(x, y, z), mode);
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? torque / (mode == ForceMode.Impulse ? mass : 1) : torque * Time.fixedDeltaTime; }
-		public void AddExplosionForce(float force, Vector3 position, float radius, float upwards = 0, ForceMode mode = ForceMode.Force)
-		{
-			Vector3 d = transform.position - position;
-			if (d.magnitude > radius) return;
-			AddForce((d.normalized + Vector3.up * upwards).normalized * force * (1 - d.magnitude / Math.Max(radius, 1e-3f)), mode);
 		}
 		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() => sleeping;
-		public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
 
 		internal void Integrate(float dt)
 		{
-			if (isKinematic || sleeping || !gameObject.activeInHierarchy) return;
+			if (isKinematic || !gameObject.activeInHierarchy) return;
 			velocity *= Math.Max(0f, 1f - drag * dt);  // drag takes away that share of the speed each second; at 1 / dt or more it stops the body
 			angularVelocity *= Math.Max(0f, 1f - angularDrag * dt);
 			Vector3 v = velocity;
@@ -158,8 +125,6 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider { get; internal set; }
-		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
 	public struct ContactPoint
@@ -172,20 +137,13 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
-		public ContactPoint GetContact(int i) => contacts[i];
-		public int contactCount => contacts.Length;
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = ~0;
-		public const int IgnoreRaycastLayer = 4;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool queriesHitTriggers = true;
 		internal static readonly List<Collider> colliders = new List<Collider>();
 		internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
@@ -193,8 +151,6 @@ namespace UnityEngine
 
 		internal static void Reset() { colliders.Clear(); bodies.Clear(); touching.Clear(); }
 		internal static void Removed(Collider c) { colliders.Remove(c); touching.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c); }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 
 		// One fixed step: bodies move, then pairs that begin or stop overlapping get their messages.
 		internal static void Simulate(float dt)
@@ -265,18 +221,5 @@ namespace UnityEngine
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
 			=> Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask, q);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-			=> Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-			=> Raycast(ray, out _, maxDistance, layerMask);
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Hits(ray, maxDistance, layerMask).ToArray();
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, (end - start).magnitude, layerMask);
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-			=> colliders.Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0 && (c.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-			=> Raycast(origin, direction, out hit, maxDistance, layerMask);
 	}
 }

@@ -7,63 +7,41 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Mouse0 = 323, Mouse1 = 324 }
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public struct Touch
 	{
 		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
-	// The host sets what the player's fingers, mouse and keys do.
+	// The host sets what the player's fingers, mouse and buttons do.
 	public static class Input
 	{
 		static Touch[] touchList = new Touch[0];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly HashSet<string> buttons = new HashSet<string>();
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static readonly bool[] mouse = new bool[3];
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled = true;
 
 		public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		public static void SetButton(string name, bool down) { if (down) buttons.Add(name); else buttons.Remove(name); }
-		public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
 		public static void SetMouse(Vector3 position, int button, bool down) { mousePosition = position; if (button >= 0 && button < 3) mouse[button] = down; }
-		internal static void Reset() { touchList = new Touch[0]; axes.Clear(); buttons.Clear(); keys.Clear(); Array.Clear(mouse, 0, 3); mousePosition = Vector3.zero; }
+		internal static void Reset() { touchList = new Touch[0]; axes.Clear(); buttons.Clear(); Array.Clear(mouse, 0, 3); mousePosition = Vector3.zero; }
 
 		public static int touchCount => touchList.Length;
-		public static Touch[] touches => touchList.ToArray();
 		public static Touch GetTouch(int index) => touchList[index];
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
 		public static float GetAxisRaw(string name) => Math.Sign(GetAxis(name));
 		public static bool GetButton(string name) => buttons.Contains(name);
-		public static bool GetButtonDown(string name) => buttons.Contains(name);
-		public static bool GetButtonUp(string name) => false;
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => false;
-		public static bool GetMouseButton(int b) => mouse[b];
-		public static bool GetMouseButtonDown(int b) => mouse[b];
-		public static bool GetMouseButtonUp(int b) => false;
 	}
 
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1920;
 		public static int height { get; private set; } = 1080;
-		public static float dpi => 400;
-		public static int sleepTimeout;
-		public static bool fullScreen = true;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class Application
 	{
@@ -79,15 +57,6 @@ namespace UnityEngine
 		}
 		public static void SetPersistentDataPath(string path) { dataDir = path; PlayerPrefs.Reload(); }
 		public static string dataPath => Path.Combine(ProjectRoot(), "Assets");
-		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isMobilePlatform => true;
-		public static bool isEditor => false;
-		public static string version => "1.0";
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 		public static void Quit() => Engine.Quit();
 
 		// The folder that holds Assets/: the current one or the nearest parent that has it.
@@ -130,9 +99,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) => Values.Remove(key);
-		public static void DeleteAll() => Values.Clear();
 		public static void Save()
 		{
 			var inv = System.Globalization.CultureInfo.InvariantCulture;
@@ -145,7 +111,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; }
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 		public TextAsset(string text) { this.text = text; }
 	}
 
@@ -159,38 +124,23 @@ namespace UnityEngine
 				return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
 			return null;
 		}
-		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public int buildIndex;
-		public string name => "Scene" + buildIndex;
-		public bool isLoaded => true;
-	}
-
 	public enum LoadSceneMode { Single, Additive }
 
 	// The scene's objects go and the host builds scene n again at the end of the frame.
 	public static class SceneManager
 	{
-		internal static int current;
-		public static Scene GetActiveScene() => new Scene { buildIndex = current };
-		public static int sceneCountInBuildSettings => 1;
 		public static void LoadScene(int index) => LoadScene(index, LoadSceneMode.Single);
 		public static void LoadScene(int index, LoadSceneMode mode) { Engine.pendingScene = index; }
-		public static void LoadScene(string name) => LoadScene(0);
 		public static AsyncOperation LoadSceneAsync(int index)
 		{
 			Engine.pendingScene = index;
 			return Engine.pendingSceneOp = new AsyncOperation();
 		}
-		public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(0);
 	}
 }
 

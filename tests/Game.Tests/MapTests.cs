@@ -169,7 +169,7 @@ public class MapTests : Play
 		Assert.Contains("Inventory: Key, Coin, -, -", Do("press Inventory AddItem Key", "press Inventory AddItem Coin", "show"));
 		Assert.Contains("Inventory: Key, Coin, Key, Key", Do("press Inventory AddItem Key", "press Inventory AddItem Key", "press Inventory AddItem Coin", "show"));  // full: dropped
 		Assert.Contains("Inventory: -, Coin, Key, Key", Do("press Inventory RemoveItem Key", "show"));  // the first only
-		ConditionCollection conditions = ScriptableObject.CreateInstance<ConditionCollection>();
+		ConditionCollection conditions = new ConditionCollection();
 		Assert.True(conditions.CheckAndReact());
 		conditions.reactionCollection = Named("Reaction");
 		Assert.False(conditions.CheckAndReact());

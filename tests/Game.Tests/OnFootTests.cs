@@ -29,7 +29,8 @@ public class OnFootTests : Play
 	// The hero is put back at the start, facing north.
 	static void Back()
 	{
-		Hero.transform.SetPositionAndRotation(new Vector3(5f, 0f, 5f), Quaternion.identity);
+		Hero.transform.position = new Vector3(5f, 0f, 5f);
+		Hero.transform.rotation = Quaternion.identity;
 		Do("wait 0.3");
 	}
 

@@ -119,8 +119,8 @@ public class VehiclesTests : Play
 		Transform moto = Named("MotoDrive").transform;
 		Vector3 start = moto.position;
 		Do("press MotoDrive AutoMoveLeftRight -1", "stick 0 1", "wait 1");
-		Assert.Equal(330f, Named("Steer").transform.localEulerAngles.z, 1);
-		Assert.Equal(15f, Named("Frame").transform.localEulerAngles.z, 1);
+		Assert.Equal(330f, Named("Steer").transform.localRotation.eulerAngles.z, 1);
+		Assert.Equal(15f, Named("Frame").transform.localRotation.eulerAngles.z, 1);
 		Assert.True(Vector3.Distance(start, moto.position) > 2f);
 
 		Board("BoatBike");
