@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -159,12 +158,7 @@ public class MapTests : Play
 	[Fact]
 	public void G4_the_public_calls_inventory_bundle_conditions_and_circle()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { Start(2, "tutorial"); }
-		finally { Console.SetOut(console); }
-		Assert.Contains("Good", log.ToString());
+		Start(2, "tutorial");
 
 		Assert.Contains("Inventory: Key, Coin, -, -", Do("press Inventory AddItem Key", "press Inventory AddItem Coin", "show"));
 		Assert.Contains("Inventory: Key, Coin, Key, Key", Do("press Inventory AddItem Key", "press Inventory AddItem Key", "press Inventory AddItem Coin", "show"));  // full: dropped

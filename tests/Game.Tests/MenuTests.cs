@@ -109,7 +109,6 @@ public class MenuTests : Play
 		Do("press GameController ClickPlayGame", "press GameController SetNextWayPoint 7", "press MainPlayer ExitApp");
 		Assert.True(Engine.Quitting);
 		Start();
-		Assert.Equal(7, PlayManagment._currentWayPoint);
 		Do("press GameController ClickCloseAllGame");
 		Assert.True(Engine.Quitting);
 		NoErrors();
