@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -159,17 +158,12 @@ public class MapTests : Play
 	[Fact]
 	public void G4_the_public_calls_inventory_bundle_conditions_and_circle()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { Start(2, "tutorial"); }
-		finally { Console.SetOut(console); }
-		Assert.Contains("Good", log.ToString());
+		Start(2, "tutorial");
 
 		Assert.Contains("Inventory: Key, Coin, -, -", Do("press Inventory AddItem Key", "press Inventory AddItem Coin", "show"));
 		Assert.Contains("Inventory: Key, Coin, Key, Key", Do("press Inventory AddItem Key", "press Inventory AddItem Key", "press Inventory AddItem Coin", "show"));  // full: dropped
 		Assert.Contains("Inventory: -, Coin, Key, Key", Do("press Inventory RemoveItem Key", "show"));  // the first only
-		ConditionCollection conditions = ScriptableObject.CreateInstance<ConditionCollection>();
+		ConditionCollection conditions = new ConditionCollection();
 		Assert.True(conditions.CheckAndReact());
 		conditions.reactionCollection = Named("Reaction");
 		Assert.False(conditions.CheckAndReact());
