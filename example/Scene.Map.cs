@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
@@ -13,9 +12,9 @@ public static partial class Scene
 {
 	public static ETCTouchPad MapPad;  // the map's pan pad, moved by `pad` while the map is open
 
-	// The map canvas (MapScreen, the pinch zoom), its camera looking down on the city, the vehicles
-	// and the barrel of the scene or a place of its own for each of its transforms, and the info
-	// bubble: background, then an icon and a text for each code.
+	// The map canvas (MapScreen, the pinch zoom), its camera looking down on the city, the vehicles,
+	// the barrel and the places of the scene for its transforms, and the info bubble: background,
+	// then an icon and a text for each code.
 	static partial void AddMap()
 	{
 		GameObject canvas = Game.canvasMap;
@@ -27,14 +26,10 @@ public static partial class Scene
 		map.houseListLocations = Game.GetComponent<PropertyManagmentScript>()._HouseList.Select(h => h.transform).ToArray();
 		(map.bikeTransform, map.SkiJetTransform, map.BarrelTransform, map.PickUpTruckTransform) =
 			(Place(Game.bikeVisible), Place(Game.boatBikeVisible), Place(Game.barrel), Place(Game.carForBarrelVisible));
-		int n = 0;
-		foreach (FieldInfo f in typeof(MapScreen).GetFields())
-			if (f.FieldType == typeof(Transform) && f.GetValue(map) == null && f.Name != "targetTransform")
-			{
-				Transform place = Obj(f.Name, city).transform;
-				place.position = new Vector3(40f * ++n, 0f, -30f * n);
-				f.SetValue(map, place);
-			}
+		// The places of the buttons: the tank, the lab the barrel goes to (the garage behind door 35), the car garage,
+		// the gym's and the fight club's doors, Tuco's (the briefcase handover, door 31) and the dealer's.
+		(map.TankTransform, map.LaboratoryTransform, map.GarageCarTransform, map.MmaGymTransform, map.MmaFightClubTransform, map.tucoSalamancaTransform, map.dealer2Transform) =
+			(Place("TankNav"), Place("Garage"), Place("CarGarage"), Place("GymDoor"), Place("FightClubDoor"), Place("Door31"), Place("DealerDoor"));
 		map.messageBack = Add<Image>("MessageBack", canvas).gameObject;
 		for (int i = 1; i <= 9; i++)
 			Add<Image>("BubbleIcon" + i, map.messageBack);
@@ -68,6 +63,11 @@ public static partial class Scene
 	static Transform Place(GameObject g)
 	{
 		return g ? g.transform : null;
+	}
+
+	static Transform Place(string name)
+	{
+		return Objects.Find(g => g.name == name).transform;
 	}
 
 	// The scene builder for --scene.

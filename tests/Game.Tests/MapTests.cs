@@ -24,7 +24,7 @@ public class MapTests : Play
 		Assert.Contains("view 60", Do("press CanvasMap SetPlus", "wait 0.4", "show"));
 		Assert.Contains("camera at (500, 50)", Do("pad 1 1", "wait 6", "release", "show"));
 		Do("press CanvasMap SetTankTransformLocation", "wait 1.1");
-		Assert.Equal(Xz(Named("TankTransform")), Xz(Scene.Game.mapCamera));
+		Assert.Equal(Xz(Named("TankNav")), Xz(Scene.Game.mapCamera));
 		Do("press CanvasMap ClickGoalPosition", "wait 1.1");
 		Assert.Equal(Xz(Named("WayPtn1")), Xz(Scene.Game.mapCamera));
 		Assert.Contains("BubbleText2: Go to the house", Do("press CanvasMap ClickIcon 2", "show"));
