@@ -50,7 +50,8 @@ public static partial class Scene
 			door.house = house;
 			door.doorOpen = Obj(name + "Leaf", go).transform;
 			door.backDoor = Obj(name + "Back", go).transform;
-			door.pointInDoorOpen = Obj(name + "Step", go).transform;
+			door.pointInDoorOpen = Obj(name + "Step", go).transform;  // before the leaf, clear of the trigger (the hero is 0.5 round)
+			door.pointInDoorOpen.localPosition = new Vector3(0f, 0f, -2.5f);
 			door.pointIn = Obj(name + "In", go).transform;  // outside, clear of the trigger
 			door.pointIn.localPosition = new Vector3(0f, 0f, -3f);
 			if (house != null)

@@ -46,7 +46,7 @@ public class InteriorsTests : Play
 		Assert.DoesNotContain("prompt:", Do("show"));
 
 		Go("Door1");
-		Do("press MainPlayer ClickHouse", "wait 4");
+		Do("press MainPlayer ClickHouse", "wait 5");  // he steps back to the door's step, clear of its trigger, first
 		Assert.False(Named("CityLow").activeSelf);
 		Assert.True(Named("BossHouse").activeSelf);
 		Assert.Equal(Named("BossHouse").transform.position, Scene.Hero.transform.position);
@@ -120,7 +120,7 @@ public class InteriorsTests : Play
 		RadarOn(31);
 
 		Go("Door32");
-		Do("press MainPlayer ClickHouse", "wait 26");  // the boss takes the case and sets out the barrel
+		Do("press MainPlayer ClickHouse", "wait 27");  // the boss takes the case and sets out the barrel
 		Assert.False(MainHero._IsBriefCaseInHand);
 		Assert.Contains("MoneyText: $ 5010", Do("show"));
 		Assert.True(Named("MethBarrel").activeInHierarchy);
