@@ -53,7 +53,7 @@ public static class Host
 		Statics.Restore();
 		Scene.GameCode = game;
 		Directory.CreateDirectory(dataFolder);
-		Application.SetPersistentDataPath(dataFolder);
+		Application.SetPersistentDataPath(Path.GetFullPath(dataFolder));
 		if (port == 0)
 		{
 			AssetServer.MakeBundles(Bundles);
@@ -64,6 +64,7 @@ public static class Host
 		Engine.BuildScene = Scene.Named(scene);
 		Engine.LoadScene(0);
 		Engine.Run(0.1f);
+		Directory.SetCurrentDirectory(Root());  // the tutorial's first frame runs in the data folder (its bundle)
 	}
 
 	// The project's root, where Assets/ is: the engine's working folder.

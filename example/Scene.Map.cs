@@ -2,6 +2,7 @@
 // by name (--scene): the house image download tool (testDB, job G2) and the tutorial scripts (G4).
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -109,7 +110,10 @@ public static partial class Scene
 	static void Tutorial(int index)
 	{
 		NewScene();
-		AssetServer.Bundle(Application.dataPath, "AssetBundles/AssetBundles", 0, "MyObject");  // made at the start, not kept
+		// The bundle LoadFromFileExample reads from dataPath (the Assets of the engine's working folder): made in the
+		// run's data folder, which this scene starts in (Host goes back after the first frames).
+		AssetServer.Bundle(Path.Combine(Application.persistentDataPath, "Assets"), "AssetBundles/AssetBundles", 0, "MyObject");
+		Directory.SetCurrentDirectory(Application.persistentDataPath);
 		GameObject cam = Obj("Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 20f, 0f);
