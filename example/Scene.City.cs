@@ -53,13 +53,12 @@ public static partial class Scene
 		Hero.policeCarAdditional = new[] { Officers(Car("PoliceCarA", police, true, new Vector3(-100f, 0f, 60f)), police, 1).gameObject,
 			Officers(Car("PoliceCarB", police, true, new Vector3(60f, 0f, 100f)), police, 1).gameObject };
 		// The extra police cars come by the road: put on it as the traffic puts its cars (SetCarOnRoadLine, which fills their
-		// points), given now what their Starts would take (the agent, the lane's points) and the speed it resets.
+		// points), given now what their Starts would take (the agent, the lane's points).
 		eastOut.pointList = eastOut.GetComponentsInChildren<AutoTarget>().Select(p => p.transform).ToArray();
 		foreach (AutoMove car in police.GetComponentsInChildren<AutoMove>())
 		{
 			car.nav = car.GetComponent<NavMeshAgent>();
 			car.SetCarOnRoadLine(eastOut, null);
-			car.nav.speed = 15f;
 		}
 		Hero.policeCarFirstAdditional.SetActive(false);  // until the wanted level calls them
 		foreach (GameObject car in Hero.policeCarAdditional)
