@@ -52,6 +52,7 @@ public static partial class Scene
 		// The sports car the developer's button brings (its count stays 4), parked as the vehicles are.
 		GameObject root = Root("Lamborgini", new Vector3(150f, 0f, 100f), 0f);
 		AutoMove car = Nav(root, new Vector3(2f, 1.2f, 4.5f));
+		car.isBought = true;
 		Game.lamborginiVisible = car.gameObject;
 		(car.carFireNav = Obj("CarFire", car.gameObject)).SetActive(false);
 		Motor(Game.lamborginiDrive = Drive(root, "LamborginiDrive", new Vector3(2f, 1.2f, 4.5f), car), car);

@@ -60,6 +60,7 @@ public static partial class Scene
 		root = Root("Bike", new Vector3(60f, 0f, -10f), 0f);
 		AutoMove bike = Nav(root, new Vector3(0.5f, 1f, 2f), 2);
 		bike.isBike = true;
+		bike.isBought = true;  // the shop's (E5), as each vehicle it sells
 		Game.bikeDrive = bike._CarForDrive = Drive(Obj("BikeRig", root), "BikeDrive", new Vector3(0.5f, 1f, 2f), bike);
 		Game.bikeVisible = bike.gameObject;
 		bike._CarForDrive.AddComponent<bicycle_code>().outsideControls = Hero.controlHubScript;
@@ -114,6 +115,7 @@ public static partial class Scene
 		{
 			root = Root(name, new Vector3(name == "PickUp" ? 120f : 135f, 0f, -10f), 0f);
 			AutoMove parked = Nav(root, new Vector3(2f, 1.5f, 4f));
+			parked.isBought = true;
 			(parked.carFireNav = Obj(name + "Fire", parked.gameObject)).SetActive(false);
 			drive = Drive(root, name + "Drive", new Vector3(2f, 1.5f, 4f), parked);
 			Motor(drive, parked);
@@ -215,6 +217,7 @@ public static partial class Scene
 		GameObject root = Root(name, new Vector3(x, 0f, -10f), 0f);
 		AutoMove moto = Nav(root, new Vector3(0.6f, 1f, 2f), 2);
 		moto.isMoto = true;
+		moto.isBought = true;
 		GameObject drive = Drive(root, name + "Drive", new Vector3(0.6f, 1f, 2f), moto);
 		AutoMainShoufer shoufer = Motor(drive, moto);
 		shoufer.isMoto = true;

@@ -51,6 +51,7 @@ public static partial class Scene
 		Fill(Hero);
 		Fill(Hero.GetComponent<AutoScanner>());
 		Fill(Hero.GetComponentInChildren<ScannerSearch>());
+		Obj("SceneStart").AddComponent<SceneStart>();
 	}
 
 	// What each group of jobs adds to the scene, in Scene.<Group>.cs.
@@ -87,6 +88,7 @@ public static partial class Scene
 	{
 		GameObject gc = Obj("GameController");
 		Game = gc.AddComponent<PlayManagment>();
+		Game.enabled = false;  // starts last (SceneStart): the menu it opens hides the hero and the city
 		Game.GameCode = GameCode;
 		gc.AddComponent<Vocebulary>();
 		PropertyManagmentScript property = gc.AddComponent<PropertyManagmentScript>();
@@ -310,5 +312,15 @@ public static partial class Scene
 				continue;
 			f.SetValue(c, v);
 		}
+	}
+}
+
+// The scene's last script: every other script of the scene has started in the first frame when
+// its Start lets the game controller start, which hides what the menu covers.
+public class SceneStart : MonoBehaviour
+{
+	void Start()
+	{
+		Scene.Game.enabled = true;
 	}
 }

@@ -442,7 +442,9 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
                 StartCoroutine(Shoot());
                 return;
             }
-            // Toggling activated off and on resets the shoot joystick after an empty trigger pull.
+            // An empty trigger pull lifts the block again, and toggling activated off and on
+            // resets the shoot joystick.
+            UpButtonNotMoving(false);
             joystickShootScript.activated = false;
             joystickShootScript.activated = true;
             shootEmptyAudio.Play();
@@ -463,6 +465,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             StartCoroutine(Shoot());
             return;
         }
+        UpButtonNotMoving(false);
         joystickShootScript.activated = false;
         joystickShootScript.activated = true;
         if (!shootEmptyAudio.isPlaying)

@@ -34,6 +34,8 @@ namespace UnityEngine.AI
 		public float speed = 3.5f, acceleration = 8, stoppingDistance, baseOffset;
 		public bool isStopped, updateRotation = true, updatePosition = true;
 		public int areaMask = -1;
+		// Disabled, the agent leaves the navigation mesh with its path and its stop: enabled again, it starts without them.
+		public new bool enabled { get => base.enabled; set { if (!value) { m_HasPath = false; isStopped = false; } base.enabled = value; } }
 		public Vector3 velocity { get; set; }
 		public Vector3 destination { get => m_Destination; set { m_Destination = value; m_HasPath = true; } }
 		public bool SetDestination(Vector3 target) { destination = target; return true; }

@@ -16,6 +16,8 @@ public class MapTests : Play
 	public void G1_the_map_opens_on_the_hero_zooms_pans_centres_shows_the_mission_bubble_pinches_and_closes()
 	{
 		Start();
+		Do("press GameController ClickMapCanvas", "wait 1.1", "press GameController ClickStartCanvas");  // from the menu, before Play
+		NoErrors();
 		OpenMap();
 		Assert.Contains("returnT: Return", Do("show"));
 		Assert.Equal(Xz(Scene.Hero.gameObject), Xz(Scene.Game.mapCamera));

@@ -202,6 +202,9 @@ public class OnFootTests : Play
 		Assert.True(Hero.shootEmptyAudio.isPlaying);
 		Assert.False(MainHero._IsJabStrikeShootNow);
 		Assert.False(Man("StreetFighter").isDead);
+		float z = At.z;
+		Do("stick 0 -1", "wait 1", "release");
+		Assert.True(At.z < z - 1f);  // the stick walks him as before the pull
 		NoErrors();
 	}
 

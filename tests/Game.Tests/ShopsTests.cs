@@ -172,6 +172,8 @@ public class ShopsTests : Play
 			"press GameController ClickPlayGame", "wait 0.5", "press MainPlayer ClickSetPurchase", "wait 1.5");
 		Assert.True(Vector3.Distance(Scene.Game.lotusVisible.transform.position, Scene.Hero.transform.position) < 8f);
 		Assert.EndsWith(";1;100", File.ReadAllLines(List("vehicle"))[5]);
+		Do("press MainPlayer ClickAuto", "wait 8");
+		Assert.Equal(Scene.Game.lotusDrive.transform, Scene.Hero.transform.parent);  // the player's: it boards
 		NoErrors();
 	}
 
