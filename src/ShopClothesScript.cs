@@ -294,7 +294,12 @@ public class ShopClothesScript : MonoBehaviour
             {
                 DownloadCancelButton.SetActive(false);
             }
-            needInternetText.SetActive(false);
+            if (spriteList.Count == 0) // the bundle did not load: offer "try again", as a failed download does
+            {
+                Resp = "Problem with Internet, click here to try again";
+                needInternetText.GetComponentInChildren<Text>().text = Resp;
+            }
+            needInternetText.SetActive(spriteList.Count == 0);
             ClickButton(0); // подсвечиваем первый элемент -  -начало- ui пагинации
         }
         else // если ошибка
@@ -347,6 +352,7 @@ public class ShopClothesScript : MonoBehaviour
     public void ClickTryAgain()
     {
         IsDownloading = false;
+        if (bundle1 != null) { bundle1.Unload(true); } // a bundle still loaded cannot be loaded again
         if (bundle2 != null) { bundle2.Unload(true); }
 
         StartCoroutine(InstantiateClothesList());
@@ -365,6 +371,7 @@ public class ShopClothesScript : MonoBehaviour
 
     public void ClickButton(int id)
     {
+        if (spriteList.Count == 0) { return; } // nothing loaded: the page offers "try again"
         currentSprite = id;
         clothesIDClicked = currentSprite;
 

@@ -99,6 +99,20 @@ public class ShopsTests : Play
 		NoErrors();
 	}
 
+	// A list bundle left broken in the save folder (an interrupted download) does not load: the page offers "try again".
+	[Fact]
+	public void E2_a_clothes_list_that_does_not_load_offers_try_again()
+	{
+		Directory.CreateDirectory(Path.Combine(Data, "Raw", "shop", "clothes_sale"));
+		File.WriteAllText(Path.Combine(Data, "Raw", "shop", "clothes_sale", "clothes_list"), "not a bundle");
+		Start();
+		Assert.Contains("NeedInternetText: Problem with Internet, click here to try again",
+			Do("press GameController ClickPurchaseCanvas", "press GameController ClickPurchaseClothesCanvas", "wait 1", "show"));
+		Assert.DoesNotContain("NeedInternetText", Do("press CanvasShopClothesDescription ClickTryAgain", "wait 1", "show"));
+		Assert.Equal("clothes8", Picture(Named("ClothesPicture8")).name);
+		NoErrors();
+	}
+
 	// Reopened, the shop shows the bat and offers the bat, whatever was picked before.
 	[Fact]
 	public void E3_guns_give_the_weapon_or_the_rounds_and_the_shop_reopens_on_the_bat()
