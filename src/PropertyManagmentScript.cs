@@ -195,6 +195,7 @@ public class PropertyManagmentScript : MonoBehaviour
             gD.isBought = 0;
         }
 
+        ShopGunScript.SaveGunListToTextData();
         ShopGunScript.FillGunList();
     }
 

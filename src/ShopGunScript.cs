@@ -117,6 +117,22 @@ public class ShopGunScript : MonoBehaviour {
         return isError;
     }
 
+    public static void SaveGunListToTextData()
+    {
+        string filePath = Application.persistentDataPath + "/Raw" + ShopGunScript.pathGun + "gunList.txt";
+        if (!File.Exists(filePath))
+        {
+            if (CreateFileGunList()) return;
+        }
+
+        StreamWriter sw = new StreamWriter(filePath, false);
+        foreach (GunDescription gn in _GunList)
+        {
+            sw.WriteLine(gn.isBought.ToString() + ";" + gn.gunName + ";" + gn.price.ToString() + ";" + gn.bulletsQuantity.ToString());
+        }
+        sw.Close();
+    }
+
     public IEnumerator InstantiateGunList()
     {
         FillGunList();

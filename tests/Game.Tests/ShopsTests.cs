@@ -251,11 +251,12 @@ public class ShopsTests : Play
 		Own("clothes", 3, 7);
 		Own("laboratory", 1);
 		Own("vehicle", 1);
+		Own("gun", 2);
 		Start();
 		Assert.True(Named("House7").activeSelf);
 		Do("press GameController ClickRealyWantRemove 1", "wait 1");
 
-		foreach (string kind in new[] { "house", "clothes", "laboratory", "vehicle" })
+		foreach (string kind in new[] { "house", "clothes", "laboratory", "vehicle", "gun" })
 			Assert.All(File.ReadAllLines(List(kind)), line => Assert.True(line == "" || line.StartsWith("0;")));
 		Assert.False(Named("House7").activeSelf);
 		Assert.False(Scene.Game.GetComponent<PropertyManagmentScript>().goldenBracelet.activeSelf);
