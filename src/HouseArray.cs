@@ -39,7 +39,7 @@ public class House {
     s = str.Split(';');
     // Lines with seven or fewer fields are ignored, leaving defaults; int.Parse throws on
     // non-numeric fields. An address containing ';' shifts every later field.
-    if (s != null && s.GetLength(0) > 6)
+    if (s != null && s.GetLength(0) > 7)
     {
       houseID = int.Parse(s[0]);
       houseAddress = s[1];

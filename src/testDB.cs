@@ -65,7 +65,10 @@ public class testDB : MonoBehaviour {
         using (WWW www = new WWW(url))
         {
             yield return www;
-            File.WriteAllBytes(imgName, www.bytes);
+            // A failed download writes nothing, so the image is still missing at the next start.
+            if (string.IsNullOrEmpty(www.error)) {
+                File.WriteAllBytes(imgName, www.bytes);
+            }
             downloadedQuantity += 1;
             textDownload.text = downloadedQuantity.ToString() + " / " + needDownloadQuantity.ToString();
             Debug.Log(downloadedQuantity);

@@ -151,6 +151,7 @@ namespace UnityEngine
 		public string url { get; }
 		public override bool keepWaiting => !request.isDone;
 		public byte[] bytes => request.downloadHandler.data;
+		public string error => request.error;
 		public void Dispose() => request.Dispose();
 	}
 

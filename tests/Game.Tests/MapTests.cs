@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.UI;
 using Xunit;
 
@@ -113,6 +114,34 @@ public class MapTests : Play
 
 		Start(2, "db");
 		Assert.Equal("", Named("TextDownload").GetComponent<Text>().text);
+		NoErrors();
+	}
+
+	// A failed download writes no image, so the next start fetches it; a house line still without its image folder is passed over.
+	[Fact]
+	public void G2_a_failed_image_download_leaves_the_image_missing_and_a_seven_field_house_line_is_passed_over()
+	{
+		Start(2, "db");  // the working folder and the asset server
+		string db = "Assets/Resources/db/house.txt", houses = File.ReadAllText(db), host = WebHosts.Map["downloads.example"];
+		try
+		{
+			File.AppendAllText(db, "10;3 Oak Lane;9000;3;2;1200;0\n");
+			foreach (string image in Directory.GetFiles(HouseArray.pathImage, "*.jpg", SearchOption.AllDirectories))
+				File.Delete(image);
+			WebHosts.Map["downloads.example"] = "127.0.0.1:1";  // nothing listens there
+			Start(2, "db");
+			Do("wait 1");
+			Assert.Empty(Directory.GetFiles(HouseArray.pathImage, "*.jpg", SearchOption.AllDirectories));
+			WebHosts.Map["downloads.example"] = host;
+			Start(2, "db");
+			Do("wait 1");
+			Assert.Equal("27 / 27", Named("TextDownload").GetComponent<Text>().text);
+		}
+		finally
+		{
+			File.WriteAllText(db, houses);
+			WebHosts.Map["downloads.example"] = host;
+		}
 		NoErrors();
 	}
 
