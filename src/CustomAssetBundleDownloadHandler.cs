@@ -15,7 +15,7 @@ public class CustomAssetBundleDownloadHandler : DownloadHandlerScript
     protected override bool ReceiveData(byte[] data, int dataLength)
     {
         if (_fileStream == null)
-            _fileStream = File.OpenWrite(_targetFilePath);
+            _fileStream = File.Create(_targetFilePath);
         _fileStream.Write(data, 0, dataLength);
         return true;
 
@@ -24,5 +24,11 @@ public class CustomAssetBundleDownloadHandler : DownloadHandlerScript
     {
         if (_fileStream != null)
             _fileStream.Close();
+    }
+    public override void Dispose()
+    {
+        if (_fileStream != null)
+            _fileStream.Close();
+        base.Dispose();
     }
 }
