@@ -50,6 +50,8 @@ public class ClickHouseButtonScript : MonoBehaviour
 
     private CustomAssetBundleDownloadHandler handle;
 
+    private UnityWebRequest request;
+
     public Material playerMaterial;
 
     public GameObject laboratoryButton;
@@ -191,7 +193,7 @@ public class ClickHouseButtonScript : MonoBehaviour
             else
                 hostAddress = hostAddressAndroidPhone + houseIDClicked.ToString();
 
-            UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
+            request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
             request.downloadHandler = handle;
             yield return request.Send();
             if (!request.isDone || request.isHttpError || request.isNetworkError)
@@ -211,6 +213,7 @@ public class ClickHouseButtonScript : MonoBehaviour
 
                 isError = true;
             }
+            request.Dispose();
         }
 
         if (DownloadCancelButton)
@@ -325,6 +328,8 @@ public class ClickHouseButtonScript : MonoBehaviour
 
     public void ClickDownloadCancel()
     {
+        if(request != null)
+            request.Abort();
         if(handle != null)
             handle.Dispose();
 

@@ -42,6 +42,7 @@ public class ShopClothesScript : MonoBehaviour
 
     public static int clothesForPlayer = 0; // для объекта сложной одежды, которая учитывается при инициализации объектов в начальном камвасе
     private CustomAssetBundleDownloadHandler handle;
+    private UnityWebRequest request;
 
     private static bool IsDownloading = false;
     public static List<ClothesDescription> _ClothesList = new List<ClothesDescription>();
@@ -194,7 +195,7 @@ public class ShopClothesScript : MonoBehaviour
 
             hostAddress = hostAddressClothesAndroid + assetBundle_1;
 
-            UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
+            request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
 
             request.downloadHandler = handle;
 
@@ -212,6 +213,7 @@ public class ShopClothesScript : MonoBehaviour
                 try { File.Delete(tempPath); } catch (System.Exception e) { } // удаляем файл, который не скачался и выходим из цикла  
                 isError = true;
             }
+            request.Dispose();
         }
 
         if (!isError) /// если существует файл или "request.isDone"
@@ -360,6 +362,7 @@ public class ShopClothesScript : MonoBehaviour
 
     public void ClickDownloadCancel()
     {
+        request.Abort();
         handle.Dispose();
         IsDownloading = false;
         try { File.Delete(tempPath); } catch (System.Exception e) { } // удаляем файл, который не скачался и выходим из цикла
@@ -497,7 +500,7 @@ public class ShopClothesScript : MonoBehaviour
 
             hostAddress = ShopHouseListClick.hostAddressClothesAndroid + (clothesIDClicked + 1).ToString();
 
-            UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
+            request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
             request.downloadHandler = handle;
             yield return request.Send();
 
@@ -512,6 +515,7 @@ public class ShopClothesScript : MonoBehaviour
                 try { File.Delete(tempPath); } catch (System.Exception e) { } // удаляем файл, который не скачался и выходим из цикла  
                 isError = true;
             }
+            request.Dispose();
         }
 
         if (DownloadCancelButton != null) { DownloadCancelButton.SetActive(false); }

@@ -37,6 +37,7 @@ public class ShopGunScript : MonoBehaviour {
     public Text buyCanvasYesText;
     public PlayManagment _controlScript;
     CustomAssetBundleDownloadHandler handle;
+    UnityWebRequest request;
 
 	// Use this for initialization
 
@@ -171,7 +172,7 @@ public class ShopGunScript : MonoBehaviour {
             }
             handle = new CustomAssetBundleDownloadHandler(tempPath);
 
-            UnityWebRequest request = null;
+            request = null;
             string adr = "";
                 
             adr = ShopGunScript.hostAddressGunAndroid + fileName;
@@ -194,6 +195,7 @@ public class ShopGunScript : MonoBehaviour {
                 }
                 isError = true;
             }
+            request.Dispose();
         }
         if (!isError)
         {
@@ -320,6 +322,7 @@ public class ShopGunScript : MonoBehaviour {
 
     public void ClickDownloadCancel()
     {
+        request.Abort();
         handle.Dispose();
         IsDownloading = false;
         try

@@ -252,7 +252,7 @@ public class ShopLaboratoryScript : MonoBehaviour
 			handle = new CustomAssetBundleDownloadHandler(tempPath);
 			string hostAddress = "";
 			hostAddress = hostAddressLaboratoryAndroid + nameBundle;
-			UnityWebRequest request = UnityWebRequestAssetBundle.GetAssetBundle (hostAddress);
+			request = UnityWebRequestAssetBundle.GetAssetBundle (hostAddress);
 			request.downloadHandler = handle;
 			yield return request.Send ();
 			if (!request.isDone
@@ -265,6 +265,7 @@ public class ShopLaboratoryScript : MonoBehaviour
 				}
 				IsError = true;
 			}
+			request.Dispose();
 		}
 		
 		if (IsError == false)
@@ -397,9 +398,11 @@ public class ShopLaboratoryScript : MonoBehaviour
 	
 	// cancel of wait download of dlc
 	private CustomAssetBundleDownloadHandler handle;
+	private UnityWebRequest request;
 	private string		tempPath="";
 	public void ClickDownloadCancel()
 	{
+		request.Abort();
 		handle.Dispose();
 		IsDownloading = false;
 		// delete file downloaded wrong

@@ -114,17 +114,20 @@ namespace UnityEngine.Networking
 		public bool isNetworkError => error != null && responseCode == 0;
 		public bool isHttpError => responseCode >= 400;
 		public ulong downloadedBytes { get; private set; }
+		bool aborted;
+		UnityWebRequestAsyncOperation op;
 		public UnityWebRequest(string url) { this.url = url; }
 		public static UnityWebRequest Get(string url) => new UnityWebRequest(url) { downloadHandler = new DownloadHandlerBuffer() };
 
 		public UnityWebRequestAsyncOperation Send() => SendWebRequest();
 		public UnityWebRequestAsyncOperation SendWebRequest()
 		{
-			var op = new UnityWebRequestAsyncOperation { webRequest = this };
+			op = new UnityWebRequestAsyncOperation { webRequest = this };
 			DownloadHandler h = downloadHandler ?? (downloadHandler = new DownloadHandlerBuffer());
 			int chunk = h is DownloadHandlerScript s ? s.bufferSize : 65536;
-			WebHosts.Fetch(url, chunk, (d, n) => { downloadedBytes += (ulong)n; h.Receive(d, n); }, (code, err) =>
+			WebHosts.Fetch(url, chunk, (d, n) => { if (!aborted) { downloadedBytes += (ulong)n; h.Receive(d, n); } }, (code, err) =>
 			{
+				if (aborted) return;
 				responseCode = code;
 				error = err ?? (code >= 400 ? "HTTP/1.1 " + code : null);
 				h.Complete();
@@ -133,6 +136,8 @@ namespace UnityEngine.Networking
 			});
 			return op;
 		}
+		// As the engine's: a request in flight ends at once with an error; its handler gets no more data.
+		public void Abort() { if (isDone) return; aborted = true; error = "Request aborted"; isDone = true; op?.Complete(); }
 		public void Dispose() => downloadHandler?.Dispose();
 	}
 

@@ -138,6 +138,22 @@ public class ShopsTests : Play
 		NoErrors();
 	}
 
+	// Cancelled while the gun list is on its way, the download stops: "try again" stays and no bundle is kept.
+	[Fact]
+	public void E3_a_cancelled_gun_list_download_stops_and_offers_try_again()
+	{
+		Start();
+		Do("press GameController ClickPurchaseCanvas", "press GameController ClickPurchaseGunCanvas");
+		GameObject cancel = On(Scene.Game.canvasShopGunDescription, "DownloadCancelButton");
+		for (int frame = 0; frame < 50 && !cancel.activeSelf; frame++)
+			Do("wait 0");  // a frame at a time, to the one that sends the request
+		Do("press CanvasShopGunDescription ClickDownloadCancel", "wait 1");
+		Assert.Contains("NeedInternetText: Problem with Internet, click here to try again", Do("show"));
+		Assert.False(File.Exists(Path.Combine(Data, "Raw", "shop", "gun_sale", "gun_list")));
+		Assert.Contains("gunSelectedTitle: Baseball Bat", Do("press CanvasShopGunDescription ClickTryAgain", "wait 1", "show"));
+		NoErrors();
+	}
+
 	[Fact]
 	public void E4_a_laboratory_is_bought_for_an_owned_house_of_its_tier()
 	{
