@@ -323,6 +323,8 @@ public class ClickHouseButtonScript : MonoBehaviour
     public void ClickTryAgain()
     {
         IsDownloading = false;
+        if (bundle != null) // a bundle still loaded cannot be loaded again
+            bundle.Unload(true);
         StartCoroutine(InstantiateObject2());
     }
 

@@ -14,6 +14,7 @@ public class LoadFromFileExample : MonoBehaviour
 
         var prefab = myLoadedAssetBundle.LoadAsset<GameObject>("MyObject");
         myLoadedAssetBundle.LoadAllAssets();
+        myLoadedAssetBundle.Unload(false); // the loaded assets stay; the bundle can be loaded again
         Debug.Log("Good");
     }
 }

@@ -61,7 +61,7 @@ public class ShopGunScript : MonoBehaviour {
         while (!sr.EndOfStream)
         {
             string[] record = sr.ReadLine().Split(';');
-            if (record == null || record.GetLength(0) < 3)
+            if (record == null || record.GetLength(0) < 4)
             {
                 break;
             }
@@ -315,6 +315,8 @@ public class ShopGunScript : MonoBehaviour {
     public void ClickTryAgain()
     {
         IsDownloading = false;
+        if (bundle1 != null) // a bundle still loaded cannot be loaded again
+            bundle1.Unload(true);
         if (bundle2 != null)
             bundle2.Unload(true);
         StartCoroutine(InstantiateGunList());
@@ -341,6 +343,10 @@ public class ShopGunScript : MonoBehaviour {
 
     public void ClickButton(bool isRightButton)
     {
+        if (spriteList.Count == 0)
+        {
+            return;
+        }
         if (isRightButton)
         {
             currentSprite++;

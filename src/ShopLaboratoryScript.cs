@@ -108,7 +108,7 @@ public class ShopLaboratoryScript : MonoBehaviour
 		{
 			string[] str = reader.ReadLine().Split(new char[]{';'});
 			
-			if (str == null || str.GetLength(0) < 3)
+			if (str == null || str.GetLength(0) < 7)
 				break;
 			
 			LaboratoryDescription item = new LaboratoryDescription();
@@ -393,6 +393,8 @@ public class ShopLaboratoryScript : MonoBehaviour
 	public void ClickTryAgain()
 	{
 		IsDownloading = false;
+		if (bundle1 != null) // a bundle still loaded cannot be loaded again
+			bundle1.Unload (true);
 		StartCoroutine(InstantiateLaboratoryList());
 	}
 	
@@ -416,6 +418,8 @@ public class ShopLaboratoryScript : MonoBehaviour
 	// buttons
 	public void ClickButton (bool isRightButton)
 	{
+		if (spriteList.Count == 0)
+			return;
 		if (isRightButton)
 			currentSprite ++;
 		else
