@@ -156,8 +156,7 @@ public static partial class Scene
 		enemy.AddComponent<EntireObjectMovement>();
 		EntityManager manager = Obj("EnemyManager").AddComponent<EntityManager>();
 		manager.enemy = enemy;
-		manager.playerHealth = Obj("GameOver");
-		manager.playerHealth.SetActive(false);
+		manager.playerHealth = Obj("PlayerHealth");  // active while the player lives
 		manager.spawnPoints = new[] { Obj("SpawnPoint1").transform, Obj("SpawnPoint2").transform };
 		manager.spawnPoints[0].position = new Vector3(15f, 0f, 15f);
 		manager.spawnPoints[1].position = new Vector3(-15f, 0f, 15f);

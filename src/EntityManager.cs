@@ -24,8 +24,8 @@ public class EntityManager : MonoBehaviour
     /// </summary>
     void Spawn()
     {
-        // If the player health object is active, don't spawn.
-        if (playerHealth.activeSelf)
+        // If the player health object is inactive (the player is dead), don't spawn.
+        if (!playerHealth.activeSelf)
             return;
 
         // Find a random index between zero and one less than the number of spawn points.

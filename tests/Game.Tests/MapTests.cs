@@ -150,8 +150,8 @@ public class MapTests : Play
 		float distance = enemy.position.magnitude;
 		Do("wait 1");
 		Assert.Equal(distance - 3f, enemy.position.magnitude, 2);
-		Named("GameOver").SetActive(true);
-		Assert.Contains("Enemies: 1", Do("wait 3", "show"));  // none spawned while the game is over
+		Named("PlayerHealth").SetActive(false);
+		Assert.Contains("Enemies: 1", Do("wait 3", "show"));  // none spawned once the player is dead
 
 		Assert.Contains("Walker: at (5, 3)", Do("mouse 1210 690 true", "wait 4", "show"));
 		NoErrors();
