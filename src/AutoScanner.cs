@@ -57,7 +57,7 @@ public class AutoScanner : MonoBehaviour
 
         for (int i = 0; i < borderObjects.Count; i++)
         {
-            helpTransform.LookAt(trackedObjects[i].transform);
+            helpTransform.LookAt(borderObjects[i].transform.parent);
 
             borderObjects[i].transform.position = (transform.position + switchDistance * helpTransform.forward);
             borderObjects[i].layer = LayerMask.NameToLayer("RadarCar");

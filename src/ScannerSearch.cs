@@ -5,6 +5,7 @@ public class ScannerSearch : MonoBehaviour
 {
     private List<GameObject> radarObjects = new List<GameObject>();
     private List<GameObject> borderObjects = new List<GameObject>();
+    private List<GameObject> borderTargets = new List<GameObject>();
 
     public static List<GameObject> trackedObjects = new List<GameObject>();
 
@@ -28,7 +29,7 @@ public class ScannerSearch : MonoBehaviour
 
         for (int i = 0; i < borderObjects.Count; i++)
         {
-            this.helpTransform.LookAt(trackedObjects[i].transform);
+            this.helpTransform.LookAt(borderTargets[i].transform);
             borderObjects[i].transform.position = this.transform.position + this.switchDistance * this.helpTransform.forward;
             borderObjects[i].transform.rotation = Quaternion.Euler(90, 0, -this.cameraWatchTransform.rotation.eulerAngles.y);
             if (i == 1)
@@ -46,6 +47,7 @@ public class ScannerSearch : MonoBehaviour
             Destroy(borderObjects[i]);
         }
         borderObjects.Clear();
+        borderTargets.Clear();
         for (int i = 0; i < trackedObjects.Count; i++)
         {
             if (trackedObjects[i] != null)
@@ -63,6 +65,7 @@ public class ScannerSearch : MonoBehaviour
                     this.borderObjects.Add(borderObject);
                     this.radarObjects.Add(borderObject);
                 }
+                this.borderTargets.Add(trackedObjects[i]);
             }
         }
     }

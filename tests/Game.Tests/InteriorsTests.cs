@@ -147,6 +147,20 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// In a scene with no car mark at hand the mission radar's one marker points at the target.
+	[Fact]
+	public void F2_with_no_car_mark_the_radar_marker_points_at_the_mission_target()
+	{
+		Begin();
+		ScannerSearch radar = Scene.Hero.GetComponentInChildren<ScannerSearch>();
+		radar.switchDistance = 10f;  // the marker 10 from the hero toward its target
+		Named("CarRadarPoint").SetActive(false);
+		Do("press MainPlayer SetRadarPoint", "press GameController SetNextWayPoint 4", "wait 0.5");
+		Vector3 toTarget = Named("TargetRadarPoint").transform.position - radar.helpTransform.position;
+		Assert.Equal(radar.transform.position + 10f * toTarget.normalized, GameObject.Find("targetPrefab(Clone)").transform.position);
+		NoErrors();
+	}
+
 	// Storyline 1: the hero is let into the dealer's house by its door, then the cutscene runs as a
 	// caller would start it.
 	[Theory]
