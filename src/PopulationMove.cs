@@ -1366,6 +1366,7 @@ public class PopulationMove : MonoBehaviour {
                 }
             }
             // In water or when fleeing a tank, armed people run the route instead of chasing.
+            // Unarmed sidewalk people running away keep the escape point they were sent to.
             if (!AutoMainShoufer.isInTankNow) {
                 if (isHavePistol || isHaveKnife || isGangster || isHaveMachineGun) {
                     if (!MainHero.IsInWater) {
@@ -1375,11 +1376,11 @@ public class PopulationMove : MonoBehaviour {
                         nav.destination = points[currentPoint].position;
                         nav.stoppingDistance = 0f;
                     }
-                } else {
+                } else if (isInTraffic || !_IsRunAway) {
                     nav.destination = points[currentPoint].position;
                     nav.stoppingDistance = 0f;
                 }
-            } else {
+            } else if (isInTraffic || !_IsRunAway || isHavePistol || isHaveKnife || isGangster || isHaveMachineGun) {
                 nav.destination = points[currentPoint].position;
                 nav.stoppingDistance = 0f;
             }

@@ -55,6 +55,32 @@ public class CityTests : Play
 		NoErrors();
 	}
 
+	// Two sidewalk men who only run, each with a way out, one off any route and one on the sidewalk's: a man killed
+	// near them sends both running, the second to his way out.
+	[Fact]
+	public void C1_sidewalk_men_flee_a_killing_to_their_way_out_with_a_route_or_without()
+	{
+		Start();
+		GameObject fighter = Named("StreetFighter");
+		PopulationMove[] men = new PopulationMove[2];
+		for (int i = 0; i < 2; i++)
+		{
+			men[i] = UnityEngine.Object.Instantiate(fighter, fighter.transform.position + new Vector3(3f + 2f * i, 0f, 0f), Quaternion.identity).GetComponent<PopulationMove>();
+			men[i].canFight = false;
+			men[i].pointsForEscape = new[] { Named("WayPtn3").transform };
+		}
+		men[1].currentLine = Named("WalkNorth").GetComponent<StrightA>();
+		Do("press GameController ClickPlayGame", "wait 0.5");
+		for (int i = 0; i < 10 && !fighter.GetComponent<PopulationMove>().isDead; i++)
+			Strike("StreetFighter");  // a strike is refused while the hero is hit
+		Vector3 way = Named("WayPtn3").transform.position;
+		float far = Vector3.Distance(way, men[1].transform.position);
+		Do("wait 1");
+		Assert.All(men, man => Assert.True(man._IsRunAway && man.CurrentState == 2));
+		Assert.True(Vector3.Distance(way, men[1].transform.position) < far - 2f);
+		NoErrors();
+	}
+
 	[Fact]
 	public void C2_traffic_cars_drive_the_lanes_near_the_hero_and_are_removed_out_of_view()
 	{
