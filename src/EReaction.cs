@@ -12,7 +12,7 @@ public class EReaction : MonoBehaviour {
     /// </summary>
     protected void SpecificInit()
     {
-        textManager = GameObject.FindObjectOfType<GameObject>();
+        textManager = GameObject.Find("TextManager");
     }
 
     protected void ImmediateReaction()

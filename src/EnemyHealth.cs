@@ -5,15 +5,13 @@ public class EnemyHealth : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		EnemyAI ai = GetComponent<EnemyAI> ();
+		_enemyAI = GetComponent<EnemyAI> ();
     }
 	
 	// Update is called once per frame
 	void Update () {
         
-        // This takes whichever EnemyAI the scene search returns first, not necessarily the one on
-        // this object.
-        Vector3 activePosition = FindObjectOfType<EnemyAI>().gameObject.transform.position;
+        Vector3 activePosition = _enemyAI.gameObject.transform.position;
 		
   }
 }
