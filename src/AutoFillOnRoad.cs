@@ -73,10 +73,10 @@ public class AutoFillOnRoad : MonoBehaviour
 						// Cars within 30 units are never despawned, even when they are hidden.
 						if(currentCarList[i].distance1>30)
 						{
-							// A car must look removable on two checks at least 2 s apart. The
+							// A car must look removable on two checks less than 2 s apart. The
 							// first check only stamps the time, which filters out a single-frame
 							// loss of visibility.
-							if(currentCarList[i].timeLastInvisible + 2 < Time.time)
+							if(currentCarList[i].timeLastInvisible + 2 > Time.time)
 							{
 								currentCarList[i].gameObject.SetActive(false);
 								currentCarList[i].timeLastRemove = Time.time;
@@ -159,6 +159,9 @@ public class AutoFillOnRoad : MonoBehaviour
       Transform[] fromTransform = fromRoadLineScript.GetComponentsInChildren<Transform>();
       Transform fromStartTransform = fromTransform[1];
       Transform fromFinishTransform = fromTransform[fromTransform.GetLength(0) - 1];
+      // A rerun (no cars found yet) links the lane anew instead of adding the links again.
+      fromRoadLineScript.startRoadLineList.Clear();
+      fromRoadLineScript.finishRoadLineList.Clear();
       if (fromRoadLineScript._IsMainRoad)
       {
         if (fromRoadLineScript._DirectionMoving == 0 || fromRoadLineScript._DirectionMoving == 3)

@@ -76,6 +76,9 @@ public class PassBySet : MonoBehaviour
 			// Index 0 of GetComponentsInChildren is the line's own transform, so index 1 is the
 			// first point and the last entry the end point.
 			Transform selfStartPoint = tempChilds[1], selfEndPoint = tempChilds[tempChilds.GetLength(0) - 1];
+			// A rerun (no people found yet) links the line anew instead of adding the links again.
+			x.startRoadLineList.Clear();
+			x.finishRoadLineList.Clear();
 			foreach(StrightA u in RoadLineScriptList)
 			{
 				// Two lines are linked only if their directions are equal or do not add up to 1 or
@@ -129,8 +132,8 @@ public class PassBySet : MonoBehaviour
 		//ВЫБИРАЕМ ЛИНИИ
 		if(peopleForAriseList.Count > 0)
 		{
-			// Starting at minDistance means only lines nearer than 120 units can be picked as
-			// nearest; if none is nearer, index 0 stays.
+			// On foot only lines nearer than minDistance are candidates; while driving the first
+			// candidate is taken as nearest until a nearer one is found.
 			float lessDistance = minDistance, distance = 0;
 			int lessDistanceCrossRoadLineIndex = 0, lessDistanceFinishRoadLineIndex = -1;
 			int roadLinesQuantity = RoadLineScriptList.GetLength(0);
@@ -144,7 +147,7 @@ public class PassBySet : MonoBehaviour
 					if(!AutoFillOnRoad.IsBehindPoint(RoadLineScriptList[i].pointList[0], PlayerTransform, 0))
 					{
 						distance = Vector3.Distance(RoadLineScriptList[i].pointList[0].position, PlayerTransform.position);
-						if(distance < lessDistance)
+						if(distance < lessDistance || currrentLineForArise.Count == 0)
 						{
 							lessDistance = distance;
 							lessDistanceCrossRoadLineIndex = i;
