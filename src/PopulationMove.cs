@@ -832,7 +832,7 @@ public class PopulationMove : MonoBehaviour {
             // Tank shells do 350 and launch the body.
             if (MainHero._IsCarControll && MainHero._IsJabStrikeShootNow && AutoMainShoufer.isInTankNow) {
                 currentHealth -= 350;
-                StartCoroutine(TakeDamageFromBlow(-other.transform.position));
+                StartCoroutine(TakeDamageFromBlow(transform.position - other.transform.position));
             }
         } else if (MainHero._IsCarControll && AutoMainShoufer.isInTankNow && currentHealth > 0) {
             if (other.gameObject.tag == "TankTrigger") {
@@ -1089,9 +1089,8 @@ public class PopulationMove : MonoBehaviour {
             yield return new WaitForSeconds(1.5f);
             if (needUp) {
                 this.transform.position = new Vector3(this.transform.position.x, 0, this.transform.position.z);
-                // Zero x and z rotation components with w 0 set the body flat again after being
-                // thrown up.
-                this.transform.rotation = new Quaternion(0, this.transform.rotation.y, 0, 0);
+                // Only the heading is kept, which sets the body flat again after being thrown up.
+                this.transform.rotation = Quaternion.Euler(0, this.transform.rotation.eulerAngles.y, 0);
             }
 
             TakeDead();
@@ -1100,7 +1099,7 @@ public class PopulationMove : MonoBehaviour {
             yield return new WaitForSeconds(1.5f);
             if (needUp) {
                 this.transform.position = new Vector3(this.transform.position.x, 0, this.transform.position.z);
-                this.transform.rotation = new Quaternion(0, this.transform.rotation.y, 0, 0);
+                this.transform.rotation = Quaternion.Euler(0, this.transform.rotation.eulerAngles.y, 0);
             }
         }
     }
