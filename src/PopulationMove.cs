@@ -832,7 +832,7 @@ public class PopulationMove : MonoBehaviour {
             // Tank shells do 350 and launch the body.
             if (MainHero._IsCarControll && MainHero._IsJabStrikeShootNow && AutoMainShoufer.isInTankNow) {
                 currentHealth -= 350;
-                StartCoroutine(TakeDamageFromBlow(-other.transform.position));
+                StartCoroutine(TakeDamageFromBlow(transform.position - other.transform.position));
             }
         } else if (MainHero._IsCarControll && AutoMainShoufer.isInTankNow && currentHealth > 0) {
             if (other.gameObject.tag == "TankTrigger") {
@@ -1089,9 +1089,8 @@ public class PopulationMove : MonoBehaviour {
             yield return new WaitForSeconds(1.5f);
             if (needUp) {
                 this.transform.position = new Vector3(this.transform.position.x, 0, this.transform.position.z);
-                // Zero x and z rotation components with w 0 set the body flat again after being
-                // thrown up.
-                this.transform.rotation = new Quaternion(0, this.transform.rotation.y, 0, 0);
+                // Only the heading is kept, which sets the body flat again after being thrown up.
+                this.transform.rotation = Quaternion.Euler(0, this.transform.rotation.eulerAngles.y, 0);
             }
 
             TakeDead();
@@ -1100,7 +1099,7 @@ public class PopulationMove : MonoBehaviour {
             yield return new WaitForSeconds(1.5f);
             if (needUp) {
                 this.transform.position = new Vector3(this.transform.position.x, 0, this.transform.position.z);
-                this.transform.rotation = new Quaternion(0, this.transform.rotation.y, 0, 0);
+                this.transform.rotation = Quaternion.Euler(0, this.transform.rotation.eulerAngles.y, 0);
             }
         }
     }
@@ -1366,6 +1365,7 @@ public class PopulationMove : MonoBehaviour {
                 }
             }
             // In water or when fleeing a tank, armed people run the route instead of chasing.
+            // Unarmed sidewalk people running away keep the escape point they were sent to.
             if (!AutoMainShoufer.isInTankNow) {
                 if (isHavePistol || isHaveKnife || isGangster || isHaveMachineGun) {
                     if (!MainHero.IsInWater) {
@@ -1375,11 +1375,11 @@ public class PopulationMove : MonoBehaviour {
                         nav.destination = points[currentPoint].position;
                         nav.stoppingDistance = 0f;
                     }
-                } else {
+                } else if (isInTraffic || !_IsRunAway) {
                     nav.destination = points[currentPoint].position;
                     nav.stoppingDistance = 0f;
                 }
-            } else {
+            } else if (isInTraffic || !_IsRunAway || isHavePistol || isHaveKnife || isGangster || isHaveMachineGun) {
                 nav.destination = points[currentPoint].position;
                 nav.stoppingDistance = 0f;
             }
