@@ -270,7 +270,7 @@ public class CopMove : MonoBehaviour {
                     //Check is wall
                     isWallBeforeBullet = false;
                     // Within 2 m the wall test is skipped so a point-blank shot is never blocked.
-                    if (distance > 2f && Physics.Raycast(bulletMag.transform.position, bullet.transform.forward, out hitInfo, distanceStartShoot)) {
+                    if (distance > 2f && Physics.Raycast(bullet.transform.position, bullet.transform.forward, out hitInfo, distanceStartShoot)) {
                         if (hitInfo.collider.gameObject.layer == LayerMask.NameToLayer("Building")) {
                             isWallBeforeBullet = true;
                         }
@@ -452,7 +452,7 @@ public class CopMove : MonoBehaviour {
         }
 
         // Drops the magazine as a loose pickup by detaching it from the body.
-        if (bulletsMagCount > 0) {
+        if (bulletMag != null && bulletsMagCount > 0) {
             bulletMag.SetActive(true);
             bulletMag.transform.parent = null;
         }

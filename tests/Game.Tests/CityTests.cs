@@ -144,6 +144,19 @@ public class CityTests : Play
 	}
 
 	[Fact]
+	public void C4_a_policeman_with_no_magazine_still_warns_then_shoots()
+	{
+		Start();
+		Do("press GameController ClickPlayGame", "wait 1");
+		Named("Policeman").GetComponent<CopMove>().bulletMag = null;
+		Strike("Policeman");
+		Hero.position += Hero.forward * -5f;  // in his range, past point-blank
+		Assert.True(Until(() => Scene.Hero.iconArrest.activeSelf, 3f));
+		Assert.True(Until(() => MainHero._LifePoints < 100, 10f));
+		NoErrors();
+	}
+
+	[Fact]
 	public void Two_stars_from_a_bat_blow_drop_to_one_after_a_minute()
 	{
 		Start();
