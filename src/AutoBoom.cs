@@ -43,18 +43,17 @@ public class AutoBoom:MonoBehaviour
 			positionWheelList[i] = wheelList[i].transform.localPosition;
 			rotationWheelList[i] = wheelList[i].transform.localRotation;
 		}
-		// Body scale is cached for every car because both explode paths squash the body and
-		// BackFromBlow always restores it.
+		// The body's pose is cached for every car because both explode paths throw and squash the
+		// body and BackFromBlow always restores it.
 		scaleBody = body.transform.localScale;
+		positionBody = body.transform.localPosition;
+		rotationBody = body.transform.localRotation;
 		// Police cars have no separate roof, doors, hood or bumper, so those fields may be unset
-		// and are never touched for them. Body position and rotation are cached only here, so a
-		// police car's body is restored to zero local position and identity rotation.
+		// and are never touched for them.
 		if(!isPoliceCar)
 		{
 			positionBumperB = bumperB.transform.localPosition;
 			rotationBumperB = bumperB.transform.localRotation;
-			positionBody = body.transform.localPosition;
-			rotationBody = body.transform.localRotation;
 			positionHood = hood.transform.localPosition;
 			rotationHood = hood.transform.localRotation;
 			positionDoorRight = doorRight.transform.localPosition;

@@ -215,6 +215,33 @@ public class VehiclesTests : Play
 	}
 
 	[Fact]
+	public void D7_a_police_car_the_shell_blew_up_gets_its_body_back_in_place_when_the_traffic_puts_it_on_a_lane()
+	{
+		Board("Tank");
+		AutoMove police = Named("PoliceCar").GetComponent<AutoMove>();  // a police car built to blow up: a body and four wheels
+		AutoBoom boom = police.gameObject.AddComponent<AutoBoom>();
+		boom.isPoliceCar = police.isCanBlow = true;
+		boom.body = new GameObject("PoliceCarBlownBody");
+		boom.body.AddComponent<BoxCollider>().enabled = false;
+		boom.body.transform.SetParent(police.transform, false);
+		boom.body.transform.localPosition = new Vector3(0f, 0.4f, 0.3f);
+		boom.wheelList = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			boom.wheelList[i] = new GameObject("PoliceCarWheel" + i, typeof(AutoTurnBottom), typeof(CapsuleCollider));
+			boom.wheelList[i].transform.SetParent(police.transform, false);
+		}
+		police.transform.position = Named("TankDrive").transform.position + new Vector3(0f, 0f, 15f);
+		police.gameObject.SetActive(true);
+		Do("wait 0.1", "press MainPlayer ClickFireT34", "wait 1");
+		Assert.Equal(-1, police.currentCarHealth);
+		Assert.NotEqual(new Vector3(0f, 0.4f, 0.3f), boom.body.transform.localPosition);
+		police.SetCarOnRoadLine(Named("EastOut").GetComponent<StrightA>(), null);
+		Assert.Equal(new Vector3(0f, 0.4f, 0.3f), boom.body.transform.localPosition);
+		NoErrors();
+	}
+
+	[Fact]
 	public void D8_the_gas_station_asks_and_fills_the_tank()
 	{
 		Board();
