@@ -33,6 +33,7 @@ public class AutoMainShoufer : MonoBehaviour {
 	private AudioSource waterLoop;
 	private AudioSource waterStop;
 	private bool isBoatBikeOnShore;
+	private float dragBeforeShore;
 	public GameObject TurnSteer;
 	public GameObject TurnBike;
 	private int countFun = 1;
@@ -115,7 +116,11 @@ public class AutoMainShoufer : MonoBehaviour {
 
 		if (isBoatBike && other.gameObject.layer == LayerMask.NameToLayer ("Road")) {
 			// The heavy mass and drag keep the boat bike from climbing onto the road. The mass
-			// drops to 9000 once it stops and goes back to 3000 on exit.
+			// drops to 9000 once it stops and goes back to 3000 on exit, and the drag goes back to
+			// what it was before the shore.
+			if (!isBoatBikeOnShore) {
+				dragBeforeShore = GetComponent<Rigidbody> ().drag;
+			}
 			GetComponent<Rigidbody> ().mass = 30000; // Типо на берег не выедешь.
 			GetComponent<Rigidbody> ().drag = 10;
 			isBoatBikeOnShore = true;
@@ -432,6 +437,7 @@ public class AutoMainShoufer : MonoBehaviour {
         if (isBoatBike && other.gameObject.layer == LayerMask.NameToLayer("Road"))
         {
             GetComponent<Rigidbody>().mass = 3000;
+            GetComponent<Rigidbody>().drag = dragBeforeShore;
             isBoatBikeOnShore = false;
         }
     }

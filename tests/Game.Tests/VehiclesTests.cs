@@ -134,6 +134,23 @@ public class VehiclesTests : Play
 	}
 
 	[Fact]
+	public void D3_the_boat_bike_is_held_back_on_the_road_and_runs_free_again_off_it()
+	{
+		Board("BoatBike");
+		Transform boat = Named("BoatBikeDrive").transform;
+		Rigidbody body = boat.GetComponent<Rigidbody>();
+		(Vector3 water, float drag) = (boat.position, body.drag);
+		boat.position = Named("Road").transform.position;
+		Do("wait 0.2");
+		Assert.Equal(10f, body.drag);
+		boat.position = water;
+		Do("wait 0.2");
+		Assert.Equal(3000f, body.mass);
+		Assert.Equal(drag, body.drag);
+		NoErrors();
+	}
+
+	[Fact]
 	public void D4_fuel_drops_while_driving_warns_at_a_quarter_and_the_car_stops_when_empty()
 	{
 		Board();
