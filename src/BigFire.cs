@@ -57,7 +57,7 @@ public class BigFire : MonoBehaviour
         MainHero._IsJabStrikeShootNow = true;
         blowObject.SetActive(false);
         transform.localPosition = startPositoin;
-        transform.localRotation = new Quaternion(0, 0, 0, 0);
+        transform.localRotation = Quaternion.identity;
         boxCollider.enabled = true;
         rigBody.isKinematic = false;
         rigBody.AddForce(-transform.up * 100, ForceMode.Impulse);
