@@ -49,7 +49,7 @@ public static partial class Scene
 		pinch.touchPad = MapPad.gameObject;
 		pinch.scriptLang = map;
 
-		// The sports car the developer's button brings (its count stays 4), parked as the vehicles are.
+		// The sports car the developer's button brings first (its count starts at 4), parked as the vehicles are.
 		GameObject root = Root("Lamborgini", new Vector3(150f, 0f, 100f), 0f);
 		AutoMove car = Nav(root, new Vector3(2f, 1.2f, 4.5f));
 		car.isBought = true;

@@ -26,6 +26,7 @@ public class TestScript : MonoBehaviour
     public void ClickTest()
     {
         StartCoroutine(ArriseVehicle(countBuy));
+        countBuy++;
         if (countBuy > 5)
         {
             countBuy = 0;
@@ -35,17 +36,17 @@ public class TestScript : MonoBehaviour
 
     public IEnumerator StartSeevelarShops()
     {
-        StartCoroutine(ArriseVehicle(0));
+        yield return StartCoroutine(ArriseVehicle(0));
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(ArriseVehicle(1));
+        yield return StartCoroutine(ArriseVehicle(1));
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(ArriseVehicle(2));
+        yield return StartCoroutine(ArriseVehicle(2));
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(ArriseVehicle(3));
+        yield return StartCoroutine(ArriseVehicle(3));
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(ArriseVehicle(4));
+        yield return StartCoroutine(ArriseVehicle(4));
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(ArriseVehicle(5));
+        yield return StartCoroutine(ArriseVehicle(5));
         yield return new WaitForSeconds(0.5f);
 
     }
@@ -113,6 +114,23 @@ public class TestScript : MonoBehaviour
                 count += 2;
             }
 
+            if (vehicleType >= 3)
+            {
+                // When the offset shrinks to 2 (1 for the smaller types), it jumps behind the hero
+                // instead of landing right at the hero's feet, and that spot is probed below.
+                if (delta == 2f)
+                {
+                    delta = -3;
+                }
+            }
+            else
+            {
+                if (delta == 1)
+                {
+                    delta = -2;
+                }
+            }
+
             isInCollider = nav.Raycast(playerScript.transform.position + playerScript.transform.forward * delta + new Vector3(0, 0.9f, 0), out hit);
             if (delta > 0)
 			{
@@ -126,23 +144,6 @@ public class TestScript : MonoBehaviour
 				origin = playerScript.bulletPosition.transform.position + new Vector3 (0, -0.5f, 0);
 				isInCar = Physics.Raycast (origin, -playerScript.transform.forward, out hit2, 4.5f, layerMask);
 			}
-
-            if (vehicleType >= 3)
-            {
-                // When the offset shrinks to 2 (1 for the smaller types), it jumps behind the hero
-                // instead of landing right at the hero's feet.
-                if (delta == 2f)
-                {
-                    delta = -3;
-                }
-            }
-            else
-            {
-                if (delta == 1)
-                {
-                    delta = -2;
-                }
-            }
 
             count ++;
 
