@@ -436,7 +436,7 @@ public class AutoMove : MonoBehaviour
                                 isNowLowPoly = false;
                             }
                         }
-                        else if (isNowLowPoly && highPolyMesh.activeSelf)
+                        else if (isNowLowPoly)
                         {
                             if (distance1 < distanceStartVisibleMesh)
                             {
@@ -1155,7 +1155,7 @@ public class AutoMove : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             playerS.joystickCarScript.followDistance /= 1.5f;
             playerS.joystickCarScript.followHeight /= 1.5f;
-            playerS.joystickCarScript.enableWallDetection = false;
+            playerS.joystickCarScript.enableWallDetection = true;
         }
         if (playerS._CarGangedNav.GetComponent<AutoMove>().currentCarHealth <= 0 && MainHero._IsCarControll)
         {
@@ -1242,7 +1242,7 @@ public class AutoMove : MonoBehaviour
     /// <summary>
     /// Puts the car on a line near the player. The search starts at index 1 and takes the point
     /// before the first one within 80 of the player, but never lower than 1. If no point is close,
-    /// currentPoint keeps its old value.
+    /// currentPoint keeps its old value, at most this line's last point.
     /// </summary>
     public void SetCarOnRoadLine(StrightA roadLineScript, StrightA nextStrightA)
     {
@@ -1295,7 +1295,8 @@ public class AutoMove : MonoBehaviour
             }
             else
             {
-                transform.position = points[points.GetLength(0) - 1].position;
+                currentPoint = points.GetLength(0) - 1;
+                transform.position = points[currentPoint].position;
             }
             nav.enabled = true;
             gameObject.SetActive(true);
