@@ -418,7 +418,7 @@ public class AutoMainShoufer : MonoBehaviour {
 	public void StopCycle(){
 		
 		animBike.SetTrigger ("Break");
-		waterStop.Stop ();
+		waterStop.Play ();
 	}
 
 	public void ClickSaltoCycle(){

@@ -16,6 +16,7 @@ public class AutoTurnBottom : MonoBehaviour
 
     public void TurnLeftRightWheel(int direction, bool withDelay)
     {
+        StopAllCoroutines();
         if (direction == 0)
         {
             if (!withDelay)
