@@ -114,23 +114,6 @@ public class TestScript : MonoBehaviour
                 count += 2;
             }
 
-            if (vehicleType >= 3)
-            {
-                // When the offset shrinks to 2 (1 for the smaller types), it jumps behind the hero
-                // instead of landing right at the hero's feet, and that spot is probed below.
-                if (delta == 2f)
-                {
-                    delta = -3;
-                }
-            }
-            else
-            {
-                if (delta == 1)
-                {
-                    delta = -2;
-                }
-            }
-
             isInCollider = nav.Raycast(playerScript.transform.position + playerScript.transform.forward * delta + new Vector3(0, 0.9f, 0), out hit);
             if (delta > 0)
 			{
@@ -144,6 +127,23 @@ public class TestScript : MonoBehaviour
 				origin = playerScript.bulletPosition.transform.position + new Vector3 (0, -0.5f, 0);
 				isInCar = Physics.Raycast (origin, -playerScript.transform.forward, out hit2, 4.5f, layerMask);
 			}
+
+            if (vehicleType >= 3)
+            {
+                // When the offset shrinks to 2 (1 for the smaller types), it jumps behind the hero
+                // instead of landing right at the hero's feet.
+                if (delta == 2f)
+                {
+                    delta = -3;
+                }
+            }
+            else
+            {
+                if (delta == 1)
+                {
+                    delta = -2;
+                }
+            }
 
             count ++;
 
