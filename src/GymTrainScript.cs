@@ -30,6 +30,9 @@ public class GymTrainScript : MonoBehaviour {
 	public static int CurrentBagBox = 1;
 	private static GameObject bagCurrentBox = null;
 	private static bool isBagBoxMovingNow = false;
+	// The swinging bag's pose before its swing, put back when the swing ends or the gym is left.
+	private Vector3 startPosition;
+	private Quaternion startRotation;
 
 	private AudioSource punchAudio;
 	private AudioSource gearAudio;
@@ -96,6 +99,10 @@ public class GymTrainScript : MonoBehaviour {
 	void OnDisable() {
 		isBagBoxMovingNow = false;
 		boxCollider.enabled = false;
+		if (!isFightClub && bagCurrentBox != null) {
+			bagCurrentBox.transform.position = startPosition;
+			bagCurrentBox.transform.rotation = startRotation;
+		}
 		time = 0;
 		IsNowInFightClub = false;
 		IsFighting = false;
@@ -221,8 +228,8 @@ public class GymTrainScript : MonoBehaviour {
 		}
 		gearAudio.Play ();
 
-		Vector3 startPosition = bagCurrentBox.transform.position;
-		Quaternion startRotation = bagCurrentBox.transform.rotation;
+		startPosition = bagCurrentBox.transform.position;
+		startRotation = bagCurrentBox.transform.rotation;
 		for (int count = 0; count < countMax; count++) {
 
 			if (count < countMax / 2) {
@@ -518,8 +525,8 @@ public class GymTrainScript : MonoBehaviour {
 
 	public IEnumerator ReturnSpeedForJoystick(Vector2 vectorMove) {
 		yield return new WaitForSeconds (0.25f);
-		// Checked again after the wait, because a new jab or hit may have begun in the meantime.
-		if (!MainHero.isJabbing && !MainHero.isByDamage && !MainHero.IsInKnockout) {
+		// Checked again after the wait, because a new jab, hit or block may have begun in the meantime.
+		if (!MainHero.isJabbing && !MainHero.isByDamage && !MainHero.IsInKnockout && !MainHero.isBlocking) {
 			joystick.axisX.speed = 0.45f;
 			pS.animControll.speed = vectorMove.magnitude * 0.5f;
 		}

@@ -215,6 +215,23 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// The hero leaves by the exit button as the middle bag swings out: it hangs where it hung.
+	[Fact]
+	public void F4_leaving_mid_swing_puts_the_bag_back()
+	{
+		Begin();
+		Transform bag = Named("PunchBag").transform.Find("BagMiddle");
+		Vector3 at = bag.position;
+		Go("GymDoor");
+		Do("press MainPlayer ClickHouse");
+		for (int i = 0; i < 3000 && !(GymTrainScript.CurrentBagBox == 2 && bag.position != at); i++)
+			Do("wait 0.02");
+		Do("press MainPlayer ClickExitGym true", "wait 2");
+		Assert.False(Named("Gym").activeSelf);
+		Assert.Equal(at, bag.position);
+		NoErrors();
+	}
+
 	// Into the fight club with 70 life; punching or not, until the fight is over.
 	static string FightClub(bool punch)
 	{
