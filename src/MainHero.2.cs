@@ -596,16 +596,16 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 					}
 					else if(point.transform.parent.GetComponent<AutoMove>().isMoto)
 					{
-						// The moto branch checks iconBike but uses iconBoatBike and iconMoto with
-						// no null check.
-						if(iconBike)
+						if(iconMoto)
 						{
 							IsOnBike = false;
 							IsOnBoatBike = false;
 							IsOnMoto = true;
 							iconCar.GetComponent<Image>().enabled = false;
-							iconBike.GetComponent<Image>().enabled = false;
-							iconBoatBike.GetComponent<Image>().enabled = false;
+							if(iconBike)
+								iconBike.GetComponent<Image>().enabled = false;
+							if(iconBoatBike)
+								iconBoatBike.GetComponent<Image>().enabled = false;
 							iconMoto.GetComponent<Image>().enabled = true;
 							
 							_CarGangedForDrive = point.transform.parent.GetComponent<AutoMove>()._CarForDrive;

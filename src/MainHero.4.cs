@@ -190,9 +190,11 @@ public partial class MainHero : MonoBehaviour,IInterstitialAdListener, IRewarded
 								iconMoto.GetComponent<Image> ().enabled = false;
 				} else if (IsOnMoto) {
 						iconCar.GetComponent<Image> ().enabled = false;
-						iconBike.GetComponent<Image> ().enabled = false;
-						iconBoatBike.GetComponent<Image> ().enabled = false;
-						iconMoto.GetComponent<Image> ().enabled = false;
+						if (iconBike)
+								iconBike.GetComponent<Image> ().enabled = false;
+						if (iconBoatBike)
+								iconBoatBike.GetComponent<Image> ().enabled = false;
+						iconMoto.GetComponent<Image> ().enabled = true;
 				} else if (IsOnBoatBike) {
 						iconCar.GetComponent<Image> ().enabled = false;
 						iconBike.GetComponent<Image> ().enabled = false;

@@ -40,6 +40,25 @@ public class VehiclesTests : Play
 		NoErrors();
 	}
 
+	// A scene without the boat bike's icon: the moto is still marked, taken and left.
+	[Fact]
+	public void D1_without_the_boat_bike_icon_the_moto_is_marked_taken_and_left()
+	{
+		Start();
+		Do("press GameController ClickPlayGame", "wait 1");
+		Scene.Hero.iconBoatBike = null;
+		Scene.Hero.transform.position = Named("MotoNav").transform.position + new Vector3(3f, 0f, 0f);
+		Do("wait 2");
+		Assert.True(Icon("MotoIcon"));
+		Assert.Equal(Named("MotoNav"), Scene.Hero._CarGangedNav);
+		Do("press MainPlayer ClickAuto", "wait 9");
+		Assert.True(MainHero._IsCarControll && MainHero.IsOnMoto);
+		Do("press MainPlayer ClickAuto", "wait 2");
+		Assert.False(MainHero._IsCarControll);
+		Assert.True(Icon("MotoIcon"));
+		NoErrors();
+	}
+
 	[Fact]
 	public void D2_ClickAuto_boards_the_parked_car_and_leaves_it_where_it_stopped()
 	{
