@@ -15,11 +15,12 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		_IsSeatingInCar = true;
 
 		transform.LookAt(_CarGangedForDrive.transform);
-		transform.rotation = new Quaternion (transform.rotation.x, transform.rotation.y, 0, transform.rotation.w);
+		transform.rotation = Quaternion.Euler (transform.eulerAngles.x, transform.eulerAngles.y, 0);
 		// Fuel driving stays disabled for the whole exit and is set back only at the end. If the
 		// coroutine is stopped midway, the flag stays false.
 		CarController._CanDriveFuel = false;//для автолюкса
 		_CarGangedForDrive.GetComponent<AutoMainShoufer>().ShowNotVisibleWhileDrive();
+		float dragBeforeExit = _CarGangedForDrive.GetComponent<Rigidbody> ().drag;
 		if(!isInWater) {
 			if (CarController.CurrentCarSpeed < 5) {
 				// The speed bands brake harder the faster the vehicle was going. Above 5 the drag
@@ -158,13 +159,12 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		if(_IsBriefCaseInHand) {
 			briefcase.SetActive (true);
 		}
-		transform.rotation = new Quaternion (0, 0, 0, 0);
+		transform.rotation = Quaternion.identity;
 		_IsSeatingInCar = false;
 		isJabbing = false;
 		UpButtonNotMoving(false);
-		// This divides the compounded drag by 1000. At speed 10 the drive vehicle keeps 25 times
-		// its original drag when it is next activated.
-		_CarGangedForDrive.GetComponent<Rigidbody>().drag /= 1000;
+		// The braking drag is taken off again, so the drive vehicle starts its next drive as before.
+		_CarGangedForDrive.GetComponent<Rigidbody>().drag = dragBeforeExit;
 		_CarGangedForDrive.SetActive (false);
 		_CarGangedNav.SetActive (true);
 
@@ -193,6 +193,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		_IsSeatingInCar = true;
 		
 		CarController._CanDriveFuel = false;//для автолюкса
+		float dragBeforeExit = _CarGangedForDrive.GetComponent<Rigidbody> ().drag;
 		
 		// This uses the same speed bands and timings as the car exit, but there is no water
 		// branch.
@@ -286,7 +287,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		_IsSeatingInCar = false;
 		isJabbing = false;
 		UpButtonNotMoving(false);
-		_CarGangedForDrive.GetComponent<Rigidbody>().drag /= 1000;
+		_CarGangedForDrive.GetComponent<Rigidbody>().drag = dragBeforeExit;
 		_CarGangedForDrive.SetActive (false);
 		_CarGangedNav.SetActive (true);
 
@@ -378,7 +379,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		SwitchCanvasControlCar (false);
 		carScript._IsOnRadarShown = true;
 		transform.position = carScript._PointExitCar.transform.position;
-		transform.rotation = new Quaternion (0, transform.rotation.y, 0, transform.rotation.w);
+		transform.rotation = Quaternion.Euler (0, transform.eulerAngles.y, 0);
 		StartCoroutine (SetNavDestnationForPoliceCar (this.transform));
 		gameControllerScript._backActionCar.Stop();
 		gameControllerScript._backAction.Play();
@@ -419,7 +420,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 			// The navigation copy is moved away from the hero, offset from the water contact point
 			// so the two do not overlap.
 			_CarGangedNav.transform.position = Cycle.closestPointWaterCollider + new Vector3(0f, 0.8f, 20f);
-			_CarGangedNav.transform.rotation = new Quaternion (-12f, 180f, 0f,0f);
+			_CarGangedNav.transform.rotation = Quaternion.Euler (-12f, 180f, 0f);
 		}
 	}
 }

@@ -81,6 +81,20 @@ public class VehiclesTests : Play
 		NoErrors();
 	}
 
+	// The drag that brakes the car as the hero gets out is taken off again.
+	[Fact]
+	public void D2_the_car_left_keeps_the_drag_it_had()
+	{
+		Board();
+		Rigidbody body = Named("CarDrive").GetComponent<Rigidbody>();
+		Do("press MainPlayer AutoMoveForward true", "wait 2", "press MainPlayer AutoMoveForward false", "press MainPlayer StopAuto", "wait 4");
+		float drag = body.drag;
+		Do("press MainPlayer ClickAuto", "wait 3");
+		Assert.False(MainHero._IsCarControll);
+		Assert.Equal(drag, body.drag);
+		NoErrors();
+	}
+
 	[Fact]
 	public void D2_driving_into_water_forces_the_hero_out_swimming_and_leaves_the_car_floating()
 	{
