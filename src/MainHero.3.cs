@@ -37,7 +37,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             // fighter is pushed back.
             if (isJabbing || isByDamage || isBlocking) {
                 if (!GymTrainScript.IsNowInFightClub) {
-                    TakeDamageFromJabWhileJabbingOrDamage();
+                    TakeDamageFromJabWhileJabbingOrDamage(other.transform);
                 } else if (GymTrainScript.IsFighting && isBlocking) {
                     blockAudio.Play();
                     transform.position += new Vector3(0f, 0f, -0.02f);
@@ -216,9 +216,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         strikeAudio.Play();
         _LifePoints -= 10;
         healthSlider.value = _LifePoints / 100f;
-        // Bite death only triggers below zero; exactly 0 leaves the hero alive but skips the idle
-        // animations.
-        if(_LifePoints < 0){ StartCoroutine(TakeDead(null)); yield break; }
+        if(_LifePoints <= 0){ StartCoroutine(TakeDead(null)); yield break; }
 		if (_LifePoints <= levelHealthForMessageHelp && !isTextImageMessageHelpShowen) {
 			StartCoroutine(ShowTextImageMessageHelp(Vocebulary.HospitalMessage[PlayManagment._currentLang]));
 		}
@@ -248,9 +246,10 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         }
     }
 
-	public void TakeDamageFromJabWhileJabbingOrDamage(){
+	public void TakeDamageFromJabWhileJabbingOrDamage(Transform transformDamage){
 		// Same damage table as TakeDamageFromJab, but with no stagger: weapon 10 to the head costs
-		// 8, below 10 costs 5 or 35 in zombie mode, above 10 costs 15; body hits cost 3 or 15.
+		// 8, below 10 costs 5 or 35 in zombie mode, above 10 costs 15; body hits cost 3 or 15. Life
+		// below zero knocks the hero out, as there.
 		if(PopulationMove._IsHeadStrike){
 			if(PopulationMove._WeaponStrike == 10){
 				MainHero._LifePoints -= 8;
@@ -270,6 +269,12 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		}
         strikeAudio.Play();
         healthSlider.value = MainHero._LifePoints / 100f;
+		if(MainHero._LifePoints < 0){
+			StartCoroutine(TakeNockout());
+			if (transformDamage.GetComponent<PopulationMove>()) {
+				transformDamage.GetComponent<PopulationMove>().SetGangsterNotReadyForAttackPlayerAfterKnockout();
+			}
+		}
 	}
 	
 	public IEnumerator TakeDamageFromJab(Transform transformDamage){ //when taking injury from phisical hits 

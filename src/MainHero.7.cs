@@ -980,8 +980,8 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
     }
 
     /// <summary>
-    /// Each helicopter hit costs 25 of 100 life, and the slider shows life / 100. Death starts only
-    /// below zero, so a hit that leaves exactly 0 is survived.
+    /// Each helicopter hit costs 25 of 100 life, and the slider shows life / 100. A hit that leaves
+    /// 0 or less kills, unless the hero is already dying.
     /// </summary>
     public IEnumerator TakeBulletFromHelicopter(Transform transformHelicopter)
     {
@@ -996,7 +996,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             strikeAudio.Play();
             _LifePoints -= 25;
             healthSlider.value = _LifePoints/100f;
-            if (_LifePoints<0)
+            if (_LifePoints<=0 && !_CanContinue)
             {
                 StartCoroutine(TakeDead(transformHelicopter));
             }
@@ -1012,7 +1012,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             strikeAudio.Play();
             _LifePoints -= 25;
             healthSlider.value = _LifePoints / 100f;
-            if (_LifePoints < 0)
+            if (_LifePoints <= 0 && !_CanContinue)
             {
                 StartCoroutine(TakeDead(transformHelicopter));
             }

@@ -426,9 +426,8 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
     public IEnumerator AriseAfterCrashWithAuto(){
         // isJabbing blocks movement input during the 0.5 s recovery.
         isJabbing = true;
-        // Death is checked only for values below zero, so exactly 0 life points still lets the
-        // hero stand up.
-        if (_LifePoints < 0) {
+        // At 0 life points or below the hero does not stand up again.
+        if (_LifePoints <= 0) {
             StartCoroutine(TakeDead(null));
         }
         else {

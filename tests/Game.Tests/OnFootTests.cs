@@ -286,6 +286,21 @@ public class OnFootTests : Play
 		NoErrors();
 	}
 
+	// Low on life, the hero blocks the fighter's blows until they knock him out.
+	[Fact]
+	public void B6_blows_taken_while_blocking_knock_the_hero_out()
+	{
+		Play();
+		MainHero._LifePoints = 10;
+		Do("press MainPlayer BeginLegFight", "wait 0.1", "press MainPlayer BeginBlock");
+		for (int i = 0; i < 40 && MainHero._LifePoints >= 0; i++)
+			Do("wait 0.25");
+		Do("wait 0.1");
+		Assert.True(MainHero.IsInKnockout && Playing("Dead"));
+		Assert.Equal("Knockout", Alarm);
+		NoErrors();
+	}
+
 	// A police car (it cannot be stolen) drives into the hero standing on its lane: 10 off, he
 	// slips with the stick off, and gets up again.
 	[Fact]
@@ -302,6 +317,22 @@ public class OnFootTests : Play
 		Assert.True(Playing("Slip") && !Hero.joystickScript.enabled);
 		Do("wait 0.6");
 		Assert.True(Hero.joystickScript.enabled && !MainHero.isJabbing);
+		NoErrors();
+	}
+
+	// The same with 10 life left: the hit that takes the last 10 kills him.
+	[Fact]
+	public void B6_a_car_hit_that_takes_the_last_life_kills_the_hero()
+	{
+		Play();
+		MainHero._LifePoints = 10;
+		Hero.transform.position = new Vector3(-28f, 0f, -100f);
+		Named("PoliceCar").GetComponent<AutoMove>().SetCarOnRoadLine(Named("NorthIn").GetComponent<StrightA>(), null);
+		for (int i = 0; i < 100 && MainHero._LifePoints == 10; i++)
+			Do("wait 0.1");
+		Do("wait 1");
+		Assert.True(MainHero._CanContinue && Playing("Dead"));
+		Assert.Equal(1, PlayerPrefs.GetInt("_isGameOver"));
 		NoErrors();
 	}
 
