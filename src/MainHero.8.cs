@@ -172,7 +172,10 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
     #region Jump from cycle
     
     public void ClickMoveAbove() {
-        StartCoroutine(JumpCoroutine());
+        // One vault at a time: a vault under way holds both flags.
+        if (!isJabbing && !_IsSeatingInCar) {
+            StartCoroutine(JumpCoroutine());
+        }
     }
 
     public IEnumerator JumpCoroutine() {
@@ -581,7 +584,9 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             yield return new WaitForSeconds(0.35f);
             barrelCarry.SetActive(true);
             barralForCarry.SetActive(false);
-            barralForCarry.transform.parent = barralList.transform;
+            // Parented to the hero, as a barrel lifted from the ground, so it is set down where he
+            // stands.
+            barralForCarry.transform.parent = transform;
             // Keeps the barrel's yaw and roll but forces pitch to -90, its upright pose.
             Quaternion tmpRotation = new Quaternion(0, 0, 0, 0);
             tmpRotation.eulerAngles = new Vector3(-90, barralForCarry.transform.rotation.eulerAngles.y,

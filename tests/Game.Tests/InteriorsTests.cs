@@ -147,6 +147,28 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// The barrel put in the pick-up and taken out again goes along with the hero, and down where he
+	// sets it.
+	[Fact]
+	public void F2_a_barrel_taken_back_out_of_the_car_is_set_down_where_the_hero_stands()
+	{
+		Begin();
+		Scene.Hero.barralList.SetActive(true);  // as the boss's talk at waypoint 31 shows it
+		Go("MethBarrel");
+		Do("press MainPlayer ClickMeth", "wait 2");
+		Vector3 car = Named("CarNav").transform.position;
+		Scene.Hero.transform.position = car + new Vector3(0f, 0f, -4f);
+		Do("wait 2", "press MainPlayer ClickMeth", "wait 10");
+		Assert.True(MainHero._IsBarrelInCar);
+		Do("press MainPlayer ClickMeth", "wait 6");
+		Assert.True(MainHero._IsBarrelHand);
+		Scene.Hero.transform.position = car + new Vector3(0f, 0f, -30f);
+		Do("wait 1", "press MainPlayer ClickMeth", "wait 3");
+		Assert.False(MainHero._IsBarrelHand);
+		Assert.True(Vector3.Distance(Scene.Hero.transform.position, Named("MethBarrel").transform.position) < 2f);
+		NoErrors();
+	}
+
 	// Storyline 1: the hero is let into the dealer's house by its door, then the cutscene runs as a
 	// caller would start it.
 	[Theory]

@@ -67,6 +67,17 @@ public class OnFootTests : Play
 		NoErrors();
 	}
 
+	// Facing east, clear ahead: a second tap during the vault does not vault him again.
+	[Fact]
+	public void B1_a_tap_on_jump_during_the_vault_does_not_vault_twice()
+	{
+		Play();
+		Hero.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		Do("press MainPlayer ClickMoveAbove", "wait 0.1", "press MainPlayer ClickMoveAbove", "wait 1.5");
+		Assert.Equal(5f + 2.2f, At.x, 1);  // -0.5 + 0.7 + 0.7 + 1.3
+		NoErrors();
+	}
+
 	[Fact]
 	public void B2_a_long_run_fills_the_bar_the_hero_rests_then_gets_his_speed_back()
 	{
