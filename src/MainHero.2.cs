@@ -676,7 +676,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		bool isWallBefore = false;
 		
 		// If something is within 3 units ahead, the fighter steps back 1.5 units for the Stop
-		// animation. The same flag moves it 3 units forward once the rest ends.
+		// animation. The same flag moves it the 1.5 units forward again once the rest ends.
 		if (Physics.Raycast(transform.position + new Vector3(0f, 0.5f, 0f), transform.forward + new Vector3(0f, 0.5f, 0f), out hitInfo, 3f))
 		{
 			isWallBefore = true;
@@ -749,7 +749,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		}
 		if(isWallBefore)
 		{
-			transform.position += transform.forward*3f;
+			transform.position += transform.forward*1.5f;
 		}
 		readyAudio.Play();
 		if(_WeaponState<3)

@@ -1028,10 +1028,11 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 
     /// <summary>
     /// The help message hides itself after 7 s. The flag keeps this from clearing a message that
-    /// ClickTextView already closed.
+    /// ClickTextView already closed, the count one that a newer message replaced.
     /// </summary>
     public IEnumerator ShowTextImageMessageHelp(string message)
     {
+        int count = ++countTextImageMessageHelp;
         isTextImageMessageHelpShowen = true;
         textImageMessageHelp.SetActive(true);
         if (textImageMessageHelp.GetComponentInChildren<Text>())
@@ -1039,7 +1040,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             textImageMessageHelp.GetComponentInChildren<Text>().text = message;
         }
         yield return new WaitForSeconds(7);
-        if (isTextImageMessageHelpShowen)
+        if (isTextImageMessageHelpShowen && count == countTextImageMessageHelp)
         {
             textImageMessageHelp.SetActive(false);
             if (textImageMessageHelp.GetComponentInChildren<Text>())

@@ -90,6 +90,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 	public GameObject canvasGameOver;
 	public GameObject textImageMessageHelp;
 	private bool isTextImageMessageHelpShowen;
+	private int countTextImageMessageHelp;
     public GameObject helicopter;
     public Camera mainCamera;
     private bool isHelicopterInAir;
