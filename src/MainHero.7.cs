@@ -928,11 +928,13 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         }
         bat.SetActive(false);
         // If the hero dies while driving, the drivable car is swapped back for its navigation copy
-        // at the same pose. The hero is placed at that car's exit point.
+        // at the same pose. The hero is taken out of it, so he stays active, and placed at that
+        // car's exit point.
         if (_IsCarControll)
         {
             _CarGangedNav.transform.position = _CarGangedForDrive.transform.position;
             _CarGangedNav.transform.rotation = _CarGangedForDrive.transform.rotation;
+            transform.parent = parentMainPlayer;
             _CarGangedForDrive.SetActive(false);
             _CarGangedNav.SetActive(true);
             transform.position = _CarGangedNav.GetComponentInChildren<AutoMove>()._PointExitCar.transform.position;

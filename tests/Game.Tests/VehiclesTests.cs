@@ -81,6 +81,27 @@ public class VehiclesTests : Play
 		NoErrors();
 	}
 
+	// Shot dead by the helicopter while driving: the game is over and scene 0 starts again.
+	[Fact]
+	public void D2_killed_at_the_wheel_the_game_is_over_and_scene_0_starts_again()
+	{
+		Board();
+		GameObject nav = Named("CarNav");
+		MainHero._LifePoints = 20;
+		MainHero._DangerPolice = 5;
+		for (int i = 0; i < 60 && !MainHero._CanContinue; i++)
+			Do("wait 0.5");
+		Assert.True(MainHero._CanContinue);
+		Assert.True(nav.activeSelf);
+		Do("wait 18");
+		Assert.NotSame(nav, Named("CarNav"));  // a new scene
+		Assert.Contains("playGame: Play game", Do("show"));
+		Do("press GameController ClickPlayGame", "wait 1", "stick 1 0", "wait 1", "release");
+		Assert.False(MainHero._IsCarControll);
+		Assert.True(Scene.Hero.transform.position.x > 8f);  // on foot from (5, 0, 5)
+		NoErrors();
+	}
+
 	// The drag that brakes the car as the hero gets out is taken off again.
 	[Fact]
 	public void D2_the_car_left_keeps_the_drag_it_had()
