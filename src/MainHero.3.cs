@@ -37,7 +37,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             // fighter is pushed back.
             if (isJabbing || isByDamage || isBlocking) {
                 if (!GymTrainScript.IsNowInFightClub) {
-                    TakeDamageFromJabWhileJabbingOrDamage(other.transform);
+                    TakeDamageFromJabWhileJabbingOrDamage();
                 } else if (GymTrainScript.IsFighting && isBlocking) {
                     blockAudio.Play();
                     transform.position += new Vector3(0f, 0f, -0.02f);
@@ -246,7 +246,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         }
     }
 
-	public void TakeDamageFromJabWhileJabbingOrDamage(Transform transformDamage){
+	public void TakeDamageFromJabWhileJabbingOrDamage(){
 		// Same damage table as TakeDamageFromJab, but with no stagger: weapon 10 to the head costs
 		// 8, below 10 costs 5 or 35 in zombie mode, above 10 costs 15; body hits cost 3 or 15. Life
 		// below zero knocks the hero out, as there.
@@ -271,9 +271,6 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         healthSlider.value = MainHero._LifePoints / 100f;
 		if(MainHero._LifePoints < 0){
 			StartCoroutine(TakeNockout());
-			if (transformDamage.GetComponent<PopulationMove>()) {
-				transformDamage.GetComponent<PopulationMove>().SetGangsterNotReadyForAttackPlayerAfterKnockout();
-			}
 		}
 	}
 	
