@@ -928,11 +928,13 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         }
         bat.SetActive(false);
         // If the hero dies while driving, the drivable car is swapped back for its navigation copy
-        // at the same pose. The hero is placed at that car's exit point.
+        // at the same pose. The hero is taken out of it, so he stays active, and placed at that
+        // car's exit point.
         if (_IsCarControll)
         {
             _CarGangedNav.transform.position = _CarGangedForDrive.transform.position;
             _CarGangedNav.transform.rotation = _CarGangedForDrive.transform.rotation;
+            transform.parent = parentMainPlayer;
             _CarGangedForDrive.SetActive(false);
             _CarGangedNav.SetActive(true);
             transform.position = _CarGangedNav.GetComponentInChildren<AutoMove>()._PointExitCar.transform.position;
@@ -980,8 +982,8 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
     }
 
     /// <summary>
-    /// Each helicopter hit costs 25 of 100 life, and the slider shows life / 100. Death starts only
-    /// below zero, so a hit that leaves exactly 0 is survived.
+    /// Each helicopter hit costs 25 of 100 life, and the slider shows life / 100. A hit that leaves
+    /// 0 or less kills, unless the hero is already dying.
     /// </summary>
     public IEnumerator TakeBulletFromHelicopter(Transform transformHelicopter)
     {
@@ -996,7 +998,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             strikeAudio.Play();
             _LifePoints -= 25;
             healthSlider.value = _LifePoints/100f;
-            if (_LifePoints<0)
+            if (_LifePoints<=0 && !_CanContinue)
             {
                 StartCoroutine(TakeDead(transformHelicopter));
             }
@@ -1012,7 +1014,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             strikeAudio.Play();
             _LifePoints -= 25;
             healthSlider.value = _LifePoints / 100f;
-            if (_LifePoints < 0)
+            if (_LifePoints <= 0 && !_CanContinue)
             {
                 StartCoroutine(TakeDead(transformHelicopter));
             }
@@ -1028,10 +1030,11 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 
     /// <summary>
     /// The help message hides itself after 7 s. The flag keeps this from clearing a message that
-    /// ClickTextView already closed.
+    /// ClickTextView already closed, the count one that a newer message replaced.
     /// </summary>
     public IEnumerator ShowTextImageMessageHelp(string message)
     {
+        int count = ++countTextImageMessageHelp;
         isTextImageMessageHelpShowen = true;
         textImageMessageHelp.SetActive(true);
         if (textImageMessageHelp.GetComponentInChildren<Text>())
@@ -1039,7 +1042,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             textImageMessageHelp.GetComponentInChildren<Text>().text = message;
         }
         yield return new WaitForSeconds(7);
-        if (isTextImageMessageHelpShowen)
+        if (isTextImageMessageHelpShowen && count == countTextImageMessageHelp)
         {
             textImageMessageHelp.SetActive(false);
             if (textImageMessageHelp.GetComponentInChildren<Text>())

@@ -161,6 +161,28 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// The barrel put in the pick-up and taken out again goes along with the hero, and down where he
+	// sets it.
+	[Fact]
+	public void F2_a_barrel_taken_back_out_of_the_car_is_set_down_where_the_hero_stands()
+	{
+		Begin();
+		Scene.Hero.barralList.SetActive(true);  // as the boss's talk at waypoint 31 shows it
+		Go("MethBarrel");
+		Do("press MainPlayer ClickMeth", "wait 2");
+		Vector3 car = Named("CarNav").transform.position;
+		Scene.Hero.transform.position = car + new Vector3(0f, 0f, -4f);
+		Do("wait 2", "press MainPlayer ClickMeth", "wait 10");
+		Assert.True(MainHero._IsBarrelInCar);
+		Do("press MainPlayer ClickMeth", "wait 6");
+		Assert.True(MainHero._IsBarrelHand);
+		Scene.Hero.transform.position = car + new Vector3(0f, 0f, -30f);
+		Do("wait 1", "press MainPlayer ClickMeth", "wait 3");
+		Assert.False(MainHero._IsBarrelHand);
+		Assert.True(Vector3.Distance(Scene.Hero.transform.position, Named("MethBarrel").transform.position) < 2f);
+		NoErrors();
+	}
+
 	// Storyline 1: the hero is let into the dealer's house by its door, then the cutscene runs as a
 	// caller would start it.
 	[Theory]
@@ -226,6 +248,23 @@ public class InteriorsTests : Play
 		Assert.Contains("textAccuracy: 0 %", seen);
 		Assert.DoesNotContain("kickSuccessCountText", seen);
 		Assert.Equal(5, MainHero.currentStrikePower);
+		NoErrors();
+	}
+
+	// The hero leaves by the exit button as the middle bag swings out: it hangs where it hung.
+	[Fact]
+	public void F4_leaving_mid_swing_puts_the_bag_back()
+	{
+		Begin();
+		Transform bag = Named("PunchBag").transform.Find("BagMiddle");
+		Vector3 at = bag.position;
+		Go("GymDoor");
+		Do("press MainPlayer ClickHouse");
+		for (int i = 0; i < 3000 && !(GymTrainScript.CurrentBagBox == 2 && bag.position != at); i++)
+			Do("wait 0.02");
+		Do("press MainPlayer ClickExitGym true", "wait 2");
+		Assert.False(Named("Gym").activeSelf);
+		Assert.Equal(at, bag.position);
 		NoErrors();
 	}
 

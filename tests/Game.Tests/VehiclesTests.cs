@@ -40,6 +40,25 @@ public class VehiclesTests : Play
 		NoErrors();
 	}
 
+	// A scene without the boat bike's icon: the moto is still marked, taken and left.
+	[Fact]
+	public void D1_without_the_boat_bike_icon_the_moto_is_marked_taken_and_left()
+	{
+		Start();
+		Do("press GameController ClickPlayGame", "wait 1");
+		Scene.Hero.iconBoatBike = null;
+		Scene.Hero.transform.position = Named("MotoNav").transform.position + new Vector3(3f, 0f, 0f);
+		Do("wait 2");
+		Assert.True(Icon("MotoIcon"));
+		Assert.Equal(Named("MotoNav"), Scene.Hero._CarGangedNav);
+		Do("press MainPlayer ClickAuto", "wait 9");
+		Assert.True(MainHero._IsCarControll && MainHero.IsOnMoto);
+		Do("press MainPlayer ClickAuto", "wait 2");
+		Assert.False(MainHero._IsCarControll);
+		Assert.True(Icon("MotoIcon"));
+		NoErrors();
+	}
+
 	[Fact]
 	public void D2_ClickAuto_boards_the_parked_car_and_leaves_it_where_it_stopped()
 	{
@@ -59,6 +78,41 @@ public class VehiclesTests : Play
 		Assert.True(stopped.x > 20f);
 		Assert.Equal(stopped, nav.transform.position);
 		Assert.Null(Scene.Hero.transform.parent);
+		NoErrors();
+	}
+
+	// Shot dead by the helicopter while driving: the game is over and scene 0 starts again.
+	[Fact]
+	public void D2_killed_at_the_wheel_the_game_is_over_and_scene_0_starts_again()
+	{
+		Board();
+		GameObject nav = Named("CarNav");
+		MainHero._LifePoints = 20;
+		MainHero._DangerPolice = 5;
+		for (int i = 0; i < 60 && !MainHero._CanContinue; i++)
+			Do("wait 0.5");
+		Assert.True(MainHero._CanContinue);
+		Assert.True(nav.activeSelf);
+		Do("wait 18");
+		Assert.NotSame(nav, Named("CarNav"));  // a new scene
+		Assert.Contains("playGame: Play game", Do("show"));
+		Do("press GameController ClickPlayGame", "wait 1", "stick 1 0", "wait 1", "release");
+		Assert.False(MainHero._IsCarControll);
+		Assert.True(Scene.Hero.transform.position.x > 8f);  // on foot from (5, 0, 5)
+		NoErrors();
+	}
+
+	// The drag that brakes the car as the hero gets out is taken off again.
+	[Fact]
+	public void D2_the_car_left_keeps_the_drag_it_had()
+	{
+		Board();
+		Rigidbody body = Named("CarDrive").GetComponent<Rigidbody>();
+		Do("press MainPlayer AutoMoveForward true", "wait 2", "press MainPlayer AutoMoveForward false", "press MainPlayer StopAuto", "wait 4");
+		float drag = body.drag;
+		Do("press MainPlayer ClickAuto", "wait 3");
+		Assert.False(MainHero._IsCarControll);
+		Assert.Equal(drag, body.drag);
 		NoErrors();
 	}
 
