@@ -19,7 +19,7 @@ public class Dealer2SellScript : MonoBehaviour
     public Text textPlayerMoney;
 
 
-    void Start()
+    void OnEnable()
     {
         stashQuantityByEnter = MainHero.currentStash;
 
@@ -35,7 +35,7 @@ public class Dealer2SellScript : MonoBehaviour
 
     public void ClickExit()
     {
-        stashQuantityByEnter = MainHero.currentStash;
+        MainHero.currentStash = stashQuantityByEnter;
 
         moneyGetAfterEnter = 0;
         textMoney.text = moneyGetAfterEnter.ToString();

@@ -229,6 +229,26 @@ public class ShopsTests : Play
 		NoErrors();
 	}
 
+	// Leaving without selling gives back the stash on the counter, on each visit.
+	[Fact]
+	public void E7_leaving_the_dealer_without_selling_keeps_the_stash()
+	{
+		Start();
+		Do("press GameController ClickPlayGame");
+		MainHero.currentStash = 5;
+		Do("stick 1 0", "wait 3", "release", "press MainPlayer ClickHouse", "wait 5");  // the dealer's door
+		Do("press CanvasDealer2 ClickChangeMeth true", "press CanvasDealer2 ClickChangeMeth true", "press CanvasDealer2 ClickExit", "wait 3");
+		Assert.Equal(5, MainHero.currentStash);
+		Assert.Equal(10, MainHero.currentMoney);
+
+		MainHero.currentStash = 8;  // more stash since
+		Scene.Hero.transform.position = Named("DealerDoor").transform.position;
+		Assert.Contains("textStash: 8", Do("wait 0.2", "press MainPlayer ClickHouse", "wait 5", "show"));
+		Do("press CanvasDealer2 ClickChangeMeth true", "press CanvasDealer2 ClickExit", "wait 3");
+		Assert.Equal(8, MainHero.currentStash);
+		NoErrors();
+	}
+
 	// The big house also made the big laboratory buyable; after the reset it no longer is.
 	[Fact]
 	public void E8_delete_game_brings_every_list_back_to_unbought()
