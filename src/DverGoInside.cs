@@ -415,7 +415,7 @@ public class DverGoInside : MonoBehaviour {
 			}
 			else if (doorNumberInGameMission == 1 || doorNumberInGameMission == 5 || doorNumberInGameMission == 11 || 
 			         doorNumberInGameMission == 19 || doorNumberInGameMission == 30 || 
-					 doorNumberInGameMission == 35 || IsPizzaDoor || IsGymDoor || IsFightClubDoor || IsDealer2Door || IsPropertyHouseDoor)			//Civilian door
+					 doorNumberInGameMission == 32 || doorNumberInGameMission == 35 || doorNumberInGameMission == 37 || doorNumberInGameMission == 38 || IsPizzaDoor || IsGymDoor || IsFightClubDoor || IsDealer2Door || IsPropertyHouseDoor)			//Civilian door
 			{
 				if (doorOpen != null) 
 			 	{					

@@ -59,6 +59,24 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// The boss's talk doors 32 and 37, each moved off the spot the talk doors share.
+	[Fact]
+	public void F1_walking_away_from_talk_door_32_or_37_takes_its_icon_down()
+	{
+		Begin();
+		foreach (int n in new[] { 32, 37 })
+		{
+			Do("press GameController SetNextWayPoint " + (n - 1));
+			Named("Door" + n).transform.position += new Vector3(0f, 0f, 20f);
+			Go("Door" + n);
+			Assert.Contains("prompt: DoorIcon", Do("show"));
+			Go("Door" + n + "In");
+			Assert.DoesNotContain("prompt:", Do("show"));
+			Assert.Null(Scene.Hero.doorForComeIn);
+		}
+		NoErrors();
+	}
+
 	// From inside: the fight club's exit puts the hero out at once; the gym's offers the door, and
 	// CloseDoorHouse closes it behind him.
 	[Fact]
