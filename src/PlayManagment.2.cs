@@ -913,7 +913,10 @@ public partial class PlayManagment : MonoBehaviour
 		}
 		canvasGym.SetActive(false);
 		canvasFightClub.SetActive(false);
-		canvasDealer2.SetActive(false);
+		if (canvasDealer2)
+		{
+			canvasDealer2.SetActive(false);
+		}
 		canvasGameOver.SetActive(false);
 
 		// The language screen is switched on after the other canvases are off. SetText then runs

@@ -88,6 +88,15 @@ public class MenuTests : Play
 	}
 
 	[Fact]
+	public void A4_the_language_screen_opens_in_a_scene_without_the_dealer()
+	{
+		Start();
+		Scene.Game.canvasDealer2 = null;
+		Assert.Contains("mainTitle: Game language", Do("press GameController ClickOptionCanvasLang", "show"));
+		NoErrors();
+	}
+
+	[Fact]
 	public void A5_the_shop_hub_shows_its_texts_and_opens_each_shop_page()
 	{
 		Start();
