@@ -199,10 +199,11 @@ public partial class PlayManagment : MonoBehaviour {
 			txtMess1.text = "" + strEn [2];
 		}
 		yield return new WaitForSeconds (5f);
-		// Only waypoint 29 shows a fourth line, so only its arrays need index 3. personTalk is
-		// used here without a null check.
+		// Only waypoint 29 shows a fourth line, so only its arrays need index 3.
 		if (_currentWayPoint == 29) {
-			personTalk.SetTrigger ("Talk1");
+			if (personTalk) {
+				personTalk.SetTrigger ("Talk1");
+			}
 			if (_currentLang == 1) {
 				txtMess1.text = "" + strRu [3];
 			} else if (_currentLang == 2) {
@@ -212,7 +213,9 @@ public partial class PlayManagment : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (5f);
 		}
-		personTalk.SetTrigger("Idle");
+		if (personTalk) {
+			personTalk.SetTrigger("Idle");
+		}
 		yield return new WaitForSeconds (0.5f);
 		txtMess.text = "";
 		txtMess1.text = "";
@@ -430,7 +433,9 @@ public partial class PlayManagment : MonoBehaviour {
 		}
 		personForDialod.SetActive (true);
 		phoneLiam.SetActive(true);
-		personTalk.SetTrigger ("TalkPhone");
+		if (personTalk) {
+			personTalk.SetTrigger ("TalkPhone");
+		}
 		yield return new WaitForSeconds (3.5f);
 		if (_currentLang == 1) {
 			txtMess1.text = "" + strRu [1];

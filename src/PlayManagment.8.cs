@@ -101,9 +101,10 @@ public partial class PlayManagment : MonoBehaviour
         //сообщение из скрипта
         canvasMessage.GetComponentsInChildren<Text>()[0].text = "";
         yield return new WaitForSeconds(1f);
-        // personTalk is null-checked earlier but used without a check from here on, so this
-        // coroutine expects personForDialog3 to have an Animator child.
-        personTalk.SetTrigger("Talk1");
+        if (personTalk)
+        {
+            personTalk.SetTrigger("Talk1");
+        }
 
         yield return new WaitForSeconds(2.5f);
 
@@ -112,7 +113,10 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(2.5f);
 
         //анимация получения денег - ключаем рюкзак
-        personTalk.SetTrigger("PassMoney");
+        if (personTalk)
+        {
+            personTalk.SetTrigger("PassMoney");
+        }
         moneyLiam.SetActive(true);
 
         yield return new WaitForSeconds(0.75f);
@@ -124,7 +128,10 @@ public partial class PlayManagment : MonoBehaviour
         //возвращаем
 
 
-        personTalk.SetTrigger("PassMoneyBack");
+        if (personTalk)
+        {
+            personTalk.SetTrigger("PassMoneyBack");
+        }
         moneyLiam.SetActive(false);
         moneyPlayer.SetActive(true);
 

@@ -126,6 +126,19 @@ public class InteriorsTests : Play
 	}
 
 	[Fact]
+	public void F2_a_boss_without_an_animator_still_talks_and_lets_the_hero_out()
+	{
+		Begin();
+		UnityEngine.Object.Destroy(Named("BossAtHome").GetComponent<Animator>());
+		Go("Door1");
+		Assert.Contains("MoneyText: $ 60", Do("press MainPlayer ClickHouse", "wait 27", "show"));
+		RadarOn(1);
+		Assert.Equal(Named("Door1In").transform.position, Scene.Hero.transform.position);
+		Assert.True(Scene.Game.canvasGame.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
 	public void F2_the_briefcase_handover_then_the_barrel_carried_to_the_garage_where_the_boss_calls()
 	{
 		Begin();
