@@ -227,15 +227,21 @@ public partial class PlayManagment : MonoBehaviour
 					txtMess.text = Vocebulary.PizzaNoMoneyString[_currentLang].ToString();
 					_noMoneyLaugh.Play();
 					
-					canvasShadow.SetActive(true);
-					// The first call snaps the shadow to transparent, and the second fades it in
-					// over 2.5 s. The 3 s wait that follows lets the fade finish before the shadow
-					// is hidden.
-					canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f, 0f, true);
-					canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f, 2.5f, true);
+					if (canvasShadow)
+					{
+						canvasShadow.SetActive(true);
+						// The first call snaps the shadow to transparent, and the second fades it in
+						// over 2.5 s. The 3 s wait that follows lets the fade finish before the shadow
+						// is hidden.
+						canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f, 0f, true);
+						canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f, 2.5f, true);
+					}
 
 					yield return new WaitForSeconds(3.0f);
-					canvasShadow.SetActive(false);
+					if (canvasShadow)
+					{
+						canvasShadow.SetActive(false);
+					}
 				}
             }
              

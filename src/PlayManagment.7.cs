@@ -316,12 +316,14 @@ public partial class PlayManagment : MonoBehaviour {
 	/// hide the canvas.
 	/// </summary>
 	public IEnumerator StartFirstTime(){
-		canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f,0,true);
-		canvasShadow.SetActive(true);
-		yield return new WaitForSeconds(0.5f);
-		canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f,0.5f,true);
-		yield return new WaitForSeconds(0.5f);
-		canvasShadow.SetActive(false);
+		if(canvasShadow){
+			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f,0,true);
+			canvasShadow.SetActive(true);
+			yield return new WaitForSeconds(0.5f);
+			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f,0.5f,true);
+			yield return new WaitForSeconds(0.5f);
+			canvasShadow.SetActive(false);
+		}
 	}
 
 

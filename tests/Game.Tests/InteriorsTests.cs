@@ -329,4 +329,18 @@ public class InteriorsTests : Play
 		Assert.True(Scene.Game.canvasGame.activeSelf);
 		NoErrors();
 	}
+
+	[Fact]
+	public void F6_without_money_in_a_scene_without_the_shadow_canvas_play_goes_on()
+	{
+		Start();
+		Scene.Game.canvasShadow = null;
+		Do("press GameController ClickPlayGame", "wait 1");
+		MainHero.currentMoney = 0;
+		Assert.Contains("MessageText: No money", Pizza());
+		Do("wait 3");
+		Assert.True(Scene.Game.canvasGame.activeSelf);
+		Assert.False(Scene.Game.canvasMessage.activeSelf);
+		NoErrors();
+	}
 }
