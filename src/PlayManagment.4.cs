@@ -555,12 +555,12 @@ public partial class PlayManagment : MonoBehaviour
         _backTalk1.Play();
         yield return new WaitForSeconds(2.5f);
 
+		canvasMessage.SetActive(true);
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text>()[1];
 
 		txtMess1.text = "";
 		txtMess.text = "";
-		canvasMessage.SetActive(true);
 		pS.StopAllAudio();
 
 		yield return new WaitForSeconds(0.25f);

@@ -665,7 +665,7 @@ public partial class PlayManagment : MonoBehaviour
 		MainHero pS = player.GetComponent<MainHero>();
 		if (isRealGym) {
 			if (canvasShadow) {
-				canvasShadow.GetComponentInChildren<Image> ().CrossFadeAlpha (1, 1f, true);
+				canvasShadow.GetComponentInChildren<Image> (true).CrossFadeAlpha (1, 1f, true);
 			}		
 			yield return new WaitForSeconds (1.0f);
 		}

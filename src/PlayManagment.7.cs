@@ -317,8 +317,8 @@ public partial class PlayManagment : MonoBehaviour {
 	/// </summary>
 	public IEnumerator StartFirstTime(){
 		if(canvasShadow){
-			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f,0,true);
 			canvasShadow.SetActive(true);
+			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f,0,true);
 			yield return new WaitForSeconds(0.5f);
 			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f,0.5f,true);
 			yield return new WaitForSeconds(0.5f);

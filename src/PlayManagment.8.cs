@@ -253,7 +253,7 @@ public partial class PlayManagment : MonoBehaviour
         _backAction.Play();
         // The car audio that was disabled at the start is re-enabled here, together with the
         // background music.
-        pS._CarGangedForDrive.GetComponentInChildren<CarAudio>().enabled = true;
+        pS._CarGangedForDrive.GetComponentInChildren<CarAudio>(true).enabled = true;
 
         yield return new WaitForSeconds(0.5f);
         if (canvasShadow)
