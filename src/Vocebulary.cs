@@ -243,7 +243,7 @@ public class Vocebulary : MonoBehaviour
         talk7Esp[2] = "Nuestro mercado ganged competidores. Debe ir a reunirse con ellos y resolver todos los problemas.";
         talk7Eng[3] = "Be ready for a shootout. You will need pistol. Can you do it?";
         talk7Rus[3] = "\u0411\u0443\u0434\u044c \u0433\u043e\u0442\u043e\u0432 \u043a \u043f\u0435\u0440\u0435\u0441\u0442\u0440\u0435\u043b\u043a\u0435. \u0422\u0435\u0431\u0435 \u043f\u043e\u043d\u0430\u0434\u043e\u0431\u0438\u0442\u0441\u044f \u0441\u0442\u0432\u043e\u043b. \u0421\u043c\u043e\u0436\u0435\u0448\u044c \u0441\u043f\u0440\u0430\u0432\u0438\u0442\u0441\u044f?";
-        talk7Esp[3] = "Будьте готовы к перестрелке. Вам понадобится пистолет. Можете ли вы сделать это?";
+        talk7Esp[3] = "Esté listo para un tiroteo. Necesitará una pistola. ¿Puede hacerlo?";
         talk7Eng[4] = "-No shootings, life would be boring. Everything will be OK!";
         talk7Rus[4] = "-\u0411\u0435\u0437 \u0441\u0442\u0440\u0435\u043b\u043e\u043a \u0436\u0438\u0437\u043d\u044c \u0431\u044b\u043b\u0430 \u0431\u044b \u0441\u043a\u0443\u0447\u043d\u043e\u0439. \u0412\u0441\u0435 \u0431\u0443\u0434\u0435\u0442 \u041e\u041a!";
         talk7Esp[4] = "-Si no hay disparos, la vida sería aburrida. ¡Todo estará bien!";
