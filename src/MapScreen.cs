@@ -69,7 +69,7 @@ public class MapScreen : MonoBehaviour
 	public static int _MapClickFromStatus = 0;
 
 	/// <summary>
-	/// This is static, so its value outlives the screen object. SetText and the drag, zoom-in and
+	/// This is static, so its value outlives the screen object. SetText and the drag, zoom and
 	/// icon-click paths reset it to 0.
 	/// </summary>
 	static int CurrentCenterInCamera = 0;
@@ -354,7 +354,6 @@ public class MapScreen : MonoBehaviour
 			timeTakenDuringLerp = 0.35f;
 			_timeStartedLerping = Time.time;
 			currentHeightUp = HeightUp;
-			currentWidthRight = WidthRight;
 			currentHeightDown = HeightDown;
 			CurrentCenterInCamera = 0;
 
@@ -375,6 +374,7 @@ public class MapScreen : MonoBehaviour
 			isScaleLerpNow = true;
 			timeTakenDuringLerp = 0.35f;
 			_timeStartedLerping = Time.time;
+			CurrentCenterInCamera = 0;
 		}
 	}
 
