@@ -788,8 +788,7 @@ public partial class PlayManagment : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike the house walk-through, this method never hides canvasWalkPropertyHouse. If that
-	/// panel was open, it stays visible.
+	/// The laboratory walk-through also hides canvasWalkPropertyHouse, the panel it is opened from.
 	/// </summary>
 	public void SwitchToMenuWalkPropertyLaboratory(){
 
@@ -818,6 +817,7 @@ public partial class PlayManagment : MonoBehaviour {
 		canvasShopLaboratoryDescription.SetActive (false);
 		canvasShopVehicleDescription.SetActive (false);
 		canvasBuy.SetActive (false);
+		canvasWalkPropertyHouse.SetActive (false);
 		canvasWalkPropertyLaboratory.SetActive (true);
 
 		canvasGym.SetActive (false);
