@@ -594,6 +594,15 @@ public partial class PlayManagment : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		canvasGame.SetActive(true);
         pS.SwitchCanvasControlCar(false);
+        _backTalk1.Stop();
+		if (MainHero._IsCarControll == true)
+		{
+			_backActionCar.Play();
+		}
+		else
+		{
+			_backAction.Play();
+		}
         // This scene leads to waypoint 2.
         SetNextWayPoint(2);
         yield return new WaitForSeconds(0.85f);
