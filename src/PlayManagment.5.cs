@@ -623,7 +623,9 @@ public partial class PlayManagment : MonoBehaviour
 			yield return new WaitForSeconds(1.5f);
 			// The shadow canvas is hidden outright after 1.5 s, once its 1.5 s fade-out has
 			// finished.
-			canvasShadow.SetActive (false);
+			if (canvasShadow) {
+				canvasShadow.SetActive (false);
+			}
 			pS.iconDoor.SetActive (false);
 		}
 		else if(doorScript.IsDealer2Door)
