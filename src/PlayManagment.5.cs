@@ -721,9 +721,9 @@ public partial class PlayManagment : MonoBehaviour
 		}
 		pS.animControll.SetTrigger ("Idle");
 
-		if (MainHero._IsCarControll) {
+		if (MainHero._IsCarControll && !_backActionCar.isPlaying) {
 			_backActionCar.Play ();
-		} else {
+		} else if (!MainHero._IsCarControll && !_backAction.isPlaying) {
 			_backAction.Play ();
 		}
 
