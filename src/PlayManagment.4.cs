@@ -227,15 +227,21 @@ public partial class PlayManagment : MonoBehaviour
 					txtMess.text = Vocebulary.PizzaNoMoneyString[_currentLang].ToString();
 					_noMoneyLaugh.Play();
 					
-					canvasShadow.SetActive(true);
-					// The first call snaps the shadow to transparent, and the second fades it in
-					// over 2.5 s. The 3 s wait that follows lets the fade finish before the shadow
-					// is hidden.
-					canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f, 0f, true);
-					canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f, 2.5f, true);
+					if (canvasShadow)
+					{
+						canvasShadow.SetActive(true);
+						// The first call snaps the shadow to transparent, and the second fades it in
+						// over 2.5 s. The 3 s wait that follows lets the fade finish before the shadow
+						// is hidden.
+						canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f, 0f, true);
+						canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(1f, 2.5f, true);
+					}
 
 					yield return new WaitForSeconds(3.0f);
-					canvasShadow.SetActive(false);
+					if (canvasShadow)
+					{
+						canvasShadow.SetActive(false);
+					}
 				}
             }
              
@@ -549,12 +555,12 @@ public partial class PlayManagment : MonoBehaviour
         _backTalk1.Play();
         yield return new WaitForSeconds(2.5f);
 
+		canvasMessage.SetActive(true);
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text>()[1];
 
 		txtMess1.text = "";
 		txtMess.text = "";
-		canvasMessage.SetActive(true);
 		pS.StopAllAudio();
 
 		yield return new WaitForSeconds(0.25f);
@@ -588,6 +594,15 @@ public partial class PlayManagment : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		canvasGame.SetActive(true);
         pS.SwitchCanvasControlCar(false);
+        _backTalk1.Stop();
+		if (MainHero._IsCarControll == true)
+		{
+			_backActionCar.Play();
+		}
+		else
+		{
+			_backAction.Play();
+		}
         // This scene leads to waypoint 2.
         SetNextWayPoint(2);
         yield return new WaitForSeconds(0.85f);

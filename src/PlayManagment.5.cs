@@ -623,7 +623,9 @@ public partial class PlayManagment : MonoBehaviour
 			yield return new WaitForSeconds(1.5f);
 			// The shadow canvas is hidden outright after 1.5 s, once its 1.5 s fade-out has
 			// finished.
-			canvasShadow.SetActive (false);
+			if (canvasShadow) {
+				canvasShadow.SetActive (false);
+			}
 			pS.iconDoor.SetActive (false);
 		}
 		else if(doorScript.IsDealer2Door)
@@ -665,7 +667,7 @@ public partial class PlayManagment : MonoBehaviour
 		MainHero pS = player.GetComponent<MainHero>();
 		if (isRealGym) {
 			if (canvasShadow) {
-				canvasShadow.GetComponentInChildren<Image> ().CrossFadeAlpha (1, 1f, true);
+				canvasShadow.GetComponentInChildren<Image> (true).CrossFadeAlpha (1, 1f, true);
 			}		
 			yield return new WaitForSeconds (1.0f);
 		}
@@ -719,9 +721,9 @@ public partial class PlayManagment : MonoBehaviour
 		}
 		pS.animControll.SetTrigger ("Idle");
 
-		if (MainHero._IsCarControll) {
+		if (MainHero._IsCarControll && !_backActionCar.isPlaying) {
 			_backActionCar.Play ();
-		} else {
+		} else if (!MainHero._IsCarControll && !_backAction.isPlaying) {
 			_backAction.Play ();
 		}
 

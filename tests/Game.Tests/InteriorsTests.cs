@@ -59,6 +59,24 @@ public class InteriorsTests : Play
 		NoErrors();
 	}
 
+	// The boss's talk doors 32 and 37, each moved off the spot the talk doors share.
+	[Fact]
+	public void F1_walking_away_from_talk_door_32_or_37_takes_its_icon_down()
+	{
+		Begin();
+		foreach (int n in new[] { 32, 37 })
+		{
+			Do("press GameController SetNextWayPoint " + (n - 1));
+			Named("Door" + n).transform.position += new Vector3(0f, 0f, 20f);
+			Go("Door" + n);
+			Assert.Contains("prompt: DoorIcon", Do("show"));
+			Go("Door" + n + "In");
+			Assert.DoesNotContain("prompt:", Do("show"));
+			Assert.Null(Scene.Hero.doorForComeIn);
+		}
+		NoErrors();
+	}
+
 	// From inside: the fight club's exit puts the hero out at once; the gym's offers the door, and
 	// CloseDoorHouse closes it behind him.
 	[Fact]
@@ -104,6 +122,19 @@ public class InteriorsTests : Play
 		Assert.Contains("MessageText: So. Stash place 1", Watch(9));
 		Assert.Contains("StashText: 4", Do("show"));
 		RadarOn(6);
+		NoErrors();
+	}
+
+	[Fact]
+	public void F2_a_boss_without_an_animator_still_talks_and_lets_the_hero_out()
+	{
+		Begin();
+		UnityEngine.Object.Destroy(Named("BossAtHome").GetComponent<Animator>());
+		Go("Door1");
+		Assert.Contains("MoneyText: $ 60", Do("press MainPlayer ClickHouse", "wait 27", "show"));
+		RadarOn(1);
+		Assert.Equal(Named("Door1In").transform.position, Scene.Hero.transform.position);
+		Assert.True(Scene.Game.canvasGame.activeSelf);
 		NoErrors();
 	}
 
@@ -349,6 +380,20 @@ public class InteriorsTests : Play
 		Assert.Equal(90, MainHero._LifePoints);
 		Do("wait 3");
 		Assert.True(Scene.Game.canvasGame.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void F6_without_money_in_a_scene_without_the_shadow_canvas_play_goes_on()
+	{
+		Start();
+		Scene.Game.canvasShadow = null;
+		Do("press GameController ClickPlayGame", "wait 1");
+		MainHero.currentMoney = 0;
+		Assert.Contains("MessageText: No money", Pizza());
+		Do("wait 3");
+		Assert.True(Scene.Game.canvasGame.activeSelf);
+		Assert.False(Scene.Game.canvasMessage.activeSelf);
 		NoErrors();
 	}
 }
