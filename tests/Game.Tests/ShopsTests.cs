@@ -234,13 +234,19 @@ public class ShopsTests : Play
 		NoErrors();
 	}
 
-	[Fact]
-	public void E7_the_dealer_buys_stash_at_100_each()
+	// Play, then walk into the dealer's door with 5 stash.
+	void EnterDealerWithFive()
 	{
 		Start();
 		Do("press GameController ClickPlayGame");
 		MainHero.currentStash = 5;
 		Do("stick 1 0", "wait 3", "release", "press MainPlayer ClickHouse", "wait 5");  // the dealer's door
+	}
+
+	[Fact]
+	public void E7_the_dealer_buys_stash_at_100_each()
+	{
+		EnterDealerWithFive();
 		Assert.True(Scene.Game.canvasDealer2.activeSelf);
 
 		Assert.Contains("textMoney: 200", Do("press CanvasDealer2 ClickChangeMeth true", "press CanvasDealer2 ClickChangeMeth true", "show"));
@@ -263,10 +269,7 @@ public class ShopsTests : Play
 	[Fact]
 	public void E7_leaving_the_dealer_without_selling_keeps_the_stash()
 	{
-		Start();
-		Do("press GameController ClickPlayGame");
-		MainHero.currentStash = 5;
-		Do("stick 1 0", "wait 3", "release", "press MainPlayer ClickHouse", "wait 5");  // the dealer's door
+		EnterDealerWithFive();
 		Do("press CanvasDealer2 ClickChangeMeth true", "press CanvasDealer2 ClickChangeMeth true", "press CanvasDealer2 ClickExit", "wait 3");
 		Assert.Equal(5, MainHero.currentStash);
 		Assert.Equal(10, MainHero.currentMoney);
