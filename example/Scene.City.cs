@@ -66,6 +66,7 @@ public static partial class Scene
 
 		Vertolet helicopter = Obj("Helicopter", city).AddComponent<Vertolet>();
 		helicopter.transform.position = new Vector3(20f, 30f, 40f);
+		helicopter.speed = 100f;  // it moves one frame's step every 0.2 s: 10 units a second here
 		helicopter.gameObject.AddComponent<AudioSource>();  // shot
 		helicopter.gameObject.AddComponent<AudioSource>();  // rotor
 		helicopter.destinationPlayer = Hero.transform;

@@ -342,14 +342,14 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		_IsHeadStrike = true;//for population hit strike
 		
 		// Snaps to 1.4 units in front of the target, facing it on the level plane. The change in
-		// the rotation y component is passed to the joystick so steering stays lined up.
+		// the heading, in degrees, is passed to the joystick so steering stays lined up.
 		if(_personForFight!=null)
 		{
-			float currentAngleRotate = transform.rotation.y;
+			float currentAngleRotate = transform.rotation.eulerAngles.y;
 			transform.LookAt(_personForFight.transform.position+new Vector3(0, transform.position.y - _personForFight.transform.position.y, 0));
 			transform.position = _personForFight.transform.position - transform.forward*1.4f;
 			
-			joystickScript.tmAdditionnalRotation += currentAngleRotate - transform.rotation.y;
+			joystickScript.tmAdditionnalRotation += currentAngleRotate - transform.rotation.eulerAngles.y;
 		}
 		
 		animControll.speed = 1.2f;
@@ -420,11 +420,11 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		
 		if(_personForFight!=null && _personForFight.distance < 2.5f)
 		{
-			float currentAngleRotate = transform.rotation.y;
+			float currentAngleRotate = transform.rotation.eulerAngles.y;
 			transform.LookAt(_personForFight.transform.position+new Vector3(0, transform.position.y - _personForFight.transform.position.y, 0));
 			transform.position = _personForFight.transform.position - transform.forward*1.4f;
 			
-			joystickScript.tmAdditionnalRotation += currentAngleRotate - transform.rotation.y;
+			joystickScript.tmAdditionnalRotation += currentAngleRotate - transform.rotation.eulerAngles.y;
 		}
 		
 		animControll.SetTrigger(kickVar);

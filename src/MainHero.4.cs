@@ -446,8 +446,7 @@ public partial class MainHero : MonoBehaviour,IInterstitialAdListener, IRewarded
 			missionInfo.text=Vocebulary.Mission4String[PlayManagment._currentLang];
 		//w1-6
 		else if(PlayManagment._currentWayPoint==3 || PlayManagment._currentWayPoint==17 ||
-			PlayManagment._currentWayPoint==23 ||	PlayManagment._currentWayPoint==29 ||
-			PlayManagment._currentWayPoint==35)
+			PlayManagment._currentWayPoint==23 ||	PlayManagment._currentWayPoint==29)
 			missionInfo.text=Vocebulary.Mission5String[PlayManagment._currentLang];
 		//w1-8
 		else if(PlayManagment._currentWayPoint==5 || PlayManagment._currentWayPoint==19)

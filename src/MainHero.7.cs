@@ -868,10 +868,10 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             {
                 // The rotation change is added to the joystick's extra rotation so its steering
                 // stays in step with this turn.
-                float f = transform.rotation.y;
+                float f = transform.rotation.eulerAngles.y;
                 // The look point is raised to the hero's own height, so the turn stays level.
                 transform.LookAt(_personForFight.transform.position + new Vector3(0f, transform.position.y - _personForFight.transform.position.y, 0f));
-                joystickScript.tmAdditionnalRotation += f - transform.rotation.y;
+                joystickScript.tmAdditionnalRotation += f - transform.rotation.eulerAngles.y;
             }
         }
         return exists;

@@ -728,12 +728,11 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		
 		// A close target (under 2.4) makes the hero face it and stand 1.4 units in front of it.
 		if (_personForFight!=null && _personForFight.distance < 2.4f) {
-			// transform.rotation.y is the quaternion's y part, not an angle in degrees.
-			float personAngel = transform.rotation.y;
+			float personAngel = transform.rotation.eulerAngles.y;
 			transform.LookAt(_personForFight.transform.position + new Vector3(0f, transform.position.y -
 				_personForFight.transform.position.y, 0f));
 			transform.position = _personForFight.transform.position - transform.forward * 1.4f;
-			joystickScript.tmAdditionnalRotation += personAngel - transform.rotation.y;
+			joystickScript.tmAdditionnalRotation += personAngel - transform.rotation.eulerAngles.y;
 		}
 		animControll.SetTrigger (jabTrigger);
 		// Timing of the strike: the hit collider is on from 0.25 s to 0.85 s, movement stays

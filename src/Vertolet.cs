@@ -50,6 +50,7 @@ public class Vertolet : MonoBehaviour
         // speed is much lower than speed.
         if (time + 0.2f < Time.time)
         {
+            time = Time.time;
             distance = Vector3.Distance(transform.position, destinationPlayer.position);
             if (distance < distanceRadius)
             {
