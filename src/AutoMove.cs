@@ -75,15 +75,15 @@ public class AutoMove : MonoBehaviour
     public float distanceStartHighMesh = 60f;
     float _SpeedNavStart = 15f;
     float timeOutOfCar = 0f;
-    GameObject driver; //—ç—Ç–æ —Ç–æ –∫–æ–≥–æ –º—ã –ø–µ—Ä–µ—Å–ª–∞–∂–¥–∞–µ–º
-    public GameObject secondDriver; //—ç—Ç–æ —è–≤–ª–µ–Ω–∏–µ –º–µ–Ω—è –∏–∑ second driver bone
+    GameObject driver; //это то кого мы переслаждаем
+    public GameObject secondDriver; //это явление меня из second driver bone
     Vector3 positionDriver;
     Quaternion rotationDriver;
     GoalAway lastAimCoordinate = new GoalAway();
 
-    Camera RadarCarCamera; // –∫–∞–∫–∞—è –∫–∞–º–µ—Ä–∞ —Ä–µ–¥–∞—Ä–æ–≤ –ø–æ–∏—Å–∫–∞ –º–∞—à–∏–Ω
-    public bool _CanBeGanged = true; //–µ—Å—Ç—å –ª–∏ —É –º–∞—à–∏–Ω—ã –≤–æ–¥–∏—Ç–µ–ª—å –∏ –º–æ–≥—É—Ç –ª–∏ –µ–µ —É–≥–Ω–∞—Ç—å
-    public bool _IsHaveWheel = true; //–µ—Å—Ç—å –ª–∏ —É –Ω–µ–µ –∫–æ–ª–µ—Å–∞ –∫–æ—Ç–æ—Ä—ã–µ –Ω–∞–¥–æ –ø–æ–≤–æ—Ä–∞—á–∏–≤–∞—Ç—å –ø—Ä–∏ –ø–æ–≤–æ—Ä–æ—Ç–µ
+    Camera RadarCarCamera; // какая камера редаров поиска машин
+    public bool _CanBeGanged = true; //есть ли у машины водитель и могут ли ее угнать
+    public bool _IsHaveWheel = true; //есть ли у нее колеса которые надо поворачивать при повороте
     bool IsWaitWhileCrossRoadBusy = false;
     public bool IsOnCrossRoad = false;
     StrightA crossRoad = null;
@@ -99,7 +99,7 @@ public class AutoMove : MonoBehaviour
     public bool isMoto = false;
     public bool isBought = false;
     float baseOffsetNavDefault = 0f;
-    public bool isCarInWater = false; //–¥–ª—è –∫–∞—Ç–µ—Ä–æ–≤ –µ—Å–ª–∏ —Ç–æ —É–Ω–∏—á—Ç–æ–∂–∞–µ–º –ª–æ–¥–∫—É –µ—Å–ª–∏ –æ–Ω–∞ —É–µ–¥–µ—Ç –ø–æ–¥ –≤–æ–¥—É
+    public bool isCarInWater = false; //для катеров если то уничтожаем лодку если она уедет под воду
     public bool isCanCarryBarrel = false;
     public int CostMoney = 1000;
     public int boughtVehicleID = 0;
@@ -416,7 +416,7 @@ public class AutoMove : MonoBehaviour
                             }
                         }
                     }
-                    else if (currentCarHealth > 0 && MainHero._IsCarControll && !isAccident) //–ø–æ–ª–∏—Ü–∞ –µ–¥–µ—Ç –∑–∞ –∏–≥—Ä–æ–∫–æ–º –ø–æ –æ—Ç–∫—Ä—ã—Ç–æ–π –º–µ—Å—Ç–Ω–æ—Å—Ç–∏
+                    else if (currentCarHealth > 0 && MainHero._IsCarControll && !isAccident) //полица едет за игроком по открытой местности
                     {
                         nav.isStopped = false;
                         nav.destination = positionPlayer.position;
@@ -1005,7 +1005,7 @@ public class AutoMove : MonoBehaviour
     /// Officers leave one by one, 0.7 seconds apart, placed 1.5 left and right of the car in turn.
     /// Dead officers are skipped.
     /// </summary>
-    public IEnumerator LaunchPoliceManFromCar() //–≤—ã—Å—ã–ª–∞–µ–º –º–µ–Ω—Ç–æ–≤ –∏–∑ –º–∞—à–∏–Ω—ã —á–µ—Ä–µ–∑ –æ–ø—Ä–µ–¥–µ–ª–µ–Ω–æ–µ –≤—Ä–µ–º—è
+    public IEnumerator LaunchPoliceManFromCar() //высылаем ментов из машины через определеное время
     {
         float dist = 0f;
         yield return new WaitForSeconds(1f);
