@@ -885,8 +885,8 @@ public class AutoMove : MonoBehaviour
 
             // A car running into another car brakes hard and is pushed back. Bikes and motorbikes
             // ahead are moved sideways instead, so they never block traffic.
-            AutoMove carI = other.gameObject.GetComponent<AutoMove>();
-            if (!carI.isBike && !carI.isMoto && !isBought)
+            AutoMove otherCar = other.gameObject.GetComponent<AutoMove>();
+            if (!otherCar.isBike && !otherCar.isMoto && !isBought)
             {
                 if (nav.enabled)
                 {
@@ -905,11 +905,11 @@ public class AutoMove : MonoBehaviour
                 // seconds when the car ahead is already stopped, else 2 seconds.
                 if (isTank)
                 {
-                    carI.timeWaitInAccident = 5f;
-                    carI.isAccident = true;
+                    otherCar.timeWaitInAccident = 5f;
+                    otherCar.isAccident = true;
 
                 }
-                else if (carI.isAccident)
+                else if (otherCar.isAccident)
                 {
                     timeWaitInAccident = 5f;
                 }
@@ -923,8 +923,8 @@ public class AutoMove : MonoBehaviour
             }
             else
             {
-                carI.transform.position += transform.right * 1.5f;
-                carI.transform.rotation = transform.rotation;
+                otherCar.transform.position += transform.right * 1.5f;
+                otherCar.transform.rotation = transform.rotation;
             }
         }
         else
@@ -1012,9 +1012,9 @@ public class AutoMove : MonoBehaviour
         CopMove._IsPoliceLaunchedFromCar = true;
         foreach (GameObject policeObj in policeManInCar)
         {
-            CopMove policeI = policeObj.GetComponent<CopMove>();
+            CopMove policeMan = policeObj.GetComponent<CopMove>();
 
-            if (!policeI.isDead)
+            if (!policeMan.isDead)
             {
                 if (dist == 1.5f)
                 {
@@ -1039,12 +1039,12 @@ public class AutoMove : MonoBehaviour
     {
         foreach (GameObject policeObj in policeManInCar)
         {
-            CopMove policeI = policeObj.GetComponent<CopMove>();
-            policeI.isDead = false;
-            policeI.isReadyShoot = false;
-            policeI.isReadyArrest = false;
-            policeI.lastTimeFreezSay = 0f;
-            policeI.isArrestAudioPlayed = false;
+            CopMove policeMan = policeObj.GetComponent<CopMove>();
+            policeMan.isDead = false;
+            policeMan.isReadyShoot = false;
+            policeMan.isReadyArrest = false;
+            policeMan.lastTimeFreezSay = 0f;
+            policeMan.isArrestAudioPlayed = false;
             policeObj.SetActive(false);
         }
         CopMove._IsPoliceLaunchedFromCar = false;
