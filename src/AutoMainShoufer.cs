@@ -395,22 +395,22 @@ public class AutoMainShoufer : MonoBehaviour {
 				TurnBike.transform.localRotation = leftBike;
 			}
 			if (leftRight == 0) {
-				Quaternion leftSteer = new Quaternion ();
-				leftSteer.eulerAngles = new Vector3 (TurnSteer.transform.localRotation.eulerAngles.x, 0, 0);
-				TurnSteer.transform.localRotation = leftSteer;
+				Quaternion centreSteer = new Quaternion ();
+				centreSteer.eulerAngles = new Vector3 (TurnSteer.transform.localRotation.eulerAngles.x, 0, 0);
+				TurnSteer.transform.localRotation = centreSteer;
 
-				Quaternion leftBike = new Quaternion ();
-				leftBike.eulerAngles = new Vector3 (TurnBike.transform.localRotation.eulerAngles.x, 0, 0);
-				TurnBike.transform.localRotation = leftBike;
+				Quaternion centreBike = new Quaternion ();
+				centreBike.eulerAngles = new Vector3 (TurnBike.transform.localRotation.eulerAngles.x, 0, 0);
+				TurnBike.transform.localRotation = centreBike;
 			}
 			if (leftRight == 1) {
-				Quaternion leftSteer = new Quaternion ();
-				leftSteer.eulerAngles = new Vector3 (TurnSteer.transform.localRotation.eulerAngles.x, 0, 30);
-				TurnSteer.transform.localRotation = leftSteer;
+				Quaternion rightSteer = new Quaternion ();
+				rightSteer.eulerAngles = new Vector3 (TurnSteer.transform.localRotation.eulerAngles.x, 0, 30);
+				TurnSteer.transform.localRotation = rightSteer;
 
-				Quaternion leftBike = new Quaternion ();
-				leftBike.eulerAngles = new Vector3 (TurnBike.transform.localRotation.eulerAngles.x, 0, -15);
-				TurnBike.transform.localRotation = leftBike;
+				Quaternion rightBike = new Quaternion ();
+				rightBike.eulerAngles = new Vector3 (TurnBike.transform.localRotation.eulerAngles.x, 0, -15);
+				TurnBike.transform.localRotation = rightBike;
 			}
 		}
 	}
