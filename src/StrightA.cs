@@ -23,10 +23,10 @@ public class StrightA : MonoBehaviour {
     void Start () {
         // Points are gathered once in Start from child AutoTarget objects in hierarchy order, and
         // any value set in the inspector is replaced. Points added later are not picked up.
-        AutoTarget[] templist = GetComponentsInChildren<AutoTarget> ();
-        pointList = new Transform[templist.GetLength (0)];
+        AutoTarget[] targets = GetComponentsInChildren<AutoTarget> ();
+        pointList = new Transform[targets.GetLength (0)];
         for (int i = 0; i < pointList.GetLength (0); i++) {
-            pointList[i] = templist[i].transform;
+            pointList[i] = targets[i].transform;
         }
     }
 

@@ -64,7 +64,7 @@ public class TestScript : MonoBehaviour
             delta = 7;
         }
 
-        float delta2 = 0;
+        float sideDelta = 0;
 
         int layerMask = LayerMask.GetMask("Car", "Building");
         NavMeshAgent nav = playerScript.GetComponent<NavMeshAgent>();
@@ -77,7 +77,7 @@ public class TestScript : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
         NavMeshHit hit = new NavMeshHit();
-        RaycastHit hit2 = new RaycastHit();
+        RaycastHit rayHit = new RaycastHit();
 
         // A true result means the probe is blocked on the nav mesh.
         bool isInCollider = nav.Raycast(playerScript.transform.position + playerScript.transform.forward * delta + new Vector3(0, 0.9f, 0), out hit);
@@ -85,7 +85,7 @@ public class TestScript : MonoBehaviour
 		Vector3 origin = playerScript.bulletPosition.transform.position + new Vector3(0, -0.5f, 0) - playerScript.transform.forward * 0.75f;
         // Checks for a car or building in front of the hero's bullet point, on the "Car" and
         // "Building" layers only, within 4.5 units.
-        bool isInCar = Physics.Raycast(origin, playerScript.transform.forward, out hit2, 4.5f, layerMask);
+        bool isInCar = Physics.Raycast(origin, playerScript.transform.forward, out rayHit, 4.5f, layerMask);
 
 
         int count = 0;
@@ -120,12 +120,12 @@ public class TestScript : MonoBehaviour
 				origin = playerScript.bulletPosition.transform.position + new Vector3 (0, -0.5f, 0) - playerScript.transform.forward * delta*0.75f;
 				// The direction is scaled by delta, but Physics.Raycast uses only its direction,
 				// so the range stays 3.5.
-				isInCar = Physics.Raycast (origin, playerScript.transform.forward*delta, out hit2, 3.5f, layerMask);
+				isInCar = Physics.Raycast (origin, playerScript.transform.forward*delta, out rayHit, 3.5f, layerMask);
 			}
 			else
 			{
 				origin = playerScript.bulletPosition.transform.position + new Vector3 (0, -0.5f, 0);
-				isInCar = Physics.Raycast (origin, -playerScript.transform.forward, out hit2, 4.5f, layerMask);
+				isInCar = Physics.Raycast (origin, -playerScript.transform.forward, out rayHit, 4.5f, layerMask);
 			}
 
             if (vehicleType >= 3)
@@ -148,23 +148,23 @@ public class TestScript : MonoBehaviour
             count ++;
 
             // After more than five attempts, tries a sideways offset once and leaves the loop
-            // either way. If that is blocked too, delta2 becomes -4 and the vehicle goes to the
+            // either way. If that is blocked too, sideDelta becomes -4 and the vehicle goes to the
             // other side unchecked.
             if (count > 5 && (isInCollider || isInCar))
             {
                 if (vehicleType >= 3)
                 {
-                    delta2 = 6;
+                    sideDelta = 6;
                 }
                 else
                 {
-                    delta2 = 4;
+                    sideDelta = 4;
                 }
-                isInCollider = nav.Raycast(playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * delta2 + new Vector3(0, 0.9f, 0), out hit);
+                isInCollider = nav.Raycast(playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * sideDelta + new Vector3(0, 0.9f, 0), out hit);
                 yield return new WaitForSeconds(0.1f);
                 if (isInCollider)
                 {
-                    delta2 = -4;
+                    sideDelta = -4;
                     break;
                 }
                 else
@@ -179,34 +179,34 @@ public class TestScript : MonoBehaviour
         }
         if (vehicleType == 0)
         {
-            gameControl.bikeVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * delta2 + new Vector3(0, 0.9f, 0);
+            gameControl.bikeVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * sideDelta + new Vector3(0, 0.9f, 0);
             gameControl.bikeVisible.transform.rotation = Quaternion.Euler(-3.5f, playerScript.transform.eulerAngles.y, 0);
         }
         else if (vehicleType == 1)
         {
-            gameControl.motoVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * delta2 + new Vector3(0, 0.65f, 0);
+            gameControl.motoVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * sideDelta + new Vector3(0, 0.65f, 0);
             gameControl.motoVisible.transform.rotation = Quaternion.Euler(0, playerScript.transform.eulerAngles.y - 90, 0);
         }
         else if (vehicleType == 2)
         {
-            gameControl.motoChopVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * delta2 + new Vector3(0, 0.65f, 0);
+            gameControl.motoChopVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta + playerScript.transform.right * sideDelta + new Vector3(0, 0.65f, 0);
             gameControl.motoChopVisible.transform.rotation = Quaternion.Euler(0, playerScript.transform.eulerAngles.y - 90, 0);
         }
         else if (vehicleType == 3)
 		{
 			// Larger vehicles are placed at 0.8 of the probed offsets, lower and turned 45
 			// degrees. For example, delta 7 with no side offset puts the pickup 5.6 units ahead.
-			gameControl.pickUpVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta*0.8f + playerScript.transform.right * delta2*0.8f + new Vector3(0, 0.2f, 0);
+			gameControl.pickUpVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta*0.8f + playerScript.transform.right * sideDelta*0.8f + new Vector3(0, 0.2f, 0);
             gameControl.pickUpVisible.transform.rotation = Quaternion.Euler(0, playerScript.transform.eulerAngles.y-45, 0);
         }
         else if (vehicleType == 4)
         {
-			gameControl.lamborginiVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta*0.8f + playerScript.transform.right * delta2*0.8f + new Vector3(0, 0.2f, 0);
+			gameControl.lamborginiVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta*0.8f + playerScript.transform.right * sideDelta*0.8f + new Vector3(0, 0.2f, 0);
             gameControl.lamborginiVisible.transform.rotation = Quaternion.Euler(0, playerScript.transform.eulerAngles.y-45, 0);
         }
         else if (vehicleType == 5)
         {
-			gameControl.lotusVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta*0.8f + playerScript.transform.right * delta2*0.8f + new Vector3(0, 0.2f, 0);
+			gameControl.lotusVisible.transform.position = playerScript.transform.position + playerScript.transform.forward * delta*0.8f + playerScript.transform.right * sideDelta*0.8f + new Vector3(0, 0.2f, 0);
             gameControl.lotusVisible.transform.rotation = Quaternion.Euler(0, playerScript.transform.eulerAngles.y - 45, 0);
         }
         nav.enabled = false;
