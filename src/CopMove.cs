@@ -446,7 +446,7 @@ public class CopMove : MonoBehaviour {
             anim = GetComponent<Animator>();
         }
         anim.SetTrigger("Dead");
-        gameObject.GetComponent<Rigidbody>().isKinematic = true; ;
+        gameObject.GetComponent<Rigidbody>().isKinematic = true;
         if (bodyBoxCollider) {
             bodyBoxCollider.enabled = false;
         }

@@ -51,7 +51,7 @@ public class VehicleShopScript : MonoBehaviour
 		{
 			item.transform.rotation = new Quaternion();
 		}
-		shopVehicleScene.SetActive (false);;
+		shopVehicleScene.SetActive (false);
 	}
 
 
