@@ -90,9 +90,9 @@ public class HouseArray : List<House> {
     while (!reader.EndOfStream)
     {
       str = reader.ReadLine();
-      House man = new House();
-      man.SetFromSaveString(str);
-      this.Add(man);
+      House house = new House();
+      house.SetFromSaveString(str);
+      this.Add(house);
     }
     reader.Close();
 
@@ -119,15 +119,15 @@ public class HouseArray : List<House> {
     StreamReader reader = new StreamReader(pathImageTxt);
     while (!reader.EndOfStream)
     {
-      string[] str;
-      str = reader.ReadLine().Split(';');
-            if (str != null && str.GetLength(0) > 2)
+      string[] fields;
+      fields = reader.ReadLine().Split(';');
+            if (fields != null && fields.GetLength(0) > 2)
       {
         foreach(House house in this)
         {
-                    if (house.houseID == int.Parse(str[1]))
+                    if (house.houseID == int.Parse(fields[1]))
           {
-            house.houseImageList.Add(str[0] + ";" + str[2]);
+            house.houseImageList.Add(fields[0] + ";" + fields[2]);
             break;
           }
         }
