@@ -71,22 +71,22 @@ public class ShopClothesScript : MonoBehaviour
         }
 
         System.IO.StreamReader file = new System.IO.StreamReader(tempPath);
-        int x = 0;
+        int clothesCounter = 0;
         while (!file.EndOfStream)
         {
             string line = file.ReadLine();
-            string[] _str = line.Split(';');
-            if (_str != null && _str.GetLength(0) >= 3 )
+            string[] fields = line.Split(';');
+            if (fields != null && fields.GetLength(0) >= 3 )
             {
                 ClothesDescription newClothesDesc = new ClothesDescription();
-                x++;
+                clothesCounter++;
 
-                newClothesDesc.clothesID = x;
-                newClothesDesc.isBought = int.Parse(_str[0]);
-                newClothesDesc.clothesName = _str[1];
-                newClothesDesc.price = int.Parse(_str[2]);
+                newClothesDesc.clothesID = clothesCounter;
+                newClothesDesc.isBought = int.Parse(fields[0]);
+                newClothesDesc.clothesName = fields[1];
+                newClothesDesc.price = int.Parse(fields[2]);
 
-                if (x < 7 && newClothesDesc.isBought > 0) { clothesForPlayer = x; } // для объекта сложной одежды, которая учитывается при инициализации объектов в начальном камвасе
+                if (clothesCounter < 7 && newClothesDesc.isBought > 0) { clothesForPlayer = clothesCounter; } // для объекта сложной одежды, которая учитывается при инициализации объектов в начальном камвасе
 
                 _ClothesList.Add(newClothesDesc);
             }
@@ -169,9 +169,9 @@ public class ShopClothesScript : MonoBehaviour
         spriteList.Clear();
         currentSprite = 0;
 
-        string assetBundle_1 = "clothes_list"; // название бандла, который мы будем загружать с сервера
+        string bundleName = "clothes_list"; // название бандла, который мы будем загружать с сервера
         string folderPath = System.IO.Path.Combine(Application.persistentDataPath + "/Raw" + pathClothes);
-        tempPath = System.IO.Path.Combine(folderPath, assetBundle_1); // получаем путь храниения файла AssetBundle
+        tempPath = System.IO.Path.Combine(folderPath, bundleName); // получаем путь храниения файла AssetBundle
 
         if (!Directory.Exists(folderPath))
         {
@@ -193,7 +193,7 @@ public class ShopClothesScript : MonoBehaviour
 
             string hostAddress = "";
 
-            hostAddress = hostAddressClothesAndroid + assetBundle_1;
+            hostAddress = hostAddressClothesAndroid + bundleName;
 
             request = UnityWebRequestAssetBundle.GetAssetBundle(hostAddress);
 
@@ -470,9 +470,9 @@ public class ShopClothesScript : MonoBehaviour
         IsDownloading = true;
         bool isLoadFile = false;
 
-        string assetBundle_1 = "clothes" + (clothesIDClicked + 1).ToString(); // название бандла, который мы будем загружать с сервера
+        string bundleName = "clothes" + (clothesIDClicked + 1).ToString(); // название бандла, который мы будем загружать с сервера
         string folderPath = System.IO.Path.Combine(Application.persistentDataPath + "/Raw" + pathClothes);
-        string tempPath = System.IO.Path.Combine(folderPath, assetBundle_1); // получаем путь храниения файла AssetBundle
+        string tempPath = System.IO.Path.Combine(folderPath, bundleName); // получаем путь храниения файла AssetBundle
 
         bool isError = false;
 
