@@ -90,7 +90,7 @@ public class ShopGunScript : MonoBehaviour {
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(pathName));
             }
-            catch (System.Exception exs)
+            catch (System.Exception)
             {
                 isError = true;
             }
@@ -109,7 +109,7 @@ public class ShopGunScript : MonoBehaviour {
                 }
                 sw.Close();
             }
-            catch (System.Exception exs0)
+            catch (System.Exception)
             {
                 isError = true;
             }
@@ -158,7 +158,7 @@ public class ShopGunScript : MonoBehaviour {
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(pathName));
             }
-            catch (System.Exception exs)
+            catch (System.Exception)
             {
             }
 
@@ -189,7 +189,7 @@ public class ShopGunScript : MonoBehaviour {
                 {
                     File.Delete(tempPath);
                 }
-                catch (Exception exs6)
+                catch (Exception)
                 {
 
                 }
@@ -202,7 +202,7 @@ public class ShopGunScript : MonoBehaviour {
             try
             {
                 bundle1 = AssetBundle.LoadFromFile(tempPath);
-            }catch(Exception exs4)
+            }catch(Exception)
             {
                 bundle1 = null;
                 IsDownloading = false;
@@ -213,7 +213,7 @@ public class ShopGunScript : MonoBehaviour {
             if (bundle1 != null)
             {
                 Texture2D[] sprites = bundle1.LoadAllAssets<Texture2D>();
-                float widthOld = 1.0f;
+                float widthDivide = 1.0f;
 
                 for (int i = 0; i < sprites.GetLength(0); i++)
                 {
@@ -221,11 +221,11 @@ public class ShopGunScript : MonoBehaviour {
                 }
                 if(spriteList.Count>0){
                     RectTransform _imageTr = _image1.rectTransform;
-                    float widthNew = _imageTr.rect.width; 
-                    float heightNew = _imageTr.rect.height;
+                    float width = _imageTr.rect.width; 
+                    float height = _imageTr.rect.height;
                 
-                    float yscr = widthNew/widthOld/heightNew;
-                    _imageTr.localScale = new Vector3(1.0f, yscr, 1.0f);
+                    float yScale = width/widthDivide/height;
+                    _imageTr.localScale = new Vector3(1.0f, yScale, 1.0f);
                     _image1.texture = spriteList[currentSprite];
                     gunSelectedTitle.text = _GunList[currentSprite].gunName;
                     gunSelectedPrice.text = _GunList[currentSprite].price.ToString();
@@ -238,7 +238,7 @@ public class ShopGunScript : MonoBehaviour {
                 {
                     File.Delete(tempPath);
                 }
-                catch (Exception exs7)
+                catch (Exception)
                 {
 
                 }
@@ -331,7 +331,7 @@ public class ShopGunScript : MonoBehaviour {
         {
             File.Delete(tempPath);
         }
-        catch (Exception exs6)
+        catch (Exception)
         {
 
         }
