@@ -156,8 +156,7 @@ public class ShopLaboratoryScript : MonoBehaviour
 			{
 				try
 				{
-					var sr = File.Create(path);
-					sr.Close();
+					File.Create(path).Close();
 					
 					// create text
 					
@@ -196,15 +195,15 @@ public class ShopLaboratoryScript : MonoBehaviour
 		
 		// save data
 		StreamWriter writer = new StreamWriter(fullPath, false);
-		foreach (var line in _LaboratoryList)
+		foreach (var laboratory in _LaboratoryList)
 		{
-			writer.WriteLine	( line.isBought.ToString() + ";" +
-			                 	line.laboratoryName + ";" +
-			                 	line.produceQuantity.ToString() + ";" +
-			                 	line.price.ToString() + ";" +
-			                 	line.priceName + ";" +
-			                 	line.needObjectName + ";" +
-			                 	line.houseID.ToString());
+			writer.WriteLine	( laboratory.isBought.ToString() + ";" +
+			                 	laboratory.laboratoryName + ";" +
+			                 	laboratory.produceQuantity.ToString() + ";" +
+			                 	laboratory.price.ToString() + ";" +
+			                 	laboratory.priceName + ";" +
+			                 	laboratory.needObjectName + ";" +
+			                 	laboratory.houseID.ToString());
 		}
 		writer.Close();
 	}
@@ -257,9 +256,9 @@ public class ShopLaboratoryScript : MonoBehaviour
 			yield return request.Send ();
 			if (!request.isDone
 				|| request.isHttpError || request.isNetworkError
-				|| (UInt64)request.downloadedBytes < 100000)
+				|| request.downloadedBytes < 100000)
 			{
-				if ((UInt64)request.downloadedBytes < 100000)
+				if (request.downloadedBytes < 100000)
 					{
 					try {File.Delete(tempPath);} catch(Exception e) {}
 				}
