@@ -34,11 +34,11 @@ public class ShopHouseListClick: MonoBehaviour {
 
     public void ClickReturnFromHouseInfo()
     {
-        ClickHouseButtonScript chbcs = CanvasShopHouseInfo.GetComponentInChildren<ClickHouseButtonScript>();
+        ClickHouseButtonScript houseInfo = CanvasShopHouseInfo.GetComponentInChildren<ClickHouseButtonScript>();
         CanvasShopHouseList.SetActive(true);
         CanvasShopHouseInfo.SetActive(false);
-        if (chbcs.bundle != null)
-            chbcs.bundle.Unload(true);
+        if (houseInfo.bundle != null)
+            houseInfo.bundle.Unload(true);
         MapScreen._MapClickFromStatus = 0;
     }
 
@@ -82,7 +82,7 @@ public class ShopHouseListClick: MonoBehaviour {
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(pathName));
             }
-            catch (System.Exception exs)
+            catch (System.Exception)
             {
                 isError = true;
             }
@@ -101,7 +101,7 @@ public class ShopHouseListClick: MonoBehaviour {
                 }
                 sw.Close();
             }
-            catch (System.Exception exs0)
+            catch (System.Exception)
             {
                 isError= true;
             }   
@@ -121,7 +121,7 @@ public class ShopHouseListClick: MonoBehaviour {
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(pathName));
             }
-            catch (System.Exception exs)
+            catch (System.Exception)
             {
                 isError = true;
             }
@@ -172,7 +172,7 @@ public class ShopHouseListClick: MonoBehaviour {
         for (int i = 0; i < HousePanelList.GetLength(0); i++)
         {
             Text []texts = HousePanelList[i].GetComponentsInChildren<Text>();
-            Image[] images = HousePanelList[i].GetComponentsInChildren<Image>(); ;
+            Image[] images = HousePanelList[i].GetComponentsInChildren<Image>();
             texts[0].text = ShopHouseListClick._HouseList[i].adderess;
             texts[1].text = "beds  bath   sq ft\n  " + ShopHouseListClick._HouseList[i].rooms + "        " + ShopHouseListClick._HouseList[i].beds + "    " + ShopHouseListClick._HouseList[i].sqrt;
             if (ShopHouseListClick._HouseList[i].isBought > 0)
@@ -235,14 +235,14 @@ public class ShopHouseListClick: MonoBehaviour {
             if (CreateFileHouseList()) return;
         }
 
-        StreamWriter sr = new StreamWriter(filePath, false);
+        StreamWriter sw = new StreamWriter(filePath, false);
 
         foreach (HouseDescription hd in ShopHouseListClick._HouseList)
         {
             string record = hd.isBought + ";"+ hd.adderess + ";" + hd.rooms + ";" + hd.beds + ";" + hd.sqrt + ";" + hd.price + ";" + hd.priceName;
 
-            sr.WriteLine(record);
+            sw.WriteLine(record);
         }
-        sr.Close();
+        sw.Close();
     }
 }
