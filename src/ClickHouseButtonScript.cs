@@ -164,15 +164,15 @@ public class ClickHouseButtonScript : MonoBehaviour
         downloadedQuantity = 0;
         spriteList.Clear();
         currentSprite = 0;
-        string files = "house" + houseIDClicked.ToString();
-        string view_path = Application.persistentDataPath + "/Raw" + path;
-        tempPath = view_path + files;
-        if (!Directory.Exists(view_path))
+        string bundleName = "house" + houseIDClicked.ToString();
+        string folderPath = Application.persistentDataPath + "/Raw" + path;
+        tempPath = folderPath + bundleName;
+        if (!Directory.Exists(folderPath))
         {
             needInternetText.GetComponentInChildren<Text>().text = Resp;
             try
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(view_path));
+                Directory.CreateDirectory(Path.GetDirectoryName(folderPath));
             }
             catch (Exception)
             {
@@ -186,9 +186,9 @@ public class ClickHouseButtonScript : MonoBehaviour
 
             handle = new CustomAssetBundleDownloadHandler(tempPath);
 
-            float resIs = (float)Screen.width / Screen.height;
+            float aspectRatio = (float)Screen.width / Screen.height;
             string hostAddress;
-            if (resIs < 1.6f)
+            if (aspectRatio < 1.6f)
                 hostAddress = hostAddressAndroidTablet + houseIDClicked.ToString();
             else
                 hostAddress = hostAddressAndroidPhone + houseIDClicked.ToString();
