@@ -18,9 +18,9 @@ public class AutoScanner : MonoBehaviour
 
     public GameObject cameraRadar;
 
-    private float multy = 98;
+    private float cameraDepth = 98;
 
-    private float resol;
+    private float aspectTenths;
 
     public bool _IsHaveBottomBanner;
     // Start is called before the first frame update
@@ -28,22 +28,22 @@ public class AutoScanner : MonoBehaviour
     {
         if(_IsHaveBottomBanner)
         {
-            multy = 32;
+            cameraDepth = 32;
         }
-        resol = (float)Screen.width / Screen.height * 10;
-        if (resol > 17)
+        aspectTenths = (float)Screen.width / Screen.height * 10;
+        if (aspectTenths > 17)
         {
-            multy -= ((resol - 9) * 16.35f);
+            cameraDepth -= ((aspectTenths - 9) * 16.35f);
         }
-        else if(resol > 14)
+        else if(aspectTenths > 14)
         {
-            multy -= ((resol - 10) * 16.35f);
+            cameraDepth -= ((aspectTenths - 10) * 16.35f);
         }
         else
         {
-            multy -= ((resol - 10.7f) * 16.35f);
+            cameraDepth -= ((aspectTenths - 10.7f) * 16.35f);
         }
-        cameraRadar.transform.localPosition = new Vector3(cameraRadar.transform.localPosition.x, cameraRadar.transform.localPosition.y, multy);
+        cameraRadar.transform.localPosition = new Vector3(cameraRadar.transform.localPosition.x, cameraRadar.transform.localPosition.y, cameraDepth);
     }
 
     // Update is called once per frame
