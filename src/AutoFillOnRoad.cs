@@ -30,7 +30,7 @@ public class AutoFillOnRoad : MonoBehaviour
 	public static int QuantityCars = 13; // указывает сколько машин из вышеуказанных будет одновременно находиться на карте
 	public static int QuantityPeopleLaunched = 0;
 	float time;
-	float time3;
+	float timeLastPeopleCount;
 	float timeArise;
 	static float minDistance = 120f; // указывает на расстояние, при котором машина может появиться, если расстояние большем значения - появления машины не будет
 	
@@ -100,7 +100,7 @@ public class AutoFillOnRoad : MonoBehaviour
 			// The pedestrian count and car limit are recomputed every 3 s. The more full-detail
 			// pedestrians are active, the fewer cars are allowed, for example 0 pedestrians allows
 			// 14 cars and 5 pedestrians allows 4, plus one more while the player drives.
-			if(time3 + 3 < Time.time)
+			if(timeLastPeopleCount + 3 < Time.time)
 			{
 				PeopleScriptList = peopleListParentConteiner.GetComponentsInChildren<PopulationMove>();
 				if(PeopleScriptList != null)
@@ -135,7 +135,7 @@ public class AutoFillOnRoad : MonoBehaviour
 					QuantityCars++;
 				}
 				timeWaitAfterArise = timeWaitAfterAriseShort;
-				time3 = Time.time;
+				timeLastPeopleCount = Time.time;
 			}
 			time = Time.time;			
 		}
@@ -323,8 +323,7 @@ public class AutoFillOnRoad : MonoBehaviour
       bool IsStartFinishRoadLines = true;
       // When on foot, a coin flip picks whether lanes are measured by their finish or their start
       // point.
-      int tmp = Random.Range(0, 2);
-      if (tmp > 0)
+      if (Random.Range(0, 2) > 0)
       {
         IsStartFinishRoadLines = false;
       }
