@@ -68,34 +68,34 @@ public class PassBySet : MonoBehaviour
 		RoadLineScriptList = walkLineParent.GetComponentsInChildren<StrightA>();
 		// Line IDs start at 1 and follow hierarchy order, which IsLineBusy compares by.
 		int count = 1;
-		foreach(StrightA x in RoadLineScriptList)
+		foreach(StrightA fromLine in RoadLineScriptList)
 		{
-			x._ID = count;
+			fromLine._ID = count;
 			count++;
-			Transform[] tempChilds = x.GetComponentsInChildren<Transform>();
+			Transform[] tempChilds = fromLine.GetComponentsInChildren<Transform>();
 			// Index 0 of GetComponentsInChildren is the line's own transform, so index 1 is the
 			// first point and the last entry the end point.
 			Transform selfStartPoint = tempChilds[1], selfEndPoint = tempChilds[tempChilds.GetLength(0) - 1];
 			// A rerun (no people found yet) links the line anew instead of adding the links again.
-			x.startRoadLineList.Clear();
-			x.finishRoadLineList.Clear();
-			foreach(StrightA u in RoadLineScriptList)
+			fromLine.startRoadLineList.Clear();
+			fromLine.finishRoadLineList.Clear();
+			foreach(StrightA toLine in RoadLineScriptList)
 			{
 				// Two lines are linked only if their directions are equal or do not add up to 1 or
 				// 5; ends closer than 10 units count as joined.
-				if(x._DirectionMoving + u._DirectionMoving != 1 && x._DirectionMoving + u._DirectionMoving != 5 || x._DirectionMoving == u._DirectionMoving)
+				if(fromLine._DirectionMoving + toLine._DirectionMoving != 1 && fromLine._DirectionMoving + toLine._DirectionMoving != 5 || fromLine._DirectionMoving == toLine._DirectionMoving)
 				{
-					Transform[] tempChilds2 = u.GetComponentsInChildren<Transform>();
+					Transform[] tempChilds2 = toLine.GetComponentsInChildren<Transform>();
 					Transform startPoint = tempChilds2[1], endPoint = tempChilds2[tempChilds2.GetLength(0) - 1];
 					if(Vector3.Distance(selfEndPoint.position, startPoint.position) < 10)
 					{
-						x.finishRoadLineList.Add(u);
-						u.pointList[0].gameObject.GetComponent<AutoTarget>().CrossRoadObject = x;
+						fromLine.finishRoadLineList.Add(toLine);
+						toLine.pointList[0].gameObject.GetComponent<AutoTarget>().CrossRoadObject = fromLine;
 					}
 					if(Vector3.Distance(selfStartPoint.position, endPoint.position) < 10)
 					{
-						x.startRoadLineList.Add(u);
-						u.pointList[u.pointList.GetLength(0) - 1].gameObject.GetComponent<AutoTarget>().CrossRoadObject = x;
+						fromLine.startRoadLineList.Add(toLine);
+						toLine.pointList[toLine.pointList.GetLength(0) - 1].gameObject.GetComponent<AutoTarget>().CrossRoadObject = fromLine;
 					}
 				}
 			}
