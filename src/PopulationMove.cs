@@ -129,8 +129,8 @@ public class PopulationMove : MonoBehaviour {
 
     private Rigidbody rigid;
 
-    private float time = 0f;
-    private float time1 = 0f;
+    private float timeLastAnimation = 0f;
+    private float timeLastDecision = 0f;
     public float distance = 0f;
 
     private float mainPlayerLastPosition = 0f;
@@ -365,22 +365,22 @@ public class PopulationMove : MonoBehaviour {
         }
 
 	    // Animation refresh runs about 12 times a second instead of every frame.
-	    if (time + 0.08f < Time.time) {
+	    if (timeLastAnimation + 0.08f < Time.time) {
             SetCurrentAnimation();
-            time = Time.time;
+            timeLastAnimation = Time.time;
         }
 
-	    // AI decisions run about every 0.15 s; time is also reset there so the animation refresh
-	    // does not run right after.
-	    if (time1 + 0.15f < Time.time) {
+	    // AI decisions run about every 0.15 s; timeLastAnimation is also reset there so the
+	    // animation refresh does not run right after.
+	    if (timeLastDecision + 0.15f < Time.time) {
             // Traffic people with no route yet are skipped entirely.
             if (!isInTraffic || (points != null && isInTraffic)) {
                 distance = Vector3.Distance(transform.position, destinationPlayer.position);
                 // States 5 to 8 (attack, dying, dead, stunned) skip decision making; state 7 is
                 // handled separately for respawn.
                 if (CurrentState < 5 || CurrentState > 8) {
-                    time1 = Time.time;
-                    time = time1;
+                    timeLastDecision = Time.time;
+                    timeLastAnimation = timeLastDecision;
                 
                     // x+z is a cheap movement fingerprint: if it changed since last tick the
                     // player moved and the person turns to face them.
@@ -740,8 +740,8 @@ public class PopulationMove : MonoBehaviour {
                                         // One extra slot makes Random.Range pick beyond the list
                                         // sometimes, which falls back to the first follow-up line;
                                         // with 3 follow-ups, index 3 of 0..3 picks line 0.
-                                        int countPoints = currentLine.finishRoadLineList.Count + 1;
-                                        int number = UnityEngine.Random.Range(0, countPoints);
+                                        int countLines = currentLine.finishRoadLineList.Count + 1;
+                                        int number = UnityEngine.Random.Range(0, countLines);
                                         if (number < currentLine.finishRoadLineList.Count && currentLine.finishRoadLineList.Count > 0) {
                                             currentLine = currentLine.finishRoadLineList[number];
                                         } else if (currentLine.finishRoadLineList.Count > 0) {
@@ -756,9 +756,9 @@ public class PopulationMove : MonoBehaviour {
                                 // a random previous line, or loops on this line if none.
                                 currentPoint--;
                                 if (currentPoint < 0) {
-                                    int countPoints = currentLine.startRoadLineList.Count;
-                                    int number = Random.Range(0, countPoints);
-                                    if (countPoints > 0) {
+                                    int countLines = currentLine.startRoadLineList.Count;
+                                    int number = Random.Range(0, countLines);
+                                    if (countLines > 0) {
                                         currentLine = currentLine.startRoadLineList[number];
                                         points = currentLine.pointList;
                                         currentPoint = points.GetLength(0) - 1;
@@ -1184,9 +1184,9 @@ public class PopulationMove : MonoBehaviour {
                         if (!isHaveMachineGun) {
                             anim.SetTrigger("Talk3");
                             // Faces the first other person under the same parent within 5 units.
-                            PopulationMove[] popularTalks2 = transform.parent.GetComponentsInChildren<PopulationMove>();
-                            if (popularTalks2 != null && popularTalks2.GetLength(0) > 0) {
-                                foreach (PopulationMove talk in popularTalks2) {
+                            PopulationMove[] groupPeople = transform.parent.GetComponentsInChildren<PopulationMove>();
+                            if (groupPeople != null && groupPeople.GetLength(0) > 0) {
+                                foreach (PopulationMove talk in groupPeople) {
                                     if (!talk.Equals(this) && Vector3.Distance(transform.position, talk.transform.position) < 5f) {
                                         transform.LookAt(talk.transform);
                                         break;
@@ -1222,9 +1222,9 @@ public class PopulationMove : MonoBehaviour {
                         isMainState = true;
                         lastTimeStartAnimation = Time.time;
 
-                        PopulationMove[] popularTalks2 = transform.parent.GetComponentsInChildren<PopulationMove>();
-                        if (popularTalks2 != null && popularTalks2.GetLength(0) > 0) {
-                            foreach (PopulationMove talk in popularTalks2) {
+                        PopulationMove[] groupPeople = transform.parent.GetComponentsInChildren<PopulationMove>();
+                        if (groupPeople != null && groupPeople.GetLength(0) > 0) {
+                            foreach (PopulationMove talk in groupPeople) {
                                 if (!talk.Equals(this) && Vector3.Distance(transform.position, talk.transform.position) < 5f) {
                                     transform.LookAt(talk.transform);
                                     break;
@@ -1249,9 +1249,9 @@ public class PopulationMove : MonoBehaviour {
                         isMainState = true;
                         lastTimeStartAnimation = Time.time;
 
-                        PopulationMove[] popularTalks2 = transform.parent.GetComponentsInChildren<PopulationMove>();
-                        if (popularTalks2 != null && popularTalks2.GetLength(0) > 0) {
-                            foreach (PopulationMove talk in popularTalks2) {
+                        PopulationMove[] groupPeople = transform.parent.GetComponentsInChildren<PopulationMove>();
+                        if (groupPeople != null && groupPeople.GetLength(0) > 0) {
+                            foreach (PopulationMove talk in groupPeople) {
                                 if (!talk.Equals(this) && Vector3.Distance(transform.position, talk.transform.position) < 5f) {
                                     transform.LookAt(talk.transform);
                                     break;
@@ -1274,9 +1274,9 @@ public class PopulationMove : MonoBehaviour {
                     anim.SetTrigger("Rap");
                     lastTimeStartAnimation = Time.time;
 
-                    PopulationMove[] popularTalks2 = transform.parent.GetComponentsInChildren<PopulationMove>();
-                    if (popularTalks2 != null && popularTalks2.GetLength(0) > 0) {
-                        foreach (PopulationMove talk in popularTalks2) {
+                    PopulationMove[] groupPeople = transform.parent.GetComponentsInChildren<PopulationMove>();
+                    if (groupPeople != null && groupPeople.GetLength(0) > 0) {
+                        foreach (PopulationMove talk in groupPeople) {
                             if (!talk.Equals(this) && Vector3.Distance(transform.position, talk.transform.position) < 5f) {
                                 transform.LookAt(talk.transform);
                                 break;
@@ -1502,16 +1502,16 @@ public class PopulationMove : MonoBehaviour {
         if (CurrentState < 5) {
             CurrentState = 5;
 
-            int jabCount = Random.Range(0, 6);
+            int jabVariant = Random.Range(0, 6);
             string jabStr = "Jab";
-            if (jabCount > 0) {
-                jabStr += jabCount.ToString();
+            if (jabVariant > 0) {
+                jabStr += jabVariant.ToString();
             }
 
             _WeaponStrike = 0;
-            if (jabCount < 2 && jabCount != 5) {
+            if (jabVariant < 2 && jabVariant != 5) {
                 _IsHeadStrike = true;
-                if (jabCount == 1)
+                if (jabVariant == 1)
                 {
                     _WeaponStrike = 10;
                 }
