@@ -3,9 +3,9 @@ using UnityEngine;
 public class EntireObjectMovement : MonoBehaviour
 {
     Transform player;               // Reference to the player's position.  
-    private BoxCollider playerHealth;            // Reference to the player's collider.
+    private BoxCollider playerCollider;          // Reference to the player's collider.
     EnemyHealth enemyHealth;          // Reference to this enemy's health.
-    BoxCollider nav;               // Reference to this object's collider.
+    BoxCollider ownCollider;       // Reference to this object's collider.
 
     /// <summary>
     /// This needs a Player-tagged object with a BoxCollider when Awake runs.
@@ -14,9 +14,9 @@ public class EntireObjectMovement : MonoBehaviour
     {
         // Set up the references.
         player = GameObject.FindGameObjectWithTag("Player").transform;
-        playerHealth = player.GetComponent<BoxCollider>();
+        playerCollider = player.GetComponent<BoxCollider>();
         enemyHealth = GetComponent<EnemyHealth>();
-        nav = GetComponent<BoxCollider>();
+        ownCollider = GetComponent<BoxCollider>();
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public class EntireObjectMovement : MonoBehaviour
         else
         {
             // Otherwise disable the collider.
-            nav.enabled = false;
+            ownCollider.enabled = false;
         }
     }
 }
