@@ -27,7 +27,7 @@ public class MenuTests : Play
 		NoErrors();
 	}
 
-	// PlayManagment.2's table (GameCode 1 uses it whatever the scene holds): a step inside a mission
+	// LoadGame's table (GameCode 1 uses it whatever the scene holds): a step inside a mission
 	// goes back to the step that starts it, steps 5 and 19 start with the briefcase in hand, and a
 	// save at step 0 keeps the scene's defaults.
 	[Fact]
