@@ -220,7 +220,6 @@ public partial class PlayManagment : MonoBehaviour
 				{
 					canvasMessage.SetActive(true);
 					Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
-					Vocebulary Ss = GetComponent<Vocebulary>();
 					txtMess.text = "";
 					// The message is taken from PizzaNoMoneyString using _currentLang as a direct
 					// index, so the table needs one entry per language ID.
@@ -359,7 +358,7 @@ public partial class PlayManagment : MonoBehaviour
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text>()[1];
 
-		Vocebulary taklkS = GetComponent<Vocebulary>();
+		Vocebulary voc = GetComponent<Vocebulary>();
 
         txtMess1.text = "";
         yield return new WaitForSeconds(0.25f);
@@ -367,15 +366,15 @@ public partial class PlayManagment : MonoBehaviour
         // talk1Eng. Each table needs indices 0 to 5.
         if (_currentLang == 1)
         {
-            txtMess.text = taklkS.talk1Rus[0].ToString();
+            txtMess.text = voc.talk1Rus[0].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess.text = taklkS.talk1Esp[0].ToString();
+            txtMess.text = voc.talk1Esp[0].ToString();
         }
         else
         {
-            txtMess.text = taklkS.talk1Eng[0].ToString();
+            txtMess.text = voc.talk1Eng[0].ToString();
         }
 
 		yield return new WaitForSeconds(2.2f);
@@ -391,15 +390,15 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         if (_currentLang == 1)
         {
-            txtMess1.text = taklkS.talk1Rus[1].ToString();
+            txtMess1.text = voc.talk1Rus[1].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess1.text = taklkS.talk1Esp[1].ToString();
+            txtMess1.text = voc.talk1Esp[1].ToString();
         }
         else
         {
-            txtMess1.text = taklkS.talk1Eng[1].ToString();
+            txtMess1.text = voc.talk1Eng[1].ToString();
         }
 		yield return new WaitForSeconds(5.0f);
 
@@ -409,15 +408,15 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         if (_currentLang == 1)
         {
-            txtMess.text = taklkS.talk1Rus[2].ToString();
+            txtMess.text = voc.talk1Rus[2].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess.text = taklkS.talk1Esp[2].ToString();
+            txtMess.text = voc.talk1Esp[2].ToString();
         }
         else
         {
-            txtMess.text = taklkS.talk1Eng[2].ToString();
+            txtMess.text = voc.talk1Eng[2].ToString();
         }
 		yield return new WaitForSeconds(2.45f);
 		pS.animControll.SetTrigger("TalkOne");
@@ -428,29 +427,29 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         if (_currentLang == 1)
         {
-            txtMess1.text = taklkS.talk1Rus[3].ToString();
+            txtMess1.text = voc.talk1Rus[3].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess1.text = taklkS.talk1Esp[3].ToString();
+            txtMess1.text = voc.talk1Esp[3].ToString();
         }
         else
         {
-            txtMess1.text = taklkS.talk1Eng[3].ToString();
+            txtMess1.text = voc.talk1Eng[3].ToString();
         }
         yield return new WaitForSeconds(5.0f);
 
         if (_currentLang == 1)
         {
-            txtMess1.text = taklkS.talk1Rus[4].ToString();
+            txtMess1.text = voc.talk1Rus[4].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess1.text = taklkS.talk1Esp[4].ToString();
+            txtMess1.text = voc.talk1Esp[4].ToString();
         }
         else
         {
-            txtMess1.text = taklkS.talk1Eng[4].ToString();
+            txtMess1.text = voc.talk1Eng[4].ToString();
         }
 
         yield return new WaitForSeconds(1.5f);
@@ -461,15 +460,15 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         if (_currentLang == 1)
         {
-            txtMess.text = taklkS.talk1Rus[5].ToString();
+            txtMess.text = voc.talk1Rus[5].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess.text = taklkS.talk1Esp[5].ToString();
+            txtMess.text = voc.talk1Esp[5].ToString();
         }
         else
         {
-            txtMess.text = taklkS.talk1Eng[5].ToString();
+            txtMess.text = voc.talk1Eng[5].ToString();
         }
         yield return new WaitForSeconds(2.5f);
 		pS.animControll.SetTrigger("Idle");
@@ -661,7 +660,7 @@ public partial class PlayManagment : MonoBehaviour
         Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
         Text txtMess1 = canvasMessage.GetComponentsInChildren<Text>()[1];
 
-        Vocebulary taklkS = GetComponent<Vocebulary>();
+        Vocebulary voc = GetComponent<Vocebulary>();
 
         txtMess1.text = "";
         pS.animControll.SetTrigger("StrutWalk");
@@ -669,15 +668,15 @@ public partial class PlayManagment : MonoBehaviour
         // This scene reads the talk3 tables and needs indices 0 to 3.
         if (_currentLang == 1)
         {
-            txtMess.text = taklkS.talk3Rus[0].ToString();
+            txtMess.text = voc.talk3Rus[0].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess.text = taklkS.talk3Esp[0].ToString();
+            txtMess.text = voc.talk3Esp[0].ToString();
         }
         else
         {
-            txtMess.text = taklkS.talk3Eng[0].ToString();
+            txtMess.text = voc.talk3Eng[0].ToString();
         }
 		yield return new WaitForSeconds(1.45f);
 		// Here the 1.8 unit step is along +Z and is timed to the 1.45 s walk, as in Talking1.
@@ -695,15 +694,15 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         if (_currentLang == 1)
         {
-            txtMess.text = taklkS.talk3Rus[1].ToString();
+            txtMess.text = voc.talk3Rus[1].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess.text = taklkS.talk3Esp[1].ToString();
+            txtMess.text = voc.talk3Esp[1].ToString();
         }
         else
         {
-            txtMess.text = taklkS.talk3Eng[1].ToString();
+            txtMess.text = voc.talk3Eng[1].ToString();
         }
 		yield return new WaitForSeconds(3.5f);
 
@@ -715,15 +714,15 @@ public partial class PlayManagment : MonoBehaviour
 
         if (_currentLang == 1)
         {
-            txtMess1.text = taklkS.talk3Rus[2].ToString();
+            txtMess1.text = voc.talk3Rus[2].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess1.text = taklkS.talk3Esp[2].ToString();
+            txtMess1.text = voc.talk3Esp[2].ToString();
         }
         else
         {
-            txtMess1.text = taklkS.talk3Eng[2].ToString();
+            txtMess1.text = voc.talk3Eng[2].ToString();
         }
 		yield return new WaitForSeconds(3.5f);
 		txtMess.text = "";
@@ -741,15 +740,15 @@ public partial class PlayManagment : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
         if (_currentLang == 1)
         {
-            txtMess.text = taklkS.talk3Rus[3].ToString();
+            txtMess.text = voc.talk3Rus[3].ToString();
         }
         else if (_currentLang == 2)
         {
-            txtMess.text = taklkS.talk3Esp[3].ToString();
+            txtMess.text = voc.talk3Esp[3].ToString();
         }
         else
         {
-            txtMess.text = taklkS.talk3Eng[3].ToString();
+            txtMess.text = voc.talk3Eng[3].ToString();
         }
 		yield return new WaitForSeconds(2.5f);
         pS.transform.LookAt(startPos);
@@ -840,7 +839,7 @@ public partial class PlayManagment : MonoBehaviour
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren<Text>()[1];
 
-        Vocebulary taklkS = GetComponent<Vocebulary>();
+        Vocebulary voc = GetComponent<Vocebulary>();
 
 		txtMess1.text = "";
 		yield return new WaitForSeconds(0.25f);
@@ -848,15 +847,15 @@ public partial class PlayManagment : MonoBehaviour
 		// and 2.
 		if (_currentLang == 1)
 		{
-			txtMess.text = taklkS.talk8Rus[0].ToString();
+			txtMess.text = voc.talk8Rus[0].ToString();
 		}
 		else if (_currentLang == 2)
 		{
-			txtMess.text = taklkS.talk8Esp[0].ToString();
+			txtMess.text = voc.talk8Esp[0].ToString();
 		}
 		else
 		{
-			txtMess.text = taklkS.talk8Eng[0].ToString();
+			txtMess.text = voc.talk8Eng[0].ToString();
 		}
 
 		yield return new WaitForSeconds(2.2f);
@@ -870,15 +869,15 @@ public partial class PlayManagment : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		if (_currentLang == 1)
 		{
-			txtMess1.text = taklkS.talk8Rus[1].ToString();
+			txtMess1.text = voc.talk8Rus[1].ToString();
 		}
 		else if (_currentLang == 2)
 		{
-			txtMess1.text = taklkS.talk8Esp[1].ToString();
+			txtMess1.text = voc.talk8Esp[1].ToString();
 		}
 		else
 		{
-			txtMess1.text = taklkS.talk8Eng[1].ToString();
+			txtMess1.text = voc.talk8Eng[1].ToString();
 		}
 		yield return new WaitForSeconds(5.0f);
 
@@ -888,15 +887,15 @@ public partial class PlayManagment : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		if (_currentLang == 1)
 		{
-			txtMess.text = taklkS.talk8Rus[2].ToString();
+			txtMess.text = voc.talk8Rus[2].ToString();
 		}
 		else if (_currentLang == 2)
 		{
-			txtMess.text = taklkS.talk8Esp[2].ToString();
+			txtMess.text = voc.talk8Esp[2].ToString();
 		}
 		else
 		{
-			txtMess.text = taklkS.talk8Eng[2].ToString();
+			txtMess.text = voc.talk8Eng[2].ToString();
 		}
 		yield return new WaitForSeconds(2.45f);
 		pS.animControll.SetTrigger("TalkOne");
@@ -907,15 +906,15 @@ public partial class PlayManagment : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		if (_currentLang == 1)
 		{
-			txtMess1.text = taklkS.talk8Rus[3].ToString();
+			txtMess1.text = voc.talk8Rus[3].ToString();
 		}
 		else if (_currentLang == 2)
 		{
-			txtMess1.text = taklkS.talk8Esp[3].ToString();
+			txtMess1.text = voc.talk8Esp[3].ToString();
 		}
 		else
 		{
-			txtMess1.text = taklkS.talk8Eng[3].ToString();
+			txtMess1.text = voc.talk8Eng[3].ToString();
 		}
 		pS.animControll.SetTrigger("TalkTwo");
 		yield return new WaitForSeconds(4.5f);
@@ -924,15 +923,15 @@ public partial class PlayManagment : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		if (_currentLang == 1)
 		{
-			txtMess.text = taklkS.talk8Rus[4].ToString();
+			txtMess.text = voc.talk8Rus[4].ToString();
 		}
 		else if (_currentLang == 2)
 		{
-			txtMess.text = taklkS.talk8Esp[4].ToString();
+			txtMess.text = voc.talk8Esp[4].ToString();
 		}
 		else
 		{
-			txtMess.text = taklkS.talk8Eng[4].ToString();
+			txtMess.text = voc.talk8Eng[4].ToString();
 		}
 		yield return new WaitForSeconds(2.5f);
 		pS.animControll.SetTrigger("Idle");

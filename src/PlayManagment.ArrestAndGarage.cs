@@ -68,10 +68,10 @@ public partial class PlayManagment : MonoBehaviour {
 		// Only the first Text under canvasMessage receives the line. Index 0 of the talk32 arrays
 		// is the hand-over line and index 1 the take-back line.
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
-		Vocebulary voceS = this.GetComponent<Vocebulary>();
-		string[] strRu = voceS.talk32Rus;
-		string[] strEs = voceS.talk32Esp;
-		string[] strEn = voceS.talk32Eng;
+		Vocebulary voc = this.GetComponent<Vocebulary>();
+		string[] strRu = voc.talk32Rus;
+		string[] strEs = voc.talk32Esp;
+		string[] strEn = voc.talk32Eng;
 		// Language code 1 selects Russian and 2 Spanish; any other value falls back to English.
 		if(_currentLang == 1){
 			txtMess.text = strRu[0].ToString();

@@ -136,7 +136,7 @@ public partial class PlayManagment : MonoBehaviour
 
 		Text txtMess = canvasMessage.GetComponentsInChildren <Text>()[0];
 		Text txtMess1 = canvasMessage.GetComponentsInChildren <Text>()[1]; 
-		Vocebulary taklkS = GetComponent<Vocebulary> ();
+		Vocebulary voc = GetComponent<Vocebulary> ();
 		txtMess1.text = "";
 
 		pS.animControll.SetTrigger ("StrutWalk");
@@ -146,13 +146,13 @@ public partial class PlayManagment : MonoBehaviour
 		// English.
 		if (_currentLang == 1) 
 		{
-			txtMess.text =  taklkS.talk10Rus [0].ToString ();
+			txtMess.text =  voc.talk10Rus [0].ToString ();
 		} else if (_currentLang == 2) 
 		{
-			txtMess.text =  taklkS.talk10Esp [0].ToString ();
+			txtMess.text =  voc.talk10Esp [0].ToString ();
 		} else 
 		{
-			txtMess.text =  taklkS.talk10Eng [0].ToString ();
+			txtMess.text =  voc.talk10Eng [0].ToString ();
 		}
 			
 		yield return new WaitForSeconds (1.45f);
@@ -174,13 +174,13 @@ public partial class PlayManagment : MonoBehaviour
 
 		if (_currentLang == 1) 
 		{
-			txtMess.text =  taklkS.talk10Rus [1].ToString ();
+			txtMess.text =  voc.talk10Rus [1].ToString ();
 		} else if (_currentLang == 2) 
 		{
-			txtMess.text =  taklkS.talk10Esp [1].ToString ();
+			txtMess.text =  voc.talk10Esp [1].ToString ();
 		} else 
 		{
-			txtMess.text =  taklkS.talk10Eng [1].ToString ();
+			txtMess.text =  voc.talk10Eng [1].ToString ();
 		}
 
 		yield return new WaitForSeconds (1.5f);
