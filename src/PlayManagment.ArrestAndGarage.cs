@@ -386,7 +386,7 @@ public partial class PlayManagment : MonoBehaviour {
 		}
 
 		// The door reference is saved and written back once the animation finishes.
-		Transform transOrigine = doorScript.doorOpen;
+		Transform savedDoorOpen = doorScript.doorOpen;
 		if (MainHero._IsCarControll){
 			pS.barralForCarry.GetComponent<Rigidbody>().isKinematic = true;
 			// The cargo is parented to the car so it rides along during the scripted drive-in.
@@ -437,7 +437,7 @@ public partial class PlayManagment : MonoBehaviour {
 			yield return new WaitForSeconds(0.03f);
 		}
 
-		doorScript.doorOpen = transOrigine;
+		doorScript.doorOpen = savedDoorOpen;
 
 		player.transform.position = startPos;
 		player.transform.rotation = startRot;
@@ -549,7 +549,7 @@ public partial class PlayManagment : MonoBehaviour {
 			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f,0.5f,true);
 		}
 
-		Transform transOrigine = doorScript.doorOpen;
+		Transform savedDoorOpen = doorScript.doorOpen;
 		if (MainHero._IsCarControll){
 
 			pS._CarGangedForDrive.GetComponent<AutoMainShoufer>().enabled = false;
@@ -581,7 +581,7 @@ public partial class PlayManagment : MonoBehaviour {
 			yield return new WaitForSeconds(0.03f);
 		}
 
-		doorScript.doorOpen = transOrigine;
+		doorScript.doorOpen = savedDoorOpen;
 
 		player.transform.position = startPos;
 		player.transform.rotation = startRot;

@@ -252,15 +252,15 @@ public partial class PlayManagment : MonoBehaviour {
 			MainHero.currentMoney += 5000;
 			personForDialog2.SetActive (false);
 			pS.barralList.SetActive (true);
-			GameObject auT = pS.barralList.GetComponentInChildren<AutoMove> ().gameObject;
+			GameObject carObject = pS.barralList.GetComponentInChildren<AutoMove> ().gameObject;
 			// The NavMeshAgent is turned off while the object is placed, then turned back on, so
 			// the agent does not hold it to its old spot on the mesh. This needs objects named
 			// WayPtn32 and WayPtn33 in the scene.
-			auT.GetComponent<UnityEngine.AI.NavMeshAgent> ().enabled = false;
+			carObject.GetComponent<UnityEngine.AI.NavMeshAgent> ().enabled = false;
 			GameObject wp1Obj = GameObject.Find ("WayPtn" + (_currentWayPoint + 1).ToString());
-			auT.transform.position = wp1Obj.transform.position;
-			auT.transform.rotation = wp1Obj.transform.rotation;
-			auT.GetComponent<UnityEngine.AI.NavMeshAgent> ().enabled = true;
+			carObject.transform.position = wp1Obj.transform.position;
+			carObject.transform.rotation = wp1Obj.transform.rotation;
+			carObject.GetComponent<UnityEngine.AI.NavMeshAgent> ().enabled = true;
 			GameObject wp2Obj = GameObject.Find ("WayPtn" + (_currentWayPoint + 2).ToString());
 			barrel.transform.position = wp2Obj.transform.position;
 			barrel.transform.rotation = wp2Obj.transform.rotation;

@@ -67,12 +67,12 @@ public partial class PlayManagment : MonoBehaviour
 						MainHero._IsGotPistol = item._IsGotPistol;
 						MainHero._LifePoints = item._health;
 
-						Vector3 vector = new Vector3(item._x, item._y, item._z);
+						Vector3 heroPosition = new Vector3(item._x, item._y, item._z);
 						// Rotation is rebuilt from the four saved quaternion parts as stored. They
 						// are not normalised here.
-						Quaternion qua = new Quaternion(item._xRot, item._yRot, item._zRot, item._wRot);
-						player.transform.position = vector;
-						player.transform.rotation = qua;
+						Quaternion heroRotation = new Quaternion(item._xRot, item._yRot, item._zRot, item._wRot);
+						player.transform.position = heroPosition;
+						player.transform.rotation = heroRotation;
 						if (GameCode == 2)
 						{
 							MainHero.currentStash = item._stashCount;
@@ -190,14 +190,14 @@ public partial class PlayManagment : MonoBehaviour
 					MainHero._IsGotPistol = item._IsGotPistol;
 					MainHero._LifePoints = item._health;
 
-					Vector3 vector = new Vector3(item._x, item._y, item._z);
-					Quaternion qua = new Quaternion(item._xRot, item._yRot, item._zRot, item._wRot);
-					player.transform.position = vector;
+					Vector3 heroPosition = new Vector3(item._x, item._y, item._z);
+					Quaternion heroRotation = new Quaternion(item._xRot, item._yRot, item._zRot, item._wRot);
+					player.transform.position = heroPosition;
 					// When the save was taken inside a vehicle, the player's own rotation is left
 					// alone. The branches further down place the player beside that vehicle.
 					if (!item._isCarController)
 					{
-						player.transform.rotation = qua;
+						player.transform.rotation = heroRotation;
 					}
 					AutoMove lbikeDrive = null;
 					AutoMove lboatBikeDrive = null;
@@ -424,11 +424,11 @@ public partial class PlayManagment : MonoBehaviour
 	/// </summary>
 	void OnApplicationQuit()
 	{
-		var Key = "OnApplicationQuit";
-		Dictionary<string, object> Obj = new Dictionary<string, object>();
-		Obj.Add("CurrentWayPoint", _currentWayPoint);
-		Obj.Add("TimeGame", Time.time);					
-		Analytics.CustomEvent(Key, Obj);
+		var eventName = "OnApplicationQuit";
+		Dictionary<string, object> eventData = new Dictionary<string, object>();
+		eventData.Add("CurrentWayPoint", _currentWayPoint);
+		eventData.Add("TimeGame", Time.time);					
+		Analytics.CustomEvent(eventName, eventData);
 		SaveGame(false);
 	}
 	/// <summary>
