@@ -299,7 +299,7 @@ public partial class PlayManagment : MonoBehaviour
 	{
 		// File.Delete does not throw when the file is absent, so deleting a game that was never
 		// saved still clears the owned items and reloads the scene.
-		System.IO.File.Delete(Application.persistentDataPath + "/savegameltd.gd");
+		System.IO.File.Delete(Application.persistentDataPath + StoreScene.FileName);
 		GetComponent<PropertyManagmentScript>().DeleteAllBoughtHouseList();
 		GetComponent<PropertyManagmentScript>().DeleteAllBoughtClothesList();
 		GetComponent<PropertyManagmentScript>().DeleteAllBoughtGunList();
