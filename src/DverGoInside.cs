@@ -280,11 +280,11 @@ public class DverGoInside : MonoBehaviour {
 					if (IsDealer2Door)
 					{
 						// A dealer door also hides its own child OpenDver, not just the camera's.
-						OpenDver tmp = GetComponentInChildren<OpenDver>();
+						OpenDver doorMarker = GetComponentInChildren<OpenDver>();
 						
-						if (tmp)
+						if (doorMarker)
 						{
-							tmp.isVisible = false;
+							doorMarker.isVisible = false;
 						}
 					}						
 				}
@@ -322,9 +322,9 @@ public class DverGoInside : MonoBehaviour {
 
 					// This looks up the camera by the object name "Camera", not by tag. If it is
 					// missing, this step is skipped.
-					GameObject tmp = GameObject.Find("Camera");
-					if (tmp) {
-						tmp.GetComponent<Camera>().useOcclusionCulling = true;
+					GameObject cameraObject = GameObject.Find("Camera");
+					if (cameraObject) {
+						cameraObject.GetComponent<Camera>().useOcclusionCulling = true;
 					}
 					
 					if (doorNumberInGameMission == 4)
@@ -428,11 +428,11 @@ public class DverGoInside : MonoBehaviour {
 					//Если двери дилеров
 					if (IsDealer2Door)
 					{
-						OpenDver tmp = GetComponentInChildren<OpenDver>();
+						OpenDver doorMarker = GetComponentInChildren<OpenDver>();
 						
-						if (tmp)
+						if (doorMarker)
 						{
-							tmp.isVisible = true;
+							doorMarker.isVisible = true;
 						}
 					}					
 			    }
