@@ -125,7 +125,7 @@ public class MapScreen : MonoBehaviour
 		// the map camera. When it is null, ClickMyPosition and ClickGoalPosition move the icon
 		// objects to world coordinates instead.
 		if (BarrelTransform != null) {
-			SetIconsAfterLeft ();
+			PlaceIcons ();
 			ClickMyPosition ();
 		}
 
@@ -191,10 +191,10 @@ public class MapScreen : MonoBehaviour
 			}
 			CurrentCenterInCamera = 0;
 			if (BarrelTransform != null) {
-				SetIconsAfterLeft ();
+				PlaceIcons ();
 			}
 		} else if (!_isLerping && Input.touchCount == 2 && BarrelTransform != null) {
-			SetIconsAfterLeft ();
+			PlaceIcons ();
 		}
 	}
 
@@ -208,7 +208,7 @@ public class MapScreen : MonoBehaviour
 				}
 				StartLerping (cameraMap.transform.position, new Vector3 (playerTransform.position.x, cameraMap.transform.position.y, playerTransform.position.z));
 			} else if (_MapClickFromStatus == 1) {
-				// houseIDClicked counts from 1, hence the minus 1. SetIconsAfterLeft uses the same
+				// houseIDClicked counts from 1, hence the minus 1. PlaceIcons uses the same
 				// index.
 				currentLocation.transform.position = new Vector3 (houseListLocations [ClickHouseButtonScript.houseIDClicked - 1].position.x, currentLocation.transform.position.y, houseListLocations [ClickHouseButtonScript.houseIDClicked - 1].position.z);
 				StartLerping (cameraMap.transform.position, new Vector3 (houseListLocations [ClickHouseButtonScript.houseIDClicked - 1].position.x, cameraMap.transform.position.y, houseListLocations [ClickHouseButtonScript.houseIDClicked - 1].position.z));
@@ -426,17 +426,17 @@ public class MapScreen : MonoBehaviour
 			if (percentageComplete >= 1.0f) {
 				_isLerping = false;
 				if (BarrelTransform != null) {
-					SetIconsAfterLeft ();
+					PlaceIcons ();
 				}
 			}
 			else if (BarrelTransform != null) {
-				SetIconsAfterLeft ();
+				PlaceIcons ();
 			}
 		}
 			
 	}
 
-	private void SetIconsAfterLeft ()
+	private void PlaceIcons ()
 	{
 		// Converts camera pixels to units of this screen's RectTransform. For example, a 1920 px
 		// wide camera over a 960 wide rect gives a ratio of 2, so a projected x of 800 becomes
@@ -494,28 +494,28 @@ public class MapScreen : MonoBehaviour
 				// Buttons are matched by part of their GameObject name, so renaming them in the
 				// scene changes which ones get hidden.
 				Button[] buttonModArray = this.GetComponentsInChildren<Button> ();
-				foreach (Button butMod in buttonModArray) {
-					if (butMod.gameObject.name.Contains ("Laboratory")) {
-						butMod.gameObject.SetActive (false);
+				foreach (Button button in buttonModArray) {
+					if (button.gameObject.name.Contains ("Laboratory")) {
+						button.gameObject.SetActive (false);
 					}
-					if (butMod.gameObject.name.Contains ("Barrel")) {
-						butMod.gameObject.SetActive (false);
+					if (button.gameObject.name.Contains ("Barrel")) {
+						button.gameObject.SetActive (false);
 					}
-					if (butMod.gameObject.name.Contains ("PickUpTruck")) {
-						butMod.gameObject.SetActive (false);
+					if (button.gameObject.name.Contains ("PickUpTruck")) {
+						button.gameObject.SetActive (false);
 					}
 				}
 			} else {
 				Button[] buttonModArray = this.GetComponentsInChildren<Button> ();
-				foreach (Button butMod in buttonModArray) {
-					if (butMod.gameObject.name.Contains ("Laboratory")) {
-						butMod.gameObject.SetActive (true);
+				foreach (Button button in buttonModArray) {
+					if (button.gameObject.name.Contains ("Laboratory")) {
+						button.gameObject.SetActive (true);
 					}
-					if (butMod.gameObject.name.Contains ("Barrel")) {
-						butMod.gameObject.SetActive (true);
+					if (button.gameObject.name.Contains ("Barrel")) {
+						button.gameObject.SetActive (true);
 					}
-					if (butMod.gameObject.name.Contains ("PickUpTruck")) {
-						butMod.gameObject.SetActive (true);
+					if (button.gameObject.name.Contains ("PickUpTruck")) {
+						button.gameObject.SetActive (true);
 					}
 				}
 				screenPoint = cameraMap.GetComponent<Camera> ().WorldToScreenPoint (LaboratoryTransform.position);			
@@ -629,7 +629,7 @@ public class MapScreen : MonoBehaviour
 	/// </summary>
 	public void ClickButton (int buttonNumber)
 	{
-		SetIconsAfterLeft ();
+		PlaceIcons ();
 
 	}
 
