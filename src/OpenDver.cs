@@ -9,14 +9,14 @@ public class OpenDver : MonoBehaviour
 	public Camera mainCamera;
 	public bool isGarageArrow;
 	public bool isVisible = true;
-	private float time;
+	private float lastBlinkCheck;
 
 	private void Update()
 	{
 		// The blink state is checked only every 0.25 s, not every frame.
-		if((time + 0.25f) < Time.time)
+		if((lastBlinkCheck + 0.25f) < Time.time)
 		{
-			time = Time.time;
+			lastBlinkCheck = Time.time;
 			if(isVisible && gameCanvas.gameObject.activeSelf)
 			{
 				// Cycle of 0.9 s: hidden for the first 0.4 s and shown for the remaining 0.5 s,
