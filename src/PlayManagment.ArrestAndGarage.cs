@@ -68,10 +68,10 @@ public partial class PlayManagment : MonoBehaviour {
 		// Only the first Text under canvasMessage receives the line. Index 0 of the talk32 arrays
 		// is the hand-over line and index 1 the take-back line.
 		Text txtMess = canvasMessage.GetComponentsInChildren<Text>()[0];
-		Vocebulary voceS = this.GetComponent<Vocebulary>();
-		string[] strRu = voceS.talk32Rus;
-		string[] strEs = voceS.talk32Esp;
-		string[] strEn = voceS.talk32Eng;
+		Vocebulary voc = this.GetComponent<Vocebulary>();
+		string[] strRu = voc.talk32Rus;
+		string[] strEs = voc.talk32Esp;
+		string[] strEn = voc.talk32Eng;
 		// Language code 1 selects Russian and 2 Spanish; any other value falls back to English.
 		if(_currentLang == 1){
 			txtMess.text = strRu[0].ToString();
@@ -386,7 +386,7 @@ public partial class PlayManagment : MonoBehaviour {
 		}
 
 		// The door reference is saved and written back once the animation finishes.
-		Transform transOrigine = doorScript.doorOpen;
+		Transform savedDoorOpen = doorScript.doorOpen;
 		if (MainHero._IsCarControll){
 			pS.barralForCarry.GetComponent<Rigidbody>().isKinematic = true;
 			// The cargo is parented to the car so it rides along during the scripted drive-in.
@@ -437,7 +437,7 @@ public partial class PlayManagment : MonoBehaviour {
 			yield return new WaitForSeconds(0.03f);
 		}
 
-		doorScript.doorOpen = transOrigine;
+		doorScript.doorOpen = savedDoorOpen;
 
 		player.transform.position = startPos;
 		player.transform.rotation = startRot;
@@ -549,7 +549,7 @@ public partial class PlayManagment : MonoBehaviour {
 			canvasShadow.GetComponentInChildren<Image>().CrossFadeAlpha(0f,0.5f,true);
 		}
 
-		Transform transOrigine = doorScript.doorOpen;
+		Transform savedDoorOpen = doorScript.doorOpen;
 		if (MainHero._IsCarControll){
 
 			pS._CarGangedForDrive.GetComponent<AutoMainShoufer>().enabled = false;
@@ -581,7 +581,7 @@ public partial class PlayManagment : MonoBehaviour {
 			yield return new WaitForSeconds(0.03f);
 		}
 
-		doorScript.doorOpen = transOrigine;
+		doorScript.doorOpen = savedDoorOpen;
 
 		player.transform.position = startPos;
 		player.transform.rotation = startRot;
