@@ -18,8 +18,8 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 		{
 			secT = "0"+secT;
 		}
-		minT = ((int)(sec/60)).ToString();
-		if(((int)(sec/60))<10)
+		minT = (sec/60).ToString();
+		if((sec/60)<10)
 		{
 			minT = "0"+minT;
 		}
@@ -98,11 +98,11 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 			// lastAppodealShow to 100 afterwards stops this window from firing again.
 			if(sec%10==0 && sec > 20 && sec < 100 && sec>lastAppodealShow)
 			{
-				// Shows interstitial type 128 when it is loaded, and otherwise falls back to type
-				// 3.
-				if(Appodeal.isLoaded(128)) Appodeal.show(128);
+				// Shows a rewarded video when one is loaded, and otherwise falls back to an
+				// interstitial.
+				if(Appodeal.isLoaded(Appodeal.REWARDED_VIDEO)) Appodeal.show(Appodeal.REWARDED_VIDEO);
 				else
-					Appodeal.show(3);
+					Appodeal.show(Appodeal.INTERSTITIAL);
 				
 				lastAppodealShow = 100;
 			}
@@ -111,9 +111,9 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 			// next one comes at 245 or later.
 			if(sec%5==0 && sec > 10 && sec > lastAppodealShow + 140 && !isJabbing && !isByDamage)
 			{
-				if(Appodeal.isLoaded(128)) Appodeal.show(128);
+				if(Appodeal.isLoaded(Appodeal.REWARDED_VIDEO)) Appodeal.show(Appodeal.REWARDED_VIDEO);
 				else
-					Appodeal.show(3);
+					Appodeal.show(Appodeal.INTERSTITIAL);
 				
 				lastAppodealShow = sec;
 			}
