@@ -33,9 +33,9 @@ public partial class MainHero : MonoBehaviour, AppodealAds.Unity.Common.IInterst
 
 		
 
-			GameObject future = GameObject.FindGameObjectWithTag("BackSprite");
-			if (future) {
-				future.transform.position = new Vector3(future.transform.position.x,-9.9f,future.transform.position.z);
+			GameObject backSprite = GameObject.FindGameObjectWithTag("BackSprite");
+			if (backSprite) {
+				backSprite.transform.position = new Vector3(backSprite.transform.position.x,-9.9f,backSprite.transform.position.z);
 			}
 
 			if (GarageArrow != null) { GarageArrow.SetActive(false);}

@@ -507,14 +507,14 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             // The car's waypoints form a ring with index 3 as the spot to throw from. Walking goes
             // 0→1→2→3 on one side and 4→3 on the other.
             listWayP = carScript.wayPointToThrowBarrelCarList;
-            float nearestTran = 0;
-            float minTran = 999999;
+            float currentDist = 0;
+            float nearestDist = 999999;
             // Starts at 3, so if the list is empty the hero heads straight for the throw spot.
             int nearestTranIndex = 3;
             for (int i = 0; i < listWayP.GetLength(0); i++) {
-                nearestTran = Vector3.Distance(transform.position, listWayP[i].position);
-                if (nearestTran < minTran) {
-                    minTran = nearestTran;
+                currentDist = Vector3.Distance(transform.position, listWayP[i].position);
+                if (currentDist < nearestDist) {
+                    nearestDist = currentDist;
                     nearestTranIndex = i;
                 }
             }
@@ -534,7 +534,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
                 }
             }
             // Already within 1 unit of the throw spot, so the hero snaps there instead of pathing.
-            if(nearestTranIndex == 3 && minTran < 1) {
+            if(nearestTranIndex == 3 && nearestDist < 1) {
                 transform.position = listWayP[nearestTranIndex].position;
             } else {
                 animControll.SetTrigger("Run");
@@ -669,13 +669,13 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         UpButtonNotMoving(true);
         if (isThrowBarrelCar == true) {
             listWayP = carScript.wayPointToThrowBarrelCarList;
-            float nearestTran = 0;
-            float minTran = 999999;
+            float currentDist = 0;
+            float nearestDist = 999999;
             int nearestTranIndex = 3;
             for (int i = 0; i < listWayP.GetLength(0); i++) {
-                nearestTran = Vector3.Distance(transform.position, listWayP[i].position);
-                if (nearestTran < minTran) {
-                    minTran = nearestTran;
+                currentDist = Vector3.Distance(transform.position, listWayP[i].position);
+                if (currentDist < nearestDist) {
+                    nearestDist = currentDist;
                     nearestTranIndex = i;
                 }
             }
@@ -691,7 +691,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
                 }
             }
             // The snap tolerance here is 0.1, tighter than the 1 used when taking the barrel out.
-            if (nearestTranIndex == 3 && minTran < 0.1f) {
+            if (nearestTranIndex == 3 && nearestDist < 0.1f) {
                 transform.position = listWayP[nearestTranIndex].position;
             } else {
                 animControll.SetTrigger("BoxWalk");

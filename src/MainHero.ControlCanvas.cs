@@ -118,8 +118,8 @@ public partial class MainHero : MonoBehaviour,IInterstitialAdListener, IRewarded
 			sm.enabled=false;
 		}
 			GetComponent<AutoScanner> ()._IsShown = false;
-		GameObject pp = GameObject.Find ("RadarCarCamera");
-		if(pp!=null && pp.GetComponent<Camera> ())
+		GameObject radarCamera = GameObject.Find ("RadarCarCamera");
+		if(radarCamera!=null && radarCamera.GetComponent<Camera> ())
 		GameObject.Find ("RadarCarCamera").GetComponent<Camera> ().enabled = false;
 			//ON BIKE
 			if (IsOnBike) {
@@ -492,10 +492,10 @@ public partial class MainHero : MonoBehaviour,IInterstitialAdListener, IRewarded
 			if (_IsCarControll)
 					yield return new WaitForSeconds (1.5f);
 		AutoMove[] amScripts=cars.GetComponentsInChildren<AutoMove>();
-		foreach (AutoMove aa in amScripts) {
-			aa.positionPlayer = destinationT;
+		foreach (AutoMove carScript in amScripts) {
+			carScript.positionPlayer = destinationT;
 				if (_IsCarControll){
-						aa.LaunchBackPoliceManInCar ();
+						carScript.LaunchBackPoliceManInCar ();
 						yield return new WaitForSeconds (1.2f);
 				}
 		}

@@ -323,10 +323,10 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
 
 		joystickCarScript.enabled = false;
 		
-		Rigidbody rc = _CarGangedForDrive.GetComponent<Rigidbody>();
+		Rigidbody rigidBike = _CarGangedForDrive.GetComponent<Rigidbody>();
 		// A kinematic body with every axis frozen stays where it is while the exit plays.
-		rc.isKinematic = true;
-		rc.constraints = RigidbodyConstraints.FreezeAll;
+		rigidBike.isKinematic = true;
+		rigidBike.constraints = RigidbodyConstraints.FreezeAll;
 		
 		// The navigation copy is parented two levels above the driven bike, not to its direct
 		// parent.

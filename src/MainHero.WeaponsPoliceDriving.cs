@@ -523,11 +523,11 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             {
                 heightToAim = 1.25f;
             }
-            Vector2 v2 = mainCamera.WorldToViewportPoint(AimCoordinate.position3d + new Vector3(0, heightToAim, 0));
+            Vector2 viewportPoint = mainCamera.WorldToViewportPoint(AimCoordinate.position3d + new Vector3(0, heightToAim, 0));
             // This converts the viewport point (0 to 1) to canvas units centred on the screen. For
-            // example, on a canvas 1600 wide with v2.x 0.75, the result is 1200 - 800 = 400 to the
-            // right of centre.
-            AimCoordinateFixed = new Vector2(v2.x * gameCanvas.sizeDelta.x - (gameCanvas.sizeDelta.x * 0.5f), v2.y * gameCanvas.sizeDelta.y - (gameCanvas.sizeDelta.y * 0.5f));
+            // example, on a canvas 1600 wide with viewportPoint.x 0.75, the result is 1200 - 800 =
+            // 400 to the right of centre.
+            AimCoordinateFixed = new Vector2(viewportPoint.x * gameCanvas.sizeDelta.x - (gameCanvas.sizeDelta.x * 0.5f), viewportPoint.y * gameCanvas.sizeDelta.y - (gameCanvas.sizeDelta.y * 0.5f));
         }
         pistolAim.GetComponent<RectTransform>().anchoredPosition = AimCoordinateFixed;
     }
@@ -824,16 +824,16 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             return;
         }
         stars.SetActive(true);
-        Image[] s = stars.GetComponentsInChildren<Image>();
-        for (int i = 0; i < s.GetLength(0); i++)
+        Image[] starImages = stars.GetComponentsInChildren<Image>();
+        for (int i = 0; i < starImages.GetLength(0); i++)
         {
             if (i < _DangerPolice)
             {
-                s[i].color = Color.yellow;
+                starImages[i].color = Color.yellow;
             }
             else
             {
-                s[i].color = Color.gray;
+                starImages[i].color = Color.gray;
             }
         }
     }
@@ -847,17 +847,17 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         exists = false;
         _personForFight = null;
         distPersonForFight = 10f;
-        float d = 99999f;
+        float nearestDist = 99999f;
         foreach (PopulationMove p in PopulationMove._listPersonActive)
         {
             if (p.CurrentState != 6 && p.CurrentState != 7 && p.distance < 3 && p.distance > 0)
             {
                 exists = true;
-                if (p.distance < distPersonForFight && p.distance < d)
+                if (p.distance < distPersonForFight && p.distance < nearestDist)
                 {
                     distPersonForFight = p.distance;
                     _personForFight = p;
-                    d = p.distance;
+                    nearestDist = p.distance;
                 }
             }
         }
@@ -868,10 +868,10 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             {
                 // The rotation change is added to the joystick's extra rotation so its steering
                 // stays in step with this turn.
-                float f = transform.rotation.eulerAngles.y;
+                float currentAngleRotate = transform.rotation.eulerAngles.y;
                 // The look point is raised to the hero's own height, so the turn stays level.
                 transform.LookAt(_personForFight.transform.position + new Vector3(0f, transform.position.y - _personForFight.transform.position.y, 0f));
-                joystickScript.tmAdditionnalRotation += f - transform.rotation.eulerAngles.y;
+                joystickScript.tmAdditionnalRotation += currentAngleRotate - transform.rotation.eulerAngles.y;
             }
         }
         return exists;
