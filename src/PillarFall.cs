@@ -38,20 +38,20 @@ public class PillarFall : MonoBehaviour
 	}
 	public static void RestoreFalledPillar()
 	{
-		foreach(PillarFall x in PillarFallList)
+		foreach(PillarFall pillar in PillarFallList)
 		{
 			// Poles whose broken copy is already destroyed are skipped.
-			if(x.rigidPoleNew!=null)
+			if(pillar.rigidPoleNew!=null)
 			{
-				if(x.IsOnlyMeshInvisible)
+				if(pillar.IsOnlyMeshInvisible)
 				{
-					x.gameObject.GetComponent<MeshRenderer>().enabled = true;
-					x.gameObject.GetComponent<BoxCollider>().enabled = true;
-					x.gameObject.GetComponent<PillarFall>().enabled = true;
+					pillar.gameObject.GetComponent<MeshRenderer>().enabled = true;
+					pillar.gameObject.GetComponent<BoxCollider>().enabled = true;
+					pillar.gameObject.GetComponent<PillarFall>().enabled = true;
 				}
 				else
-					x.gameObject.SetActive(true);
-				Destroy(x.rigidPoleNew);
+					pillar.gameObject.SetActive(true);
+				Destroy(pillar.rigidPoleNew);
 			}
 		}
 	}

@@ -66,27 +66,27 @@ public class ThingForBonus : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        MainHero gS = other.gameObject.GetComponent<MainHero>();
+        MainHero hero = other.gameObject.GetComponent<MainHero>();
 
 
         if (propID == 1)
         {
             MainHero._LifePoints += propQuantity;
             // The slider runs from 0 to 1, so 100 life points fill it.
-            gS.healthSlider.value = MainHero._LifePoints / 100f;
+            hero.healthSlider.value = MainHero._LifePoints / 100f;
         }
         else if (propID == 2)
         {
             MainHero._IsGotBat = true;
             MainHero._WeaponState = 1;
-            gS.ChangeFightTool(false);
+            hero.ChangeFightTool(false);
         }
         else if (propID == 3)
         {
             MainHero._IsGotPistol = true;
             MainHero._WeaponState = 2;
             MainHero.currentBullets += propQuantity;
-            gS.ChangeFightTool(false);
+            hero.ChangeFightTool(false);
 
         }
         else if (propID == 4)
@@ -94,14 +94,14 @@ public class ThingForBonus : MonoBehaviour
             MainHero._IsGotRifle = true;
             MainHero._WeaponState = 3;
             MainHero.currentBulletsRifle += propQuantity;
-            gS.ChangeFightTool(false);
+            hero.ChangeFightTool(false);
         }
         else if (propID == 5)
         {
             MainHero._HaveAutomat = true;
             MainHero._WeaponState = 4;
             MainHero.currentBulletsMachineGan += propQuantity;
-            gS.ChangeFightTool(false);
+            hero.ChangeFightTool(false);
         }
         else if (propID == 6)
         {
@@ -109,12 +109,12 @@ public class ThingForBonus : MonoBehaviour
             MainHero.currentBullets += propQuantity;
             MainHero.currentBulletsRifle += propQuantity * 2;
             MainHero.currentBulletsMachineGan += propQuantity * 5;
-            gS.ChangeFightTool(false);
+            hero.ChangeFightTool(false);
         }
         else if (propID == 7)
         {
             MainHero._LifePoints += propQuantity;
-            gS.healthSlider.value = MainHero._LifePoints / 100f;
+            hero.healthSlider.value = MainHero._LifePoints / 100f;
         }
 
         yield return new WaitForSeconds(0.5f);
