@@ -91,12 +91,12 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
     {
         // Types 3 and up are the larger vehicles: their search starts farther ahead, goes farther
         // behind and gets more tries.
-        float delta = 4;
+        float forwardOffset = 4;
         if (vehicleType >= 3)
         {
-            delta = 7;
+            forwardOffset = 7;
         }
-        float delta2 = 0;
+        float sideOffset = 0;
         int layerMask = LayerMask.GetMask("Car", "Building");
 
         var nav = gameObject.GetComponent<NavMeshAgent>();
@@ -107,7 +107,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         NavMeshHit navHit = new NavMeshHit();
         // nav.Raycast returns true when the straight NavMesh path from the agent to the point is
         // cut by an edge, so that spot counts as blocked.
-        bool isInCollider = nav.Raycast(transform.position + transform.forward * delta + new Vector3(0, 0.9f, 0), out navHit);
+        bool isInCollider = nav.Raycast(transform.position + transform.forward * forwardOffset + new Vector3(0, 0.9f, 0), out navHit);
         Vector3 directionCar = bulletPosition.transform.position + new Vector3(0, -0.5f, 0) - transform.forward * 0.75f;
         // Only the Car and Building layers count as obstacles here.
         bool isInCar = Physics.Raycast(directionCar, transform.forward, out hitInfo, 4.5f, layerMask); ;
@@ -122,28 +122,28 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         // -5. On the sixth pass count passes 5 and the search turns sideways.
         while (isInCollider || isInCar)
         {
-            delta--;
+            forwardOffset--;
             // A hit on a car or building sends the search behind the player and uses up two tries.
             if (isInCar)
             {
                 isInCar = false;
                 if (vehicleType >= 3)
                 {
-                    delta = -5;
+                    forwardOffset = -5;
                 }
                 else
                 {
-                    delta = -2;
+                    forwardOffset = -2;
                 }
                 count += 2;
             }
-            isInCollider = nav.Raycast(transform.position + transform.forward * delta + new Vector3(0, 0.9f, 0), out navHit);
+            isInCollider = nav.Raycast(transform.position + transform.forward * forwardOffset + new Vector3(0, 0.9f, 0), out navHit);
             // Ahead of the player the ray is cast forward. At zero or behind, it is cast backward
             // from the bullet point.
-            if (delta > 0)
+            if (forwardOffset > 0)
             {
-                directionCar = bulletPosition.transform.position + new Vector3(0, -0.5f, 0) - transform.forward * delta * 0.75f;
-                isInCar = Physics.Raycast(directionCar, transform.forward * delta, out hitInfo, 3.5f, layerMask);
+                directionCar = bulletPosition.transform.position + new Vector3(0, -0.5f, 0) - transform.forward * forwardOffset * 0.75f;
+                isInCar = Physics.Raycast(directionCar, transform.forward * forwardOffset, out hitInfo, 3.5f, layerMask);
             }
             else
             {
@@ -155,16 +155,16 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             {
                 // The value checked on this pass is the old one. The next pass starts one below
                 // the new negative value, so -3 (or -2) itself is never checked.
-                if (delta == 2)
+                if (forwardOffset == 2)
                 {
-                    delta = -3;
+                    forwardOffset = -3;
                 }
             }
             else
             {
-                if (delta == 1)
+                if (forwardOffset == 1)
                 {
-                    delta = -2;
+                    forwardOffset = -2;
                 }
             }
 
@@ -178,19 +178,19 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
                 {
                     if (vehicleType >= 3)
                     {
-                        delta2 = 6;
+                        sideOffset = 6;
                     }
                     else
                     {
-                        delta2 = 4;
+                        sideOffset = 4;
                     }
 
-                    isInCollider = nav.Raycast(transform.position + transform.forward * delta + transform.right * delta2 + new Vector3(0, 0.9f, 0), out navHit);
+                    isInCollider = nav.Raycast(transform.position + transform.forward * forwardOffset + transform.right * sideOffset + new Vector3(0, 0.9f, 0), out navHit);
                    
                     yield return new WaitForSeconds(0.1f);
                     if (isInCollider)
                     {
-                        delta2 = -4;
+                        sideOffset = -4;
                     }
                     break;
                 }
@@ -204,7 +204,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         {
             gameControllerScript.bikeVisible.transform.parent.gameObject.SetActive(true);
 
-            gameControllerScript.bikeVisible.transform.position = transform.position + transform.forward * delta + transform.right * delta2 + new Vector3(0, 0.9f, 0);
+            gameControllerScript.bikeVisible.transform.position = transform.position + transform.forward * forwardOffset + transform.right * sideOffset + new Vector3(0, 0.9f, 0);
             gameControllerScript.bikeVisible.transform.rotation = Quaternion.Euler(-3.5f, transform.eulerAngles.y, 0);
         }
         else
@@ -212,7 +212,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         {
             gameControllerScript.motoVisible.transform.parent.gameObject.SetActive(true);
 
-            gameControllerScript.motoVisible.transform.position = transform.position + transform.forward * delta + transform.right * delta2 + new Vector3(0, 0.65f, 0);
+            gameControllerScript.motoVisible.transform.position = transform.position + transform.forward * forwardOffset + transform.right * sideOffset + new Vector3(0, 0.65f, 0);
             gameControllerScript.motoVisible.transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y - 90, 0);
 
         }else
@@ -220,7 +220,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         {
             gameControllerScript.motoChopVisible.transform.parent.gameObject.SetActive(true);
 
-            gameControllerScript.motoChopVisible.transform.position = transform.position + transform.forward * delta + transform.right * delta2 + new Vector3(0, 0.65f, 0);
+            gameControllerScript.motoChopVisible.transform.position = transform.position + transform.forward * forwardOffset + transform.right * sideOffset + new Vector3(0, 0.65f, 0);
             gameControllerScript.motoChopVisible.transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y - 90, 0);
         }
         else
@@ -229,7 +229,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
             gameControllerScript.pickUpVisible.transform.parent.gameObject.SetActive(true);
 
             // Cars use 80% of the found offsets and sit lower than bikes.
-            gameControllerScript.pickUpVisible.transform.position = transform.position + transform.forward * delta * 0.8f + transform.right * delta2 * 0.8f + new Vector3(0, 0.2f, 0);
+            gameControllerScript.pickUpVisible.transform.position = transform.position + transform.forward * forwardOffset * 0.8f + transform.right * sideOffset * 0.8f + new Vector3(0, 0.2f, 0);
             gameControllerScript.pickUpVisible.transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y - 45, 0);
         }
         else
@@ -237,7 +237,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         {
             gameControllerScript.lamborginiVisible.transform.parent.gameObject.SetActive(true);
 
-            gameControllerScript.lamborginiVisible.transform.position = transform.position + transform.forward * delta * 0.8f + transform.right * delta2 * 0.8f + new Vector3(0, 0.2f, 0);
+            gameControllerScript.lamborginiVisible.transform.position = transform.position + transform.forward * forwardOffset * 0.8f + transform.right * sideOffset * 0.8f + new Vector3(0, 0.2f, 0);
             gameControllerScript.lamborginiVisible.transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y - 45, 0);
         }
         else
@@ -245,7 +245,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         {
             gameControllerScript.lotusVisible.transform.parent.gameObject.SetActive(true);
 
-            gameControllerScript.lotusVisible.transform.position = transform.position + transform.forward * delta * 0.8f + transform.right * delta2 * 0.8f + new Vector3(0, 0.2f, 0);
+            gameControllerScript.lotusVisible.transform.position = transform.position + transform.forward * forwardOffset * 0.8f + transform.right * sideOffset * 0.8f + new Vector3(0, 0.2f, 0);
             gameControllerScript.lotusVisible.transform.rotation = Quaternion.Euler(0, transform.eulerAngles.y - 45, 0);
         }
 
