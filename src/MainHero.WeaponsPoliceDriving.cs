@@ -491,7 +491,7 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         yield return new WaitForSeconds(0.05f);
         bullet.SetActive(false);
         _IsFindingAimForShoot = false;
-        float distanceLight = 1000000f;
+        float nearestDist = 1000000f;
         // This is the aim height above the target's position by distance band: under 5 it is 1.25,
         // 5 to 15 it is 0.5, 15 to 25 it is -0.25, and 25 to 35 it is -0.75. At 35 or more it
         // keeps -1.5.
@@ -499,9 +499,9 @@ public partial class MainHero : MonoBehaviour, IInterstitialAdListener, IRewarde
         AimCoordinate = new GoalAway();
         for (int i = 0; i < AimCoordinateList.Count; i++)
         {
-            if (AimCoordinateList[i].distance < distanceLight)
+            if (AimCoordinateList[i].distance < nearestDist)
             {
-                distanceLight = AimCoordinateList[i].distance;
+                nearestDist = AimCoordinateList[i].distance;
                 AimCoordinate = AimCoordinateList[i];
             }
         }
